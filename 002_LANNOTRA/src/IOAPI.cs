@@ -2744,7 +2744,7 @@ namespace LANNOTRA
         {
             return System.Text.Encoding.Unicode.GetString(
                        System.Text.UnicodeEncoding.Convert(System.Text.Encoding.ASCII, System.Text.Encoding.Unicode
-                       , b), 0, b.Length);
+                       , b), 0, b.Length * 2);
         }
         #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Ports;
 
 using System.Data;
 using System.Text;
@@ -9,8 +10,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Microsoft.Win32; //window registry class
-using IOSpace;
-using Protocol;
 
 
 namespace LANNOTRA

@@ -11,6 +11,8 @@ namespace LANNOTRA
         private Boolean m_bExist = false;
         private Boolean updateAtOnce = true;
 
+        public INI(String strFile) : this(strFile, false) { }
+
         public INI(String strFile, Boolean updateRightAway)
         {
             updateAtOnce = updateRightAway;

@@ -163,18 +163,18 @@ namespace LANNOTRA
 
     public static void OnProtocolChanged(int protocol)
     {
-        ProtocolChangedEvent(protocol);
+        ProtocolChangedEvent?.Invoke(protocol);
     }
 
     public static void OnAutoConfig(Int16 slot, AutoConfigStruct configStruct) 
     {
-          AutoConfigEvent(slot, configStruct);
+          AutoConfigEvent?.Invoke(slot, configStruct);
     }
 
 
     public static void UDPSearchProgess(int cntIndex) 
     {
-          UDPSearchEvent(cntIndex);
+          UDPSearchEvent?.Invoke(cntIndex);
     }
 
 
@@ -183,7 +183,7 @@ namespace LANNOTRA
     /// </summary>
     public static void Raise(string exceptionSource, string message)
     {
-          ExceptionEvent(exceptionSource, message);
+          ExceptionEvent?.Invoke(exceptionSource, message);
 
     }
 
@@ -192,42 +192,49 @@ namespace LANNOTRA
     /// </summary>
     public static void FindIO(CIO io)
     {
-          FindIOEvent(io);
+          FindIOEvent?.Invoke(io);
     }
     /// <summary>
     /// 模組初始化完成將呼叫此函式
     /// </summary>
     public static void ActivatedEvent(string id, IntPtr handle)
     {
-          FormActivatedEvent(id, handle);
+          FormActivatedEvent?.Invoke(id, handle);
     }
     /// <summary>
     /// 搜尋到內頻IO
     /// </summary>
     public static void SearchProgress(CIO io)
     {
-          SearchingEvent(io);
+          SearchingEvent?.Invoke(io);
     }
     /// <summary>
     /// 更改時間位址
     /// </summary>
     public static void UpdateAddress(byte address)
     {
-        updateAddressEvent(address);
+        updateAddressEvent?.Invoke(address);
     }
     /// <summary>
     /// 模組修改組態
     /// </summary>
     public static void ConfigEvent(int grade, string title, string message)
     {
-          doConfigEvent(grade, title, message);
+          doConfigEvent?.Invoke(grade, title, message);
+    }
+    /// <summary>
+    /// 模組修改組態 (模組 io 引發)
+    /// </summary>
+    public static void OnIOConfigEvent(CIO io, int grade, string title, string message)
+    {
+          ConfigEvent(grade, title, message);
     }
     /// <summary>
     /// 通知主程式更新IO
     /// </summary>
     public static void OnUpdateIOEvent(CIO io)
     {
-          doUpdateIOEvent(io);
+          doUpdateIOEvent?.Invoke(io);
     }
   }
 
@@ -830,7 +837,7 @@ namespace LANNOTRA
           Thread.Sleep(10);
           return true;
         }
-        catch(System.IO.IOException)
+        catch(Exception)
         {
           return false;
         }
@@ -849,7 +856,7 @@ namespace LANNOTRA
       if (useInterface == 1)
       {
         tcpClient.Close();
-        netStream.Close();
+        if (netStream != null) netStream.Close();
       }
 
     }    

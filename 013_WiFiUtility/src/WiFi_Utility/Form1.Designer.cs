@@ -19,6 +19,7 @@ namespace WiFi_Utility
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            this.tlNetwork = new System.Windows.Forms.ToolBarButton();
             this.tlStartSearch = new System.Windows.Forms.ToolBarButton();
             this.searchBar = new System.Windows.Forms.ToolBar();
             this.tlStopSearch = new System.Windows.Forms.ToolBarButton();
@@ -41,6 +42,13 @@ namespace WiFi_Utility
             this.listBox1 = new System.Windows.Forms.ListBox();
             this.SuspendLayout();
             // 
+            // tlNetwork
+            // 
+            this.tlNetwork.ImageIndex = 0;
+            this.tlNetwork.Name = "tlNetwork";
+            this.tlNetwork.Tag = "network";
+            this.tlNetwork.ToolTipText = "Network Interface";
+            // 
             // tlStartSearch
             // 
             this.tlStartSearch.ImageIndex = 1;
@@ -51,6 +59,7 @@ namespace WiFi_Utility
             // searchBar
             // 
             this.searchBar.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
+            this.tlNetwork,
             this.tlStartSearch,
             this.tlStopSearch});
             this.searchBar.DropDownArrows = true;
@@ -210,6 +219,7 @@ namespace WiFi_Utility
 
         #endregion
 
+        private System.Windows.Forms.ToolBarButton tlNetwork;
         private System.Windows.Forms.ToolBarButton tlStartSearch;
         private System.Windows.Forms.ToolBar searchBar;
         private System.Windows.Forms.ToolBarButton tlStopSearch;

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using System.Threading;
 using LANNOTRA;
 using udpNet;
-using LANNOTRA.Utility;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 namespace WiFi_Utility
@@ -192,6 +191,7 @@ namespace WiFi_Utility
             NetInterface.ShowDialog();
 
             lstV.Items.Clear();
+            IOList.Clear();
             Thread.Sleep(500);
             // The flag is set only after the list has been cleared, so no result lands in a list
             // that is about to be emptied.
@@ -245,7 +245,7 @@ namespace WiFi_Utility
                         break;
                     case "DL-302-BLE":
                     case "DL-302-BLE-IP65":
-                        io.module.ID = "DL301BLE";
+                        io.module.ID = "DL302BLE";
                         break;
                     case "DL-303-WF":
                     case "DL-303-WF-IP65":

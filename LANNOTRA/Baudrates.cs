@@ -1,0 +1,7 @@
+namespace LANNOTRA
+{
+    /// <summary>
+    /// 鮑率代碼
+    /// </summary>
+    public enum Baudrates { ID_115200 = 0x0A };
+}

@@ -1,0 +1,7 @@
+namespace LANNOTRA
+{
+    /// <summary>
+    /// 模組種類
+    /// </summary>
+    public enum IOType { Remote = 2 };
+}
