@@ -10,12 +10,11 @@ namespace LANNOTRA
     public static class Platform
     {
         /// <summary>
-        /// 主程式所在的資料夾, 結尾不含分隔字元
+        /// 主程式所在的資料夾 (LANNOTRA.dll 與主程式同在), 結尾不含分隔字元
         /// </summary>
         public static string GetAppPath()
         {
-            Assembly entry = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-            return Path.GetDirectoryName(entry.Location);
+            return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         }
 
         /// <summary>

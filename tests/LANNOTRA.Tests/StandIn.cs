@@ -1,0 +1,51 @@
+using System;
+using ModuleSim;
+using Xunit;
+
+namespace LANNOTRA.Tests
+{
+    /// <summary>
+    /// One device stand-in for the tests that need it: every default module on 127.0.0.1.
+    /// </summary>
+    public class StandIn : IDisposable
+    {
+        public readonly Simulator Sim = new Simulator(Simulator.DefaultIDs, "127.0.0.1", Simulator.SearchPort, 5120);
+
+        public StandIn()
+        {
+            Sim.Start();
+        }
+
+        /// <summary>
+        /// A module as the search reports it, connected over Modbus TCP.
+        /// </summary>
+        public CIO Open(string id)
+        {
+            SimModule m = Sim.Module(id);
+            CIO io = new CIO();
+            io.module.ID = id;
+            io.module.Firmware = m.Firmware;
+            io.IP = "127.0.0.1";
+            io.tcpPort = m.Port;
+            io.netAddress = (short)m.Unit;
+            io.useInterface = (short)Var.INTERFACE.INTERNET_TCP;
+            io.useProtocol = (short)Var.PROTOCOL.MTCP;
+            io.slotLocate = -1;
+            io.useTimeout = 500;
+            io.retry = 1;
+            Document.LoadModuleINI(id, ref io);
+            io.OpenTCP();
+            return io;
+        }
+
+        public void Dispose()
+        {
+            Sim.Dispose();
+        }
+    }
+
+    [CollectionDefinition("stand-in")]
+    public class StandInCollection : ICollectionFixture<StandIn>
+    {
+    }
+}
