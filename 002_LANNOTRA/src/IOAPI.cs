@@ -1902,7 +1902,7 @@ namespace LANNOTRA
                 int receivedNumBytes = 0;
                 try
                 {
-                    if (io.netStream.CanRead)
+                    if (io.netStream.CanRead && io.netStream.DataAvailable)
                     {
                         byte[] times = new byte[256];
                         String result = String.Empty;
@@ -1916,7 +1916,7 @@ namespace LANNOTRA
                         if (receivedNumBytes > 0)
                         {
 
-                            if (receivedNumBytes <10)
+                            if (receivedNumBytes < 9)
                                 return 4;
                                  
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Utility;
 using Microsoft.Win32;
 
 namespace LANNOTRA

@@ -11,8 +11,6 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-using Protocol;
-using Utility;
 using System.Collections;
 using Microsoft.Win32;
 using System.Threading;
@@ -133,7 +131,7 @@ namespace LANNOTRA
             AssemblyName assemName = curAssem.GetName();
             this.assemName = assemName.Name;
             this.assemVer = assemName.Version.ToString();
-            this.protoVer = Protocol.Protocol.GetVersion();
+            this.protoVer = Protocol.GetVersion();
 
             // Must run before any control is touched below, since it creates every control
             // referenced here.
@@ -199,14 +197,14 @@ namespace LANNOTRA
             {
                 if (gIO.module.aiCh > 0 || gIO.module.aoCh > 0)
                 {
-                    if (Utility.Utility.ToFirmware(gIO.module.Firmware) >= 0xA200)
+                    if (Utility.ToFirmware(gIO.module.Firmware) >= 0xA200)
                     {
                         this.needRFPower = true;
                         this.lbRFPower.Visible = true;
                         this.txtRFPower.Visible = true;
                     }
                 }
-                else if (gIO.module.aiCh == 0 && gIO.module.aoCh == 0 && Utility.Utility.ToFirmware(gIO.module.Firmware) >= 0x200)
+                else if (gIO.module.aiCh == 0 && gIO.module.aoCh == 0 && Utility.ToFirmware(gIO.module.Firmware) >= 0x200)
                 {
                     this.needRFPower = true;
                     this.lbRFPower.Visible = true;
@@ -288,7 +286,7 @@ namespace LANNOTRA
             short val = 0;
 
             CmdDebug cmdDbg = new CmdDebug("GetRF_Power");
-            err = Protocol.Protocol.GetRFPower(this.gIO, ref cmdDbg, ref val);
+            err = Protocol.GetRFPower(this.gIO, ref cmdDbg, ref val);
             if (err == Var.OK)
             {
                 this.txtRFPower.Value = val;
@@ -308,7 +306,7 @@ namespace LANNOTRA
             if (val != this.preZTPower)
             {
                 val = (short)this.txtRFPower.Value;
-                err = Protocol.Protocol.SetRFPower(this.gIO, ref cmdDbg, val);
+                err = Protocol.SetRFPower(this.gIO, ref cmdDbg, val);
                 if (err == Var.OK)
                 {
                     return true;
@@ -328,7 +326,7 @@ namespace LANNOTRA
             short ch = 0;
             short pan = 0;
             CmdDebug cmdDbg = new CmdDebug("GetRF_Network");
-            err = Protocol.Protocol.GetRFNetWork(this.gIO, ref cmdDbg, ref ch, ref pan);
+            err = Protocol.GetRFNetWork(this.gIO, ref cmdDbg, ref ch, ref pan);
             if (err == Var.OK)
             {
                 this.txtRFCh.Value = ch;
@@ -356,7 +354,7 @@ namespace LANNOTRA
             // unchanged network never forces a reset.
             if (pan != this.preZTPan || ch != this.preZTCh)
             {
-                err = Protocol.Protocol.SetRFNetWork(this.gIO, ref cmdDbg, ch, pan);
+                err = Protocol.SetRFNetWork(this.gIO, ref cmdDbg, ch, pan);
                 if (err == Var.OK)
                 {
                     return true;
@@ -405,8 +403,8 @@ namespace LANNOTRA
                 // Models starting with "t" at firmware 0xA107 or higher, and "ZT" models at 0x203
                 // or higher, are marked as having the 32-bit DI counter option, and its list is
                 // shown and filled.
-                if (((gIO.module.ID.Substring(0, 1) == "t") && (Utility.Utility.ToFirmware(gIO.module.Firmware) >= 0xA107))
-                    || ((gIO.module.ID.Substring(0, 2) == "ZT") && (Utility.Utility.ToFirmware(gIO.module.Firmware) >= 0x203)))
+                if (((gIO.module.ID.Substring(0, 1) == "t") && (Utility.ToFirmware(gIO.module.Firmware) >= 0xA107))
+                    || ((gIO.module.ID.Substring(0, 2) == "ZT") && (Utility.ToFirmware(gIO.module.Firmware) >= 0x203)))
                 {
                     gIO.module.support32BitDICounter = true;
                     cboEnable32BitDICnt.Visible = true;
@@ -424,14 +422,14 @@ namespace LANNOTRA
                 if (useProtocol == 0)
                 {
                     cmdDbg = new CmdDebug("GetModuleConfig");
-                    err = Protocol.Protocol.GetModuleConfig(gIO, ref cmdDbg, ref tt, ref eepBaud, ref ff);
+                    err = Protocol.GetModuleConfig(gIO, ref cmdDbg, ref tt, ref eepBaud, ref ff);
                     if (err == Var.OK)
                     {
                         useTypeCode = tt;
                         // Keeps the low six bits; UpdateModuleConfig packs the parity code into
                         // the top two, so this strips it from the baud code.
                         useBaudrate = (byte)(eepBaud & 0x3F);
-                        Protocol.Protocol.toBinary(ff, 8, ffBit);
+                        Protocol.toBinary(ff, 8, ffBit);
                         this.useFF = ff;
                         // LC, DL, SC and iSN models get the fixed type code 0x18 in gIO.TT instead
                         // of the one the module returned.
@@ -463,7 +461,7 @@ namespace LANNOTRA
                     // Modbus: there is no single config reply, so ffBit is cleared and each bit
                     // group is filled by its own query before FF is rebuilt.
                     cmdDbg = new CmdDebug("GetModbusAddress");
-                    err = Protocol.Protocol.GetModbusAddress(gIO, ref cmdDbg, ref this.eepAddress);
+                    err = Protocol.GetModbusAddress(gIO, ref cmdDbg, ref this.eepAddress);
 
                     for (int i5 = 0; i5 < 8; i5++)
                     {
@@ -483,7 +481,7 @@ namespace LANNOTRA
                         && (gIO.module.ID.IndexOf("ZT-2005") < 0))
                     {
                         cmdDbg = new CmdDebug("GetFilterFastMode");
-                        err = Protocol.Protocol.GetModuleFF(gIO, ref cmdDbg, ref filterFast, ref filterVal);
+                        err = Protocol.GetModuleFF(gIO, ref cmdDbg, ref filterFast, ref filterVal);
                         if (err == Var.OK)
                         {
                             ffBit[5] = filterVal;
@@ -508,7 +506,7 @@ namespace LANNOTRA
                         else
                         {
                             cmdDbg = new CmdDebug("GetModbusDataFormat");
-                            err = Protocol.Protocol.GetModbusDataFormat(gIO, ref cmdDbg, ref DataFormat);
+                            err = Protocol.GetModbusDataFormat(gIO, ref cmdDbg, ref DataFormat);
                             if (err == Var.OK)
                             {
                                 if (DataFormat == 0)
@@ -536,11 +534,11 @@ namespace LANNOTRA
                     {
                         byte val = 0;
                         cmdDbg = new CmdDebug("GetModuleSlewRate");
-                        err = Protocol.Protocol.GetModuleSlewRate(gIO, ref cmdDbg, ref val);
+                        err = Protocol.GetModuleSlewRate(gIO, ref cmdDbg, ref val);
                         if (err == Var.OK)
                         {
                             byte[] slewBit = new byte[4];
-                            Protocol.Protocol.toBinary(val, 4, slewBit);
+                            Protocol.toBinary(val, 4, slewBit);
                             for (int i = 0; i < 4; i++)
                             {
                                 ffBit[2 + i] = slewBit[i];
@@ -550,7 +548,7 @@ namespace LANNOTRA
 
                     // For 7017 at firmware 0xC104 or higher the software watchdog setting occupies
                     // bit 4.
-                    if (gIO.module.ID == "7017" && Utility.Utility.ToFirmware(gIO.module.Firmware) >= 0xC104)
+                    if (gIO.module.ID == "7017" && Utility.ToFirmware(gIO.module.Firmware) >= 0xC104)
                     {
                         cmdDbg = new CmdDebug("GetSoftwareWDT");
                         err = AIProtocol.GetSoftWDT(gIO, ref cmdDbg, ref tmpRes);
@@ -576,7 +574,7 @@ namespace LANNOTRA
                     if (this.SupportTypeCode)
                     {
                         cmdDbg = new CmdDebug("GetModuleTypeCode");
-                        err = Protocol.Protocol.GetModuleTypeCode(gIO, ref cmdDbg, ref tt);
+                        err = Protocol.GetModuleTypeCode(gIO, ref cmdDbg, ref tt);
                         if (err == Var.OK)
                         {
                             gIO.TT = tt;
@@ -1100,7 +1098,7 @@ namespace LANNOTRA
                         {
                             cmdDbg = new CmdDebug("SetModuleProtocol");
                             cmdDbg.cmdType = 1;
-                            err = Protocol.Protocol.SetModuleProtocol(gIO, ref cmdDbg, TT);
+                            err = Protocol.SetModuleProtocol(gIO, ref cmdDbg, TT);
                             if (err == Var.OK)
                             {
                                 ResetModule = true;
@@ -1135,12 +1133,12 @@ namespace LANNOTRA
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
                         {
                             thirdBaud = 10;
-                            err = Protocol.Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(thirdBaud + (cThirdParity << 6)), setFF);
+                            err = Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(thirdBaud + (cThirdParity << 6)), setFF);
                             ResetModule = true;
 
                         }
                         else
-                            err = Protocol.Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(thirdBaud + (cThirdParity << 6)), setFF);
+                            err = Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(thirdBaud + (cThirdParity << 6)), setFF);
                         // Any config-command failure ends the method with 13, before any reset
                         // event is raised.
                         if (err != Var.OK)
@@ -1185,7 +1183,7 @@ namespace LANNOTRA
                                     // A module that answers with its name at the new address needs
                                     // no reset and its ID is refreshed; no answer requests a
                                     // reset.
-                                    tmpRes = Protocol.Protocol.GetModuleName(gIO, ref strModId);
+                                    tmpRes = Protocol.GetModuleName(gIO, ref strModId);
                                     if (tmpRes == Var.OK)
                                     {
                                         gIO.module.ID = strModId;
@@ -1246,7 +1244,7 @@ namespace LANNOTRA
 
                     // Modbus path: each setting has its own command, and a successful write clears
                     // a reset request raised earlier by the RF step.
-                    if (gIO.module.ID == "7017" && Utility.Utility.ToFirmware(gIO.module.Firmware) >= 0xC104)
+                    if (gIO.module.ID == "7017" && Utility.ToFirmware(gIO.module.Firmware) >= 0xC104)
                     {
                         cmdDbg = new CmdDebug("SetSoftwareWDT");
                         err = AIProtocol.SetSoftWDT(gIO, ref cmdDbg, (short)ffBit[4]);
@@ -1266,7 +1264,7 @@ namespace LANNOTRA
                         if (tt != gIO.TT)
                         {
                             cmdDbg = new CmdDebug("SetModuleType");
-                            err = Protocol.Protocol.SetModuleTypeCode(gIO, ref cmdDbg, tt);
+                            err = Protocol.SetModuleTypeCode(gIO, ref cmdDbg, tt);
                             if (err == Var.OK)
                             {
                                 gIO.TT = tt;
@@ -1293,7 +1291,7 @@ namespace LANNOTRA
                         tmpVal = (byte)((ffBit[7] << 7) + (ffBit[5] << 5));
 
                         cmdDbg = new CmdDebug("SetFilterFastMode");
-                        err = Protocol.Protocol.SetModuleFF(gIO, ref cmdDbg, tmpVal);
+                        err = Protocol.SetModuleFF(gIO, ref cmdDbg, tmpVal);
                         if (err == Var.OK)
                         {
                             ResetModule = false;
@@ -1321,7 +1319,7 @@ namespace LANNOTRA
                             slewRate += (byte)(ffBit[t] << (t - 2));
                         }
                         cmdDbg = new CmdDebug("SetFilterFastMode");
-                        err = Protocol.Protocol.SetModuleSlewRate(gIO, ref cmdDbg, slewRate);
+                        err = Protocol.SetModuleSlewRate(gIO, ref cmdDbg, slewRate);
                         if (err == Var.OK)
                         {
                             ResetModule = false;
@@ -1383,11 +1381,11 @@ namespace LANNOTRA
                             cmdDbg = new CmdDebug("SetModbusDataFormat");
                             if (ffBit[1] == 0)
                             {
-                                err = Protocol.Protocol.SetModbusDataFormat(gIO, ref cmdDbg, 0x01);
+                                err = Protocol.SetModbusDataFormat(gIO, ref cmdDbg, 0x01);
                             }
                             if (ffBit[1] == 1)
                             {
-                                err = Protocol.Protocol.SetModbusDataFormat(gIO, ref cmdDbg, 0x00);
+                                err = Protocol.SetModbusDataFormat(gIO, ref cmdDbg, 0x00);
                             }
 
                             if (err == Var.OK)
@@ -1408,7 +1406,7 @@ namespace LANNOTRA
                         if (NetAddress != gIO.netAddress)
                         {
                             cmdDbg = new CmdDebug("SetModbusAddress");
-                            err = Protocol.Protocol.SetModbusAddress(gIO, ref cmdDbg, NetAddress);
+                            err = Protocol.SetModbusAddress(gIO, ref cmdDbg, NetAddress);
                             if (err == Var.OK)
                             {
                                 gIO.netAddress = NetAddress;
@@ -1420,7 +1418,7 @@ namespace LANNOTRA
                                 if (gIO.module.ID.IndexOf("701816") >= 0)
                                 {
                                     cmdDbg = new CmdDebug("SetModuleType");
-                                    err = Protocol.Protocol.SetModuleTypeCode(gIO, ref cmdDbg, tt);
+                                    err = Protocol.SetModuleTypeCode(gIO, ref cmdDbg, tt);
                                     if (err == Var.OK)
                                     {
                                         gIO.TT = tt;
@@ -1438,7 +1436,7 @@ namespace LANNOTRA
                         if (NetAddress != gIO.netAddress)
                         {
                             cmdDbg = new CmdDebug("SetModbusAddress");
-                            err = Protocol.Protocol.SetModbusAddress(gIO, ref cmdDbg, NetAddress);
+                            err = Protocol.SetModbusAddress(gIO, ref cmdDbg, NetAddress);
                             if (err == Var.OK)
                             {
                                 if ((this.ckZTSoftware.Checked == true) || (gIO.module.ID.Substring(0, 3) == "tZT"))
@@ -1477,7 +1475,7 @@ namespace LANNOTRA
                         // Success and failure both request a reset; failure also reports the
                         // current address through EventCenter.UpdateAddress and raises an event
                         // with the error text.
-                        err = Protocol.Protocol.SetCommunicationPara(gIO, ref cmdDbg, thirdBaud, cThirdParity, TT);
+                        err = Protocol.SetCommunicationPara(gIO, ref cmdDbg, thirdBaud, cThirdParity, TT);
                         if (err == Var.OK)
                         {
                             ResetModule = true;
@@ -1736,7 +1734,7 @@ namespace LANNOTRA
             }
             short err = -1;
             CmdDebug cmdDbg = new CmdDebug("SetDelayTime");
-            err = Protocol.Protocol.SetResponseDelayTime(gIO, ref cmdDbg, delayT);
+            err = Protocol.SetResponseDelayTime(gIO, ref cmdDbg, delayT);
             Thread.Sleep(5);
             this.GetDelayTime();
             return err;
@@ -1754,7 +1752,7 @@ namespace LANNOTRA
             }
             short err = -1;
             CmdDebug cmdDbg = new CmdDebug("GetDelayTime");
-            err = Protocol.Protocol.GetResponseDelayTime(gIO, ref cmdDbg, ref DelayT);
+            err = Protocol.GetResponseDelayTime(gIO, ref cmdDbg, ref DelayT);
             txtDelayTime.Text = DelayT.ToString();
             return err;
         }
@@ -1852,7 +1850,7 @@ namespace LANNOTRA
             {
                 // Loads name/text pairs for this module ID and the current language; nothing
                 // changes when the load fails.
-                bool loadOK = Document.LoadLanguage(gIO.module.ID, Utility.Utility.UseLanguage, ref controlsName, ref controlsText);
+                bool loadOK = Document.LoadLanguage(gIO.module.ID, Utility.UseLanguage, ref controlsName, ref controlsText);
                 if (loadOK)
                 {
                     for (int i = 0; i < parentControls.Count; i++)

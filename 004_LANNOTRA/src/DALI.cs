@@ -1,6 +1,4 @@
 using System;
-using IOModule;
-using Utility;
 using System.Windows.Forms;
 
 namespace LANNOTRA

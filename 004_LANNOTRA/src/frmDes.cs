@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using LANNOTRA;
-using WindControl;
-using Utility;
-using Global;
 
 namespace LANNOTRA
 {

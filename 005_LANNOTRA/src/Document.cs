@@ -94,13 +94,14 @@ namespace LANNOTRA
                 {
                     rSubKey = rLocal.CreateSubKey(registryPath);
                     rSubKey.SetValue("Path", local);
-                    rSubKey.Close();
+                    autoConfigPath = local;
                 }
                 remoteConfigPath = (string)rSubKey.GetValue("Remote");
                 if (remoteConfigPath == null)
                 {
                     rSubKey = rLocal.CreateSubKey(registryPath);
                     rSubKey.SetValue("Remote", remote);
+                    remoteConfigPath = remote;
                     rSubKey.Close();
                 }
                 if (nTrace) Document.TLog("OEM", (string)rSubKey.GetValue("Path"));
@@ -360,6 +361,11 @@ namespace LANNOTRA
             if (!Utility.sOption.useN81 && !Utility.sOption.useN82 && !Utility.sOption.useEven && !Utility.sOption.useOdd)
                 Utility.sOption.useN81 = true;
 
+            iniFile.ReadINI("COM", "rts_toggle", "False", ref sPath);
+            Utility.sOption.needRTSToggle = Convert.ToBoolean(sPath);
+            iniFile.ReadINI("COM", "set_rts", "False", ref sPath);
+            Utility.sOption.needSetRTS = Convert.ToBoolean(sPath);
+
             return true;
         }
 
@@ -424,10 +430,13 @@ namespace LANNOTRA
                 iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "DeviceCount", Devices.ToString());
                 iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "InterfaceType", IF.interfaceType.ToString());
                 iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Port", IF.portIndex.ToString());
-                iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Baudrate", IF._IOPort.BaudRate.ToString());
-                iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Databit", IF._IOPort.DataBits.ToString());
-                iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Parity", IF._IOPort.Parity.ToString());
-                iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Stopbit", IF._IOPort.StopBits.ToString());
+                if (IF._IOPort != null)
+                {
+                    iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Baudrate", IF._IOPort.BaudRate.ToString());
+                    iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Databit", IF._IOPort.DataBits.ToString());
+                    iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Parity", IF._IOPort.Parity.ToString());
+                    iniFile.WriteINI("Interface_" + String.Format("{0:00}", j), "Stopbit", IF._IOPort.StopBits.ToString());
+                }
 
                 for (int i = 0; i < Devices; i++)
                 {
@@ -540,6 +549,7 @@ namespace LANNOTRA
                     {
                         ioData.ReadINI("Interface_" + String.Format("{0:00}", l), "IP", "192.168.0.1", ref sPath);
                         string IP_Address = sPath;
+                        IOAPI.InterfaceContainer.Add(new ClientInterface(InterfaceType, Port, null));
                     }
                     ClientInterface IF = IOAPI.InterfaceContainer[l];
                     ioData.ReadINI("Interface_" + String.Format("{0:00}", l), "DeviceCount", "0", ref sPath);
@@ -843,7 +853,7 @@ namespace LANNOTRA
                 {
                     ID = sPath;
                     iniFile.ReadINI("Slot" + slot.ToString(), "TOTAL", "0", ref sPath);
-                    pCmdCnt = Convert.ToInt16(sPath);
+                    pCmdCnt = Convert.ToInt16(sPath, 16);
                     for (int i = 0; i < pCmdCnt; i++)
                     {
                         iniFile.ReadINI("Slot" + slot.ToString(), "C" + String.Format("{0:X2}", i), "0", ref sPath);
@@ -1200,7 +1210,7 @@ namespace LANNOTRA
                         }
                     }
                 }
-                iniFile.Save(file);
+                iniFile.Save(autoConfigPath + file);
             }
             catch (Exception e)
             {

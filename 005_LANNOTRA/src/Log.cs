@@ -54,7 +54,7 @@ namespace LANNOTRA
             }
             catch (IOException ioe)
             {
-                ALog.Close();
+                if (ALog != null) ALog.Close();
                 Console.WriteLine("OpenAppend " + filePathWithName + " Failed " + ioe.Message);
                 return newFile;
             }
@@ -126,7 +126,7 @@ namespace LANNOTRA
             }
             catch (IOException ioe)
             {
-                OLog.Close();
+                if (OLog != null) OLog.Close();
                 Console.WriteLine("OpenOverwrite " + filePathWithName + " Failed " + ioe.Message);
                 return false;
             }
@@ -334,7 +334,7 @@ namespace LANNOTRA
                     items = rowData.Split(',');
                     if (items.Length != 2)
                     {
-                        items[1] = "0";
+                        items = new string[] { items[0], "0" };
                     }
                     if (items[0] == key)
                     {
@@ -418,7 +418,7 @@ namespace LANNOTRA
                     string[] items = item.Split(',');
                     if (items[0] == key)
                     {
-                        rowData = item.Replace(items[1], value);
+                        rowData = key + ',' + value;
                         tempList.Add(rowData);
                         found = true;
                     }

@@ -819,6 +819,12 @@ namespace LANNOTRA
     /// 使用八位元資料
     /// </summary>
     public bool useTerminal;
+    /// <summary>
+    /// 監控迴圈完成旗標與單次迴圈時間 (毫秒)
+    /// </summary>
+    public bool updateFinished = true;
+    public double oneLoopTime;
+    public double GetTicks() { return System.Diagnostics.Stopwatch.GetTimestamp() * 1000.0 / System.Diagnostics.Stopwatch.Frequency; }
 
     /// <summary>
     /// 開啟TCP Socket

@@ -974,7 +974,7 @@ private void ConfigID()
 		    tbAI.Controls.Add(led);
 		    ConfigTypeWDT( false,true);
 		    tabAI.TabPages[2].Controls.Add(wdt);
-		    for (int i = 8; i <= 13; i++)		cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+		    for (int i = 8; i <= 13; i++)		cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 	    }
 	    else if ( ID.IndexOf("tAD") >= 0 && ID != "tAD4P2C2" && ID != "tAD2")		// tAD 4I
 	    {
@@ -986,10 +986,10 @@ private void ConfigID()
 			    supportChannelTypeCode[1] = 8;
 			    supportChannelTypeCode[2] = 9;
 			    supportChannelTypeCode[3] = 10;
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(5, 2) + "] " + Var.gsRangeCode[5]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(8, 2) + "] " + Var.gsRangeCode[8]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(9, 2) + "] " + Var.gsRangeCode[9]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(10, 2) + "] " + Var.gsRangeCode[10]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(5, 2) + "] " + Var.gsRangeCode[5]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(8, 2) + "] " + Var.gsRangeCode[8]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(9, 2) + "] " + Var.gsRangeCode[9]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(10, 2) + "] " + Var.gsRangeCode[10]);
 
 		    }
 		    else if (ID == "tAD5C")
@@ -998,9 +998,9 @@ private void ConfigID()
 			    supportChannelTypeCode[0] = 7;
 			    supportChannelTypeCode[1] = 13;
 			    supportChannelTypeCode[2] = 26;
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 		    }
 
 		    else if (ID == "tAD8")
@@ -1011,20 +1011,20 @@ private void ConfigID()
 			    supportChannelTypeCode[2] = 9;
 			    supportChannelTypeCode[3] = 10;
 			    supportChannelTypeCode[4] = 11;
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(5, 2) + "] " + Var.gsRangeCode[5]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(8, 2) + "] " + Var.gsRangeCode[8]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(9, 2) + "] " + Var.gsRangeCode[9]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(10, 2) + "] " + Var.gsRangeCode[10]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(11, 2) + "] " + Var.gsRangeCode[11]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(5, 2) + "] " + Var.gsRangeCode[5]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(8, 2) + "] " + Var.gsRangeCode[8]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(9, 2) + "] " + Var.gsRangeCode[9]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(10, 2) + "] " + Var.gsRangeCode[10]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(11, 2) + "] " + Var.gsRangeCode[11]);
 		    }
 		    else if (ID == "tAD8C")
 		    {
 			    supportChannelTypeCode[0] = 7;
 			    supportChannelTypeCode[1] = 13;
 			    supportChannelTypeCode[2] = 26;
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 		    }
 
 
@@ -1047,9 +1047,9 @@ private void ConfigID()
 		    supportChannelTypeCode[0] = 7;
 		    supportChannelTypeCode[1] = 13;
 		    supportChannelTypeCode[2] = 26;
-		    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
-		    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
-		    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+		    cboTypeCode.Items.Add( "[" + Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
+		    cboTypeCode.Items.Add( "[" + Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
+		    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 		    multiTypeCode = true;
 		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    ConfigTypeWDT(true, false);
@@ -1068,11 +1068,11 @@ private void ConfigID()
 			    for (byte i = 7; i <= 13; i++)		
 			    {
 				    supportChannelTypeCode[i-7] = i;
-				    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+				    cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 			    }
 			    supportChannelTypeCode[7] = 26;
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(0xff, 2) + "] " + Var.gsRangeCode[0xff]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(0xff, 2) + "] " + Var.gsRangeCode[0xff]);
 			    ConfigTypeWDT( true, hasWDT);
 			    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 			    tbAI.Controls.Add(ai);
@@ -1084,9 +1084,9 @@ private void ConfigID()
 			    for (byte i = 8; i <= 12; i++)		
 			    {
 				    supportChannelTypeCode[i-8] = i;
-				    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gRMSRangeCode[i]);
+				    cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gRMSRangeCode[i]);
 			    }
-			    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(0xff, 2) + "] " + Var.gsRangeCode[0xff]);
+			    cboTypeCode.Items.Add( "[" + Utility.Hex(0xff, 2) + "] " + Var.gsRangeCode[0xff]);
 			    ConfigTypeWDT( true, hasWDT);
 			    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 			    tbAI.Controls.Add(ai);
@@ -1103,15 +1103,15 @@ private void ConfigID()
 					    supportChannelTypeCode[0] = 7;
 					    supportChannelTypeCode[1] = 13;
 					    supportChannelTypeCode[2] = 26;
-                        cboTypeCode.Items.Add("[" + Utility.Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
-                        cboTypeCode.Items.Add("[" + Utility.Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
-                        cboTypeCode.Items.Add("[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+                        cboTypeCode.Items.Add("[" + Utility.Hex(7, 2) + "] " + Var.gsRangeCode[7]);
+                        cboTypeCode.Items.Add("[" + Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
+                        cboTypeCode.Items.Add("[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 				    }
 				    else
 				    {
 					    supportChannelTypeCode = new byte[1];
 					    supportChannelTypeCode[0] = 13;
-					    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
+					    cboTypeCode.Items.Add( "[" + Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
 				    }
 			    }
 			    else if (ID.IndexOf("ML") >= 0 || ID.IndexOf("E5") >= 0)   // For 017ML & 017EN
@@ -1121,15 +1121,15 @@ private void ConfigID()
 					    supportChannelTypeCode = new byte[2];
 					    supportChannelTypeCode[0] = 8;
 					    supportChannelTypeCode[1] = 27;
-					    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(8, 2) + "] " + Var.gsRangeCode[8]);
-					    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(27, 2) + "] " + Var.gsRangeCode[27]);
+					    cboTypeCode.Items.Add( "[" + Utility.Hex(8, 2) + "] " + Var.gsRangeCode[8]);
+					    cboTypeCode.Items.Add( "[" + Utility.Hex(27, 2) + "] " + Var.gsRangeCode[27]);
 				    }
 				    else
 				    {
 					    supportChannelTypeCode = new byte[2];
 					    supportChannelTypeCode[0] = 27;
 					    supportChannelTypeCode[1] = 28;
-					    for (byte i = 27; i <= 28; i++)		cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+					    for (byte i = 27; i <= 28; i++)		cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 				    }
 			    }
 			    else if (ID.IndexOf("A5") >= 0)   // For 017A5
@@ -1137,7 +1137,7 @@ private void ConfigID()
 				    supportChannelTypeCode = new byte[2];
 				    supportChannelTypeCode[0] = 27;
 				    supportChannelTypeCode[1] = 28;
-				    for (byte i = 27; i <= 28; i++)		cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+				    for (byte i = 27; i <= 28; i++)		cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 			    }
 			    else		// All Base Module
 			    {
@@ -1151,12 +1151,12 @@ private void ConfigID()
 					    for (byte i = 7; i <= 13; i++)
 					    {
 						    supportChannelTypeCode[i-7] = i;
-						    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+						    cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 					    }
 					    supportChannelTypeCode[7] = 26;
 					    supportChannelTypeCode[8] = 0x1d;
-					    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
-					    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(29, 2) + "] " + Var.gsRangeCode[29]);
+					    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+					    cboTypeCode.Items.Add( "[" + Utility.Hex(29, 2) + "] " + Var.gsRangeCode[29]);
 				    }
 				    else
 				    {
@@ -1166,10 +1166,10 @@ private void ConfigID()
 						    for (byte i = 7; i <= 13; i++)
 						    {
 							    supportChannelTypeCode[i-7] = i;
-							    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+							    cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 						    }
 						    supportChannelTypeCode[7] = 26;
-						    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+						    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 					    }
 					    else if (firmware >= 0xb202)
 					    {
@@ -1177,16 +1177,16 @@ private void ConfigID()
 						    for (byte i = 7; i <= 13; i++)
 						    {
 							    supportChannelTypeCode[i-7] = i;
-							    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+							    cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 						    }
 						    supportChannelTypeCode[7] = 26;
-						    cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
+						    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 					    }	
 					    else
 					    {
 						    supportChannelTypeCode = new byte[6]; 
 						    for (byte i = 8; i <= 13; i++)		supportChannelTypeCode[i-8] = i;
-						    for (byte i = 8; i <= 13; i++)		cboTypeCode.Items.Add( "[" + Utility.Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
+						    for (byte i = 8; i <= 13; i++)		cboTypeCode.Items.Add( "[" + Utility.Hex(i, 2) + "] " + Var.gsRangeCode[i]);
 					    }
 					    if ((ID == "7017" && firmware >= 0xC104))  ckSoftWDT.Visible = true;
 				    }
@@ -1378,7 +1378,7 @@ private void ConfigID()
 		{
 			get
 			{
-				return Utility.Utility.ToFirmware(gIO.module.Firmware);
+				return Utility.ToFirmware(gIO.module.Firmware);
 			}
 		}
 
@@ -1497,9 +1497,9 @@ private void ConfigID()
 		private void LoadVer()
 		{
 			lstAbout.Items.Add(assemName + ".dll Version :" + assemVer);
-			lstAbout.Items.Add(IOModule.IOModule.assemName + ".dll Version :" + IOModule.IOModule.assemVer);
-			lstAbout.Items.Add(Utility.Utility.assemName + ".dll Version :" + Utility.Utility.assemVer);
-			lstAbout.Items.Add(Protocol.Protocol.assemName + ".dll Version :" + Protocol.Protocol.assemVer);
+			lstAbout.Items.Add(IOModule.assemName + ".dll Version :" + IOModule.assemVer);
+			lstAbout.Items.Add(Utility.assemName + ".dll Version :" + Utility.assemVer);
+			lstAbout.Items.Add(Protocol.assemName + ".dll Version :" + Protocol.assemVer);
 			lstAbout.Items.Add(ioConfig.assemName + ".dll Version :" +  ioConfig.assemVer);
 			if (hasAI)	lstAbout.Items.Add(ai.assemName + ".dll Version :" +  ai.assemVer);
 			if (hasWDT)
@@ -1804,7 +1804,7 @@ public short GetDSubStatus()
     byte sts = 0;
     short retVal = 0;
     CmdDebug cmdDebug = new CmdDebug("GetDSubStatus");
-    retVal = Protocol.Protocol.GetDSubConnector(gIO, ref cmdDebug, ref sts);
+    retVal = Protocol.GetDSubConnector(gIO, ref cmdDebug, ref sts);
     if (retVal == 0 )
     {
         if (sts == 1)
@@ -1922,7 +1922,7 @@ public short GetDSubStatus()
             runFlag = false;
             activated = false;
             System.Threading.Thread.Sleep(200);
-            if (Utility.Utility.LogProtocol && gIO.useProtocol > 0)
+            if (Utility.LogProtocol && gIO.useProtocol > 0)
             {
                 gIO.SaveServiceCmd(Document.logPath, ID + "_" + Firmware.ToString("X4") + ".csv", ID);
                 ModTable.UpdateModbusRegisterSupportModuleList(); //For Dongle Use

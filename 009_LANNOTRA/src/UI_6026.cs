@@ -51,7 +51,7 @@ namespace LANNOTRA
 
         public bool CanUpdate()
         {
-            return fio.updateFinished;
+            return fio.gIO.updateFinished;
         } 
 	}
 }

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Net.Sockets;
 using Net = System.Net.Sockets;
 using LANNOTRA;
-using CSharpUtility;
 
 
 namespace LANNOTRA{

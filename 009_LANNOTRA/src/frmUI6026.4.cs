@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 
-using Utility;
-using Protocol;
 
 namespace LANNOTRA
 {

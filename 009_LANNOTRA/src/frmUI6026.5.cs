@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Utility;
 
 namespace LANNOTRA
 {
@@ -216,9 +215,9 @@ namespace LANNOTRA
                 dbg = new CmdDebug("ReadAO");
                 for (chIndex = 0; chIndex < AOCh; chIndex++)
                 {
-                    bsAO[chIndex].Enabled = true;
+                    bsAO[chIndex].Enabled = DIEnBit[chIndex] == 0;
                     cboAOType[chIndex].Enabled = true;
-                    cboSlew[chIndex].Enabled = true;
+                    cboSlew[chIndex].Enabled = DIEnBit[chIndex] == 0;
                     stat = ReadAO(chIndex, ref aoFVal, ref aoHVal);
                     if(!gIO.module.remote8K)
                         stat = ReadLastAO(chIndex, ref aoFVal, ref aoHVal);
@@ -459,7 +458,7 @@ namespace LANNOTRA
                 aoFVal = 0;
                 aoHVal = 0;
                 tt = 0;
-                tt = 2;
+                tt = (byte)useChAOTypeCode[chIndex];
                 if (action == 0)
                 {
                     if (gIO.module.moduleType == -1)
@@ -578,7 +577,7 @@ namespace LANNOTRA
                 if (stat != 0) continue;
 
                 byte tt = 0;
-                tt = (byte)gIO.TT;
+                tt = (byte)useChAOTypeCode[chIndex];
                 ShowData(chIndex, 0, tt, aoFVal, aoHVal);
                 ShowData(chIndex, 1, tt, aoFVal, aoHVal);
             }
@@ -688,9 +687,9 @@ namespace LANNOTRA
                     {
                         dbg = new CmdDebug("SetChTypeSlew_" + i.ToString());
                         if (cboAOType[chIndex].SelectedIndex < 3)
-                            stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, i, (byte)cboAOType[chIndex].SelectedIndex, (byte)cboSlew[chIndex].SelectedIndex);
+                            stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, i, (byte)cboAOType[chIndex].SelectedIndex, (byte)Math.Max(0, cboSlew[chIndex].SelectedIndex));
                         else
-                            stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, i, 15, (byte)cboSlew[chIndex].SelectedIndex);
+                            stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, i, 15, (byte)Math.Max(0, cboSlew[chIndex].SelectedIndex));
                         if (stat == 0)
                             GetAOTypeSlew(i);
                     }
@@ -699,9 +698,9 @@ namespace LANNOTRA
                 {
                     dbg = new CmdDebug("SetChTypeSlew_" + chIndex.ToString());
                     if (cboAOType[chIndex].SelectedIndex < 3)
-                        stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, chIndex, (byte)cboAOType[chIndex].SelectedIndex, (byte)cboSlew[chIndex].SelectedIndex);
+                        stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, chIndex, (byte)cboAOType[chIndex].SelectedIndex, (byte)Math.Max(0, cboSlew[chIndex].SelectedIndex));
                     else
-                        stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, chIndex, 15, (byte)cboSlew[chIndex].SelectedIndex);
+                        stat = AOProtocol.SetAOTypeSlew(gIO, ref dbg, chIndex, 15, (byte)Math.Max(0, cboSlew[chIndex].SelectedIndex));
                     if (stat == 0)
                         GetAOTypeSlew(chIndex);
                 }

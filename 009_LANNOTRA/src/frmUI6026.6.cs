@@ -430,7 +430,7 @@ namespace LANNOTRA
                     ff = 0;	// Engineering Format
 
                     // Configuration Information
-                    slot = ioConfig.UpdateModuleConfig(ff);
+                    slot = ioConfig.UpdateModuleConfig((byte)gIO.TT);
                     if (slot != 0)
                     {
                         Var.waitFlag = false;

@@ -7,7 +7,7 @@ namespace LANNOTRA
 	{
 		private UI_AO fio;
 
-		public void Execute(LANNOTRA.Utility.CIO io, bool ifOffline)
+		public void Execute(CIO io, bool ifOffline)
 		{
 			try
 			{

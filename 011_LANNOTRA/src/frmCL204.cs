@@ -2,12 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Protocol;
-using ConfigCtrl;
-using WDTCtrl;
-using IOModule;
-using LogCtrl;
-using Utility;
 
 namespace LANNOTRA
 {
@@ -64,6 +58,7 @@ namespace LANNOTRA
         private Label lbDew;
         private RadioButton rdo1th;
         private RadioButton rdo1;
+        private Panel panel1;
         private Label lbDegree;
 
         private System.ComponentModel.IContainer components =null;
@@ -169,14 +164,14 @@ namespace LANNOTRA
         public byte[] powerOnBit = new byte[1];
         public byte[] safeBit = new byte[1];
 
-        ConfigCtrl.ConfigCtrl ioConfig;
-        WDTCtrl.WDTCtrl wdt;
+        ConfigCtrl ioConfig;
+        WDTCtrl wdt;
         logCtrl log;
 
         private CIO gIO;
         private bool useDegreeF = false;
 
-        public frmCL204(IOModule.CIO io,bool ifOffline)
+        public frmCL204(CIO io,bool ifOffline)
         {
             InitializeComponent();
 
@@ -279,11 +274,11 @@ namespace LANNOTRA
                 ckHHCHO.Visible = false;
             }
             this.supportModuleTypeCode = false;
-            this.ioConfig = new ConfigCtrl.ConfigCtrl(gIO, this.OfflineFlag,
+            this.ioConfig = new ConfigCtrl(gIO, this.OfflineFlag,
                 supportParity, supportDelay,supportModbusEngineer, supportModuleTypeCode);
             this.tabAI.TabPages[0].Controls.Add(this.ioConfig);
 
-            this.wdt = new WDTCtrl.WDTCtrl(gIO, this.OfflineFlag);
+            this.wdt = new WDTCtrl(gIO, this.OfflineFlag);
 
             int j = 0;
             foreach (TabPage tabPage in this.tabAI.TabPages)
@@ -432,7 +427,7 @@ namespace LANNOTRA
 
         }
 
-        private void LoadConfig(IOModule.CIO io)
+        private void LoadConfig(CIO io)
         {
             this.gIO = io;
 
@@ -1178,6 +1173,7 @@ namespace LANNOTRA
         {
             int j = 0;
 
+            this.GetPowerOnSafeConfig();
             for (j = 0; j < DOCh; j++)
             {
                 powerOnBit[j] = doBit[j];
@@ -1189,6 +1185,7 @@ namespace LANNOTRA
         {
             int j = 0;
 
+            this.GetPowerOnSafeConfig();
             for (j = 0; j < DOCh; j++)
             {
                 safeBit[j] = doBit[j];
@@ -1410,6 +1407,10 @@ namespace LANNOTRA
 
             switch (senderTag)
             {
+                case "CO":
+                    cmd = new CmdDebug("Clear_CO_High_Latch");
+                    state = AIProtocol.ClearAI_AlarmLatch(gIO, ref cmd, 1, ChTVOC);
+                    break;
                 case "CO2":
                     cmd = new CmdDebug("Clear_CO2_High_Latch");
                     state = AIProtocol.ClearAI_AlarmLatch(gIO, ref cmd, 1, ChHCHO);
@@ -1534,7 +1535,7 @@ namespace LANNOTRA
             status = AIProtocol.GetHCHO_Offset(gIO, ref cmd, ref offsetValue);
             if (status == 0)
             {
-                txtHCHOOffset.Text = Utility.Double2Str(offsetValue, 3, 0);
+                txtHCHOOffset.Text = Utility.Double2Str(offsetValue, 3, 1);
             }
         }
 
@@ -1576,7 +1577,7 @@ namespace LANNOTRA
             status = AIProtocol.GetTVOC_Offset(gIO, ref cmd, ref offsetValue);
             if (status == 0)
             {
-                txtTVOCOffset.Text = Utility.Double2Str(offsetValue, 3, 0);
+                txtTVOCOffset.Text = Utility.Double2Str(offsetValue, 3, 1);
             }
         }
 
@@ -1667,6 +1668,7 @@ namespace LANNOTRA
             this.txtTemperatureOffset = new System.Windows.Forms.TextBox();
             this.rdo1th = new System.Windows.Forms.RadioButton();
             this.rdo1 = new System.Windows.Forms.RadioButton();
+            this.panel1 = new System.Windows.Forms.Panel();
             this.lbDegree = new System.Windows.Forms.Label();
             this.tbAlarm = new System.Windows.Forms.TabPage();
             this.ckHTVOC = new System.Windows.Forms.CheckBox();
@@ -1894,8 +1896,11 @@ namespace LANNOTRA
             this.tbAI.Controls.Add(this.btnTemperatureUp);
             this.tbAI.Controls.Add(this.btnTemperatureDown);
             this.tbAI.Controls.Add(this.txtTemperatureOffset);
-            this.tbAI.Controls.Add(this.rdo1th);
-            this.tbAI.Controls.Add(this.rdo1);
+            this.tbAI.Controls.Add(this.panel1);
+            this.panel1.Controls.Add(this.rdo1th);
+            this.panel1.Controls.Add(this.rdo1);
+            this.panel1.Location = new System.Drawing.Point(295, 26);
+            this.panel1.Size = new System.Drawing.Size(98, 19);
             this.tbAI.Controls.Add(this.lbDegree);
             this.tbAI.Location = new System.Drawing.Point(4, 25);
             this.tbAI.Name = "tbAI";
@@ -2301,7 +2306,7 @@ namespace LANNOTRA
             // 
             // rdo1th
             // 
-            this.rdo1th.Location = new System.Drawing.Point(345, 26);
+            this.rdo1th.Location = new System.Drawing.Point(50, 0);
             this.rdo1th.Name = "rdo1th";
             this.rdo1th.Size = new System.Drawing.Size(48, 19);
             this.rdo1th.TabIndex = 6;
@@ -2311,7 +2316,7 @@ namespace LANNOTRA
             // rdo1
             // 
             this.rdo1.Checked = true;
-            this.rdo1.Location = new System.Drawing.Point(295, 26);
+            this.rdo1.Location = new System.Drawing.Point(0, 0);
             this.rdo1.Name = "rdo1";
             this.rdo1.Size = new System.Drawing.Size(44, 19);
             this.rdo1.TabIndex = 5;

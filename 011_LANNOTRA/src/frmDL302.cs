@@ -4,10 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 
-using LANNOTRA.Utility;
-using LANNOTRA.IOModule;
-using Protocol;
-using Logger;
 
 namespace LANNOTRA
 {
@@ -91,6 +87,7 @@ namespace LANNOTRA
         private System.Windows.Forms.TextBox txtAICO;
         private System.Windows.Forms.RadioButton rdo1th;
         private System.Windows.Forms.RadioButton rdo1;
+        private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lbDegree;
         private System.Windows.Forms.Label lbCO2ppm;
         private System.Windows.Forms.Label label13;
@@ -373,11 +370,11 @@ namespace LANNOTRA
         /************************************************************************/
         private void frmLC302_Load(object sender, System.EventArgs e)
         {
+            rdoC.Checked = true;
             LoadConfig(gIO);
             LoadSystem();
                 GetTemperatureOffset();
                 GetHumidityOffset();
-                rdoC.Checked = true;
 
 
             if (gIO.isRemote)
@@ -1385,6 +1382,7 @@ namespace LANNOTRA
         {
             int i;
 
+            GetPowerOnSafeConfig();
             for (i = 0; i < DOCh; i++)
                 powerOnBit[i] = doBit[i];
 
@@ -1395,6 +1393,7 @@ namespace LANNOTRA
         {
             int i; 
 
+            GetPowerOnSafeConfig();
             for (i = 0; i < DOCh; i++)
                 safeBit[i] = doBit[i];
 
@@ -1769,7 +1768,7 @@ namespace LANNOTRA
             timerActived = false;
             timer1.Enabled = false;
 
-            if (IOModule.Utility.LogProtocol)
+            if (Utility.LogProtocol)
             {
                 gIO.SaveServiceCmd(Document.logPath, ID + "_" + Firmware.ToString("X4") + ".csv", ID);
                 ModTable.UpdateModbusRegisterSupportModuleList();
@@ -1885,6 +1884,7 @@ namespace LANNOTRA
             this.txtAICO = new System.Windows.Forms.TextBox();
             this.rdo1th = new System.Windows.Forms.RadioButton();
             this.rdo1 = new System.Windows.Forms.RadioButton();
+            this.panel1 = new System.Windows.Forms.Panel();
             this.lbDegree = new System.Windows.Forms.Label();
             this.tbAlarm = new System.Windows.Forms.TabPage();
             this.lbCO2ppm = new System.Windows.Forms.Label();
@@ -2161,8 +2161,11 @@ namespace LANNOTRA
             this.tbAI.Controls.Add(this.label3);
             this.tbAI.Controls.Add(this.lbCO);
             this.tbAI.Controls.Add(this.txtAICO);
-            this.tbAI.Controls.Add(this.rdo1th);
-            this.tbAI.Controls.Add(this.rdo1);
+            this.tbAI.Controls.Add(this.panel1);
+            this.panel1.Controls.Add(this.rdo1th);
+            this.panel1.Controls.Add(this.rdo1);
+            this.panel1.Location = new System.Drawing.Point(303, 121);
+            this.panel1.Size = new System.Drawing.Size(98, 19);
             this.tbAI.Controls.Add(this.lbDegree);
             this.tbAI.Location = new System.Drawing.Point(4, 25);
             this.tbAI.Name = "tbAI";
@@ -2512,7 +2515,7 @@ namespace LANNOTRA
             // 
             // rdo1th
             // 
-            this.rdo1th.Location = new System.Drawing.Point(353, 121);
+            this.rdo1th.Location = new System.Drawing.Point(50, 0);
             this.rdo1th.Name = "rdo1th";
             this.rdo1th.Size = new System.Drawing.Size(48, 19);
             this.rdo1th.TabIndex = 6;
@@ -2522,7 +2525,7 @@ namespace LANNOTRA
             // rdo1
             // 
             this.rdo1.Checked = true;
-            this.rdo1.Location = new System.Drawing.Point(303, 121);
+            this.rdo1.Location = new System.Drawing.Point(0, 0);
             this.rdo1.Name = "rdo1";
             this.rdo1.Size = new System.Drawing.Size(44, 19);
             this.rdo1.TabIndex = 5;

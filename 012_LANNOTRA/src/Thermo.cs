@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Study_AI_W77D_Module;
-using io;
 
 namespace LANNOTRA {
     /// <summary>

@@ -22,7 +22,7 @@ namespace ModuleSim
         // per channel: + ch (AH/AL: + 2 ch, float32 high word first)
         public const int H_TC = 0x200, H_SLEWCH = 0x220, H_AO = 0x240, H_PO = 0x260, H_SV = 0x280,
             H_CJ = 0x2A0, H_TF = 0x2C0, H_AM = 0x2E0, H_AH = 0x300, H_AL = 0x340, H_AOTYPE = 0x380;
-        public const int I_AI = 0x000, I_RB = 0x020, I_CN = 0x040, I_DS = 0x080, I_WS = 0x081;
+        public const int I_AI = 0x000, I_RB = 0x020, I_CN = 0x040, I_DS = 0x080, I_WS = 0x081, I_NAME = 0x0A0;
         public const int D_DI = 0x000, D_LH = 0x020, D_LL = 0x040, D_AS_HI = 0x060, D_AS_LO = 0x080;
         public const int C_DO = 0x000, C_CZ = 0x020, C_LC = 0x040, C_XH = 0x060, C_XL = 0x080;
         #endregion
@@ -252,8 +252,15 @@ namespace ModuleSim
             else if (In(a, I_CN, 2 * DICh, out ch)) v = (ushort)(Counter[ch / 2] >> (ch % 2 == 0 ? 16 : 0));
             else if (a == I_DS) v = DSub;
             else if (a == I_WS) v = WiringMask;
+            else if (In(a, I_NAME, 8, out ch)) v = (ushort)(NameChar(2 * ch) << 8 | NameChar(2 * ch + 1));
             else return false;
             return true;
+        }
+
+        /// <summary>The module name, 16 ASCII characters NUL padded, two to a register.</summary>
+        int NameChar(int i)
+        {
+            return i < ID.Length ? ID[i] : 0;
         }
 
         bool Discrete(int a, out bool v)
