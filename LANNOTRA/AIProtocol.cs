@@ -12,12 +12,12 @@ namespace LANNOTRA
             K_TEMPOFFSET = "TF", K_ALARMMODE = "AM", K_HIGHLIMIT = "AH", K_LOWLIMIT = "AL", K_CLEARHIGH = "XH", K_CLEARLOW = "XL",
             K_ALARMSTATUS = "AS", K_DIO = "IO", K_DO = "DO", K_DOBIT = "OB", K_POWERSAFE = "PS", K_BUZZERMASK = "BE",
             K_BUZZER = "BI", K_BACKLIGHT = "BL", K_BASELINE = "AB", K_HUMIDOFFSET = "HO", K_DEGREEOFFSET = "TO",
-            K_HCHOOFFSET = "FO", K_TVOCOFFSET = "VO";
+            K_HCHOOFFSET = "FO", K_TVOCOFFSET = "VO", K_CJCTEMP = "CT";
         const int I_AI = 0x000, H_WDT = 0x109, H_CHSELECT = 0x10F, H_TCDETECT = 0x110, H_SAMPLE = 0x111, H_SINGLE = 0x112,
             H_BUZZER = 0x118, H_BACKLIGHT = 0x119, H_BASELINE = 0x11A, H_BUZZERMASK = 0x11B, H_HUMIDOFFSET = 0x11C,
             H_DEGREEOFFSET = 0x11E, H_HCHOOFFSET = 0x120, H_TVOCOFFSET = 0x122, H_POWERSAFE = 0x124,
             H_CJC = 0x2A0, H_TEMPOFFSET = 0x2C0, H_ALARMMODE = 0x2E0, H_HIGHLIMIT = 0x300, H_LOWLIMIT = 0x340,
-            D_ALARMSTATUS = 0x060, C_CLEARHIGH = 0x060, C_CLEARLOW = 0x080;
+            D_ALARMSTATUS = 0x060, C_CLEARHIGH = 0x060, C_CLEARLOW = 0x080, I_CJCTEMP = 0x089;
         /// <summary>
         /// 單端/差動 (OffLineIO 的離線命令也用)
         /// </summary>
@@ -73,6 +73,27 @@ namespace LANNOTRA
             if (raw == short.MinValue)
                 return (short)ErrorCode.UnderInputRange;
             return 0;
+        }
+
+        /// <summary>
+        /// 模組冷接點溫度 (°C): ASCII "!AA+0025.00"; Modbus I 0x089 (int16, °C x 100)
+        /// </summary>
+        public static short GetCJCTemperature(CIO io, ref CmdDebug p, ref float degC)
+        {
+            short status;
+            uint v = 0;
+            if (io.useProtocol == 0)
+            {
+                string rec = string.Empty;
+                status = Protocol.SendDCON(io, p, Var.CMD.READ, Protocol.Cmd(io, K_CJCTEMP, -1, null), ref rec);
+                if (status == 0)
+                    status = Protocol.ParseFloat(rec, 3, ref degC);
+                return status;
+            }
+            status = Protocol.GetStatus(io, p, K_CJCTEMP, I_CJCTEMP, 1, ref v);
+            if (status == 0)
+                degC = (short)v / 100f;
+            return status;
         }
 
         #region 通道選擇、熱電偶偵測、取樣率、單端/差動、軟體看門狗

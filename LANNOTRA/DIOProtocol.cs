@@ -9,13 +9,13 @@ namespace LANNOTRA
     {
         #region 命令與暫存器位址
         const string K_DI = "DI", K_HIGHLATCH = "LH", K_LOWLATCH = "LL", K_CLEARLATCH = "LC", K_COUNTER = "CN",
-            K_CLEARCOUNTER = "CZ", K_FILTER = "FW", K_REVERSE = "RV", K_32BIT = "CW";
+            K_CLEARCOUNTER = "CZ", K_FILTER = "FW", K_REVERSE = "RV", K_32BIT = "CW", K_DIPSWITCH = "DP";
         /// <summary>
         /// DI 離散輸入與 DO 線圈 (AIProtocol 的警報 DO 也用)
         /// </summary>
         internal const int D_DI = 0x000, C_DO = 0x000;
         const int D_HIGHLATCH = 0x020, D_LOWLATCH = 0x040, C_CLEARCOUNTER = 0x020, C_CLEARLATCH = 0x040,
-            I_COUNTER = 0x040, H_FILTER = 0x113, H_REVERSE = 0x114, H_32BIT = 0x115;
+            I_COUNTER = 0x040, H_FILTER = 0x113, H_REVERSE = 0x114, H_32BIT = 0x115, I_DIPSWITCH = 0x088;
         #endregion
 
         /// <summary>
@@ -56,6 +56,21 @@ namespace LANNOTRA
                 status = Protocol.ReadBits(io, p, Var.CMD.READ, 0x02, addr, io.module.diCh, ref m);
                 v = (uint)m;
             }
+            if (status == 0)
+            {
+                mask = v;
+                Protocol.toBinary(v, bits.Length, bits);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// 指撥開關: bit i = 開關 i (bits[i] = 0/1); ASCII 十六進位; Modbus I 0x088
+        /// </summary>
+        public static short GetDipSwitch(CIO io, ref CmdDebug p, ref uint mask, byte[] bits)
+        {
+            uint v = 0;
+            short status = Protocol.GetStatus(io, p, K_DIPSWITCH, I_DIPSWITCH, 1, ref v);
             if (status == 0)
             {
                 mask = v;

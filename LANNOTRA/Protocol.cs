@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Net;
 using System.Reflection;
 
 namespace LANNOTRA
@@ -25,6 +26,15 @@ namespace LANNOTRA
         /// </summary>
         const int I_NAME = 0x0A0, NAME_REGS = 8;
         const int I_DSUB = 0x080;
+        /// <summary>
+        /// 主機看門狗、資料記錄器、Wi-Fi (網路位址 = H_ADDRESS)、藍牙、LED 顯示; 文字為 TEXT_REGS 個暫存器
+        /// </summary>
+        const string K_HOSTWDT = "HW", K_HOSTWDTSTATUS = "HS", K_HOSTWDTCLEAR = "HC", K_LOG = "LG", K_LOGCOUNT = "LR",
+            K_LOGCLEAR = "LX", K_ALIAS = "WA", K_DHCP = "WH", K_IP = "WI", K_MASK = "WM", K_GATEWAY = "WG", K_TCPPORT = "WP",
+            K_SSID = "WN", K_SECURITY = "WY", K_BLENAME = "BN", K_BLE = "BT", K_LED = "LD";
+        const int H_HOSTWDT = 0x130, H_LOG = 0x138, H_ALIAS = 0x140, H_DHCP = 0x150, H_IP = 0x151, H_MASK = 0x153,
+            H_GATEWAY = 0x155, H_TCPPORT = 0x157, H_SSID = 0x160, H_SECURITY = 0x170, H_BLENAME = 0x180, H_BLE = 0x190,
+            H_LED = 0x198, I_HOSTWDTSTATUS = 0x082, I_LOGCOUNT = 0x084, C_HOSTWDTCLEAR = 0x0A0, C_LOGCLEAR = 0x0A1, TEXT_REGS = 16;
         #endregion
 
         static AssemblyName assemN = Assembly.GetExecutingAssembly().GetName();
@@ -425,6 +435,279 @@ namespace LANNOTRA
         }
         #endregion
 
+        #region 主機看門狗、資料記錄器、Wi-Fi、藍牙、LED 顯示
+        /// <summary>
+        /// 主機看門狗 (Host WDT): 啟用 0/1, 逾時 (0.1 秒, 1..2550)
+        /// ASCII "!AAeehhhh"; Modbus H 0x130, 0x131
+        /// </summary>
+        public static short GetHostWDT(CIO io, ref CmdDebug p, ref short enable, ref short timeout)
+        {
+            return GetPair(io, p, K_HOSTWDT, H_HOSTWDT, ref enable, ref timeout);
+        }
+
+        public static short SetHostWDT(CIO io, ref CmdDebug p, short enable, short timeout)
+        {
+            return SetPair(io, p, K_HOSTWDT, H_HOSTWDT, enable, timeout);
+        }
+
+        /// <summary>
+        /// 主機看門狗狀態: 1 = 逾時 (每次監控迴圈讀取)
+        /// </summary>
+        public static short GetHostWDTStatus(CIO io, ref CmdDebug p, ref short status)
+        {
+            uint v = 0;
+            short ret = GetStatus(io, p, K_HOSTWDTSTATUS, I_HOSTWDTSTATUS, 1, ref v);
+            if (ret == 0) status = (short)v;
+            return ret;
+        }
+
+        public static short ClearHostWDTStatus(CIO io, ref CmdDebug p)
+        {
+            return Clear(io, p, K_HOSTWDTCLEAR, C_HOSTWDTCLEAR);
+        }
+
+        /// <summary>
+        /// 資料記錄器: 記錄 0/1, 間隔 (秒, 1..3600); ASCII "!AAeehhhh"; Modbus H 0x138, 0x139
+        /// </summary>
+        public static short GetLogConfig(CIO io, ref CmdDebug p, ref short enable, ref short interval)
+        {
+            return GetPair(io, p, K_LOG, H_LOG, ref enable, ref interval);
+        }
+
+        public static short SetLogConfig(CIO io, ref CmdDebug p, short enable, short interval)
+        {
+            return SetPair(io, p, K_LOG, H_LOG, enable, interval);
+        }
+
+        /// <summary>
+        /// 已存記錄筆數: ASCII 8 位十六進位; Modbus I 0x084..0x085 (高字組在前)
+        /// </summary>
+        public static short GetLogRecordCount(CIO io, ref CmdDebug p, ref uint count)
+        {
+            return GetStatus(io, p, K_LOGCOUNT, I_LOGCOUNT, 2, ref count);
+        }
+
+        public static short ClearLog(CIO io, ref CmdDebug p)
+        {
+            return Clear(io, p, K_LOGCLEAR, C_LOGCLEAR);
+        }
+
+        /// <summary>
+        /// Wi-Fi 網路設定 (搜尋所列的值及 SSID, 加密 0 開放, 1 WEP, 2 WPA, 3 WPA2); 網路位址為模組位址 (H 0x100)
+        /// </summary>
+        public static short GetWiFiConfig(CIO io, ref CmdDebug p, ref string alias, ref short dhcp, ref string ip, ref string mask,
+            ref string gateway, ref short netId, ref int tcpPort, ref string ssid, ref short security)
+        {
+            uint v = 0;
+            byte addr = 0;
+            short status = GetText(io, p, K_ALIAS, H_ALIAS, ref alias);
+            if (status == 0) status = GetValue(io, p, K_DHCP, -1, 0x03, H_DHCP, ref v);
+            if (status == 0)
+            {
+                dhcp = (short)v;
+                status = GetIP(io, p, K_IP, H_IP, ref ip);
+            }
+            if (status == 0) status = GetIP(io, p, K_MASK, H_MASK, ref mask);
+            if (status == 0) status = GetIP(io, p, K_GATEWAY, H_GATEWAY, ref gateway);
+            if (status == 0) status = GetValue(io, p, K_TCPPORT, -1, 0x03, H_TCPPORT, ref v);
+            if (status == 0)
+            {
+                tcpPort = (int)v;
+                status = GetText(io, p, K_SSID, H_SSID, ref ssid);
+            }
+            if (status == 0) status = GetValue(io, p, K_SECURITY, -1, 0x03, H_SECURITY, ref v);
+            if (status == 0)
+            {
+                security = (short)v;
+                status = GetModbusAddress(io, ref p, ref addr);
+            }
+            if (status == 0) netId = addr;
+            return status;
+        }
+
+        /// <summary>
+        /// 寫入 Wi-Fi 網路設定, 位址最後寫 (之後模組改用新位址); IP 與 TCP 埠於模組重新啟動後生效
+        /// </summary>
+        public static short SetWiFiConfig(CIO io, ref CmdDebug p, string alias, short dhcp, string ip, string mask,
+            string gateway, short netId, int tcpPort, string ssid, short security)
+        {
+            short status = SetText(io, p, K_ALIAS, H_ALIAS, alias);
+            if (status == 0) status = SetValue(io, p, K_DHCP, -1, 2, H_DHCP, (uint)dhcp);
+            if (status == 0) status = SetIP(io, p, K_IP, H_IP, ip);
+            if (status == 0) status = SetIP(io, p, K_MASK, H_MASK, mask);
+            if (status == 0) status = SetIP(io, p, K_GATEWAY, H_GATEWAY, gateway);
+            if (status == 0) status = SetValue(io, p, K_TCPPORT, -1, 4, H_TCPPORT, (uint)tcpPort);
+            if (status == 0) status = SetText(io, p, K_SSID, H_SSID, ssid);
+            if (status == 0) status = SetValue(io, p, K_SECURITY, -1, 2, H_SECURITY, (uint)security);
+            if (status == 0) status = SetModbusAddress(io, ref p, (byte)netId);
+            return status;
+        }
+
+        /// <summary>
+        /// 藍牙名稱及啟用 0/1
+        /// </summary>
+        public static short GetBLEConfig(CIO io, ref CmdDebug p, ref string name, ref short enable)
+        {
+            uint v = 0;
+            short status = GetText(io, p, K_BLENAME, H_BLENAME, ref name);
+            if (status == 0) status = GetValue(io, p, K_BLE, -1, 0x03, H_BLE, ref v);
+            if (status == 0) enable = (short)v;
+            return status;
+        }
+
+        public static short SetBLEConfig(CIO io, ref CmdDebug p, string name, short enable)
+        {
+            short status = SetText(io, p, K_BLENAME, H_BLENAME, name);
+            if (status == 0) status = SetValue(io, p, K_BLE, -1, 2, H_BLE, (uint)enable);
+            return status;
+        }
+
+        /// <summary>
+        /// "D" 型號的 LED 顯示: 來源 0 = AI 通道 0, 1 = 主機值; ASCII "!AAss+0012.345"; Modbus H 0x198, 0x199..0x19A (float32)
+        /// </summary>
+        public static short GetLEDConfig(CIO io, ref CmdDebug p, ref short source, ref float hostValue)
+        {
+            short status;
+            if (io.useProtocol == 0)
+            {
+                string rec = string.Empty;
+                uint v = 0;
+                status = SendDCON(io, p, Var.CMD.GET, Cmd(io, K_LED, -1, null), ref rec);
+                if (status == 0) status = ParseHex(rec, 3, 2, ref v);
+                if (status == 0) status = ParseFloat(rec, 5, ref hostValue);
+                if (status == 0) source = (short)v;
+                return status;
+            }
+            ushort[] r = new ushort[3];
+            status = ReadRegs(io, p, Var.CMD.GET, 0x03, H_LED, r);
+            if (status == 0)
+            {
+                source = (short)r[0];
+                hostValue = BitConverter.ToSingle(BitConverter.GetBytes((uint)(r[1] << 16 | r[2])), 0);
+            }
+            return status;
+        }
+
+        public static short SetLEDConfig(CIO io, ref CmdDebug p, short source, float hostValue)
+        {
+            string rec = string.Empty;
+            if (io.useProtocol == 0)
+                return SendDCON(io, p, Var.CMD.SET, Cmd(io, K_LED, -1, Utility.Hex(source, 2) + FloatText(hostValue, "0000.000")), ref rec);
+            uint bits = BitConverter.ToUInt32(BitConverter.GetBytes(hostValue), 0);
+            return WriteRegs(io, p, Var.CMD.SET, H_LED, (ushort)source, (ushort)(bits >> 16), (ushort)bits);
+        }
+
+        /// <summary>
+        /// 兩個值: ASCII "!AAeehhhh" (2 與 4 位十六進位); Modbus 兩個相鄰的保持暫存器
+        /// </summary>
+        static short GetPair(CIO io, CmdDebug p, string key, int addr, ref short a, ref short b)
+        {
+            short status;
+            uint v = 0;
+            if (io.useProtocol == 0)
+            {
+                string rec = string.Empty;
+                status = SendDCON(io, p, Var.CMD.GET, Cmd(io, key, -1, null), ref rec);
+                if (status == 0) status = ParseHex(rec, 3, 6, ref v);
+                if (status == 0)
+                {
+                    a = (short)(v >> 16);
+                    b = (short)(v & 0xFFFF);
+                }
+                return status;
+            }
+            ushort[] r = new ushort[2];
+            status = ReadRegs(io, p, Var.CMD.GET, 0x03, addr, r);
+            if (status == 0)
+            {
+                a = (short)r[0];
+                b = (short)r[1];
+            }
+            return status;
+        }
+
+        static short SetPair(CIO io, CmdDebug p, string key, int addr, short a, short b)
+        {
+            string rec = string.Empty;
+            if (io.useProtocol == 0)
+                return SendDCON(io, p, Var.CMD.SET, Cmd(io, key, -1, Utility.Hex(a & 0xFF, 2) + Utility.Hex(b & 0xFFFF, 4)), ref rec);
+            return WriteRegs(io, p, Var.CMD.SET, addr, (ushort)a, (ushort)b);
+        }
+
+        /// <summary>
+        /// 清除: ASCII "$AA<key>" 回覆 "!AA"; Modbus 寫線圈 FF00
+        /// </summary>
+        static short Clear(CIO io, CmdDebug p, string key, int addr)
+        {
+            string rec = string.Empty;
+            if (io.useProtocol == 0)
+                return SendDCON(io, p, Var.CMD.SETCLEAR, Cmd(io, key, -1, null), ref rec);
+            return WriteCoil(io, p, Var.CMD.SETCLEAR, addr, true);
+        }
+
+        /// <summary>
+        /// 文字 (最多 32 字元): ASCII "!AA<文字>"; Modbus 16 個保持暫存器, 每個兩個字元 (高位元組在前, 不足補 NUL)
+        /// </summary>
+        static short GetText(CIO io, CmdDebug p, string key, int addr, ref string text)
+        {
+            short status;
+            if (io.useProtocol == 0)
+            {
+                string rec = string.Empty;
+                status = SendDCON(io, p, Var.CMD.GET, Cmd(io, key, -1, null), ref rec);
+                if (status == 0) text = rec.Substring(3);
+                return status;
+            }
+            ushort[] r = new ushort[TEXT_REGS];
+            status = ReadRegs(io, p, Var.CMD.GET, 0x03, addr, r);
+            if (status == 0)
+            {
+                char[] c = new char[2 * TEXT_REGS];
+                for (int i = 0; i < TEXT_REGS; i++)
+                {
+                    c[2 * i] = (char)(r[i] >> 8);
+                    c[2 * i + 1] = (char)(r[i] & 0xFF);
+                }
+                text = new string(c).TrimEnd('\0');
+            }
+            return status;
+        }
+
+        static short SetText(CIO io, CmdDebug p, string key, int addr, string text)
+        {
+            string rec = string.Empty;
+            if (text.Length > 2 * TEXT_REGS) text = text.Substring(0, 2 * TEXT_REGS);
+            if (io.useProtocol == 0)
+                return SendDCON(io, p, Var.CMD.SET, Cmd(io, key, -1, text), ref rec);
+            ushort[] r = new ushort[TEXT_REGS];
+            for (int i = 0; i < text.Length; i++)
+                r[i / 2] |= (ushort)((text[i] & 0xFF) << (i % 2 == 0 ? 8 : 0));
+            return WriteRegs(io, p, Var.CMD.SET, addr, r);
+        }
+
+        /// <summary>
+        /// IPv4 位址: ASCII "!AA192.168.0.1"; Modbus 兩個保持暫存器 (4 個位元組, 高位元組在前)
+        /// </summary>
+        static short GetIP(CIO io, CmdDebug p, string key, int addr, ref string ip)
+        {
+            if (io.useProtocol == 0)
+                return GetText(io, p, key, addr, ref ip);
+            ushort[] r = new ushort[2];
+            short status = ReadRegs(io, p, Var.CMD.GET, 0x03, addr, r);
+            if (status == 0)
+                ip = (r[0] >> 8) + "." + (r[0] & 0xFF) + "." + (r[1] >> 8) + "." + (r[1] & 0xFF);
+            return status;
+        }
+
+        static short SetIP(CIO io, CmdDebug p, string key, int addr, string ip)
+        {
+            byte[] b = IPAddress.Parse(ip).GetAddressBytes();
+            if (io.useProtocol == 0)
+                return SetText(io, p, key, addr, new IPAddress(b).ToString());
+            return WriteRegs(io, p, Var.CMD.SET, addr, (ushort)(b[0] << 8 | b[1]), (ushort)(b[2] << 8 | b[3]));
+        }
+        #endregion
+
         #region 傳送與解析 (各協定類別共用)
         /// <summary>
         /// ASCII 命令 "$AA<key>[cc][=value]" (ch &lt; 0 時無通道)
@@ -574,6 +857,25 @@ namespace LANNOTRA
             ushort[] r = new ushort[1];
             status = ReadRegs(io, p, Var.CMD.GET, fc, addr, r);
             if (status == 0) v = r[0];
+            return status;
+        }
+
+        /// <summary>
+        /// 監控迴圈讀的狀態 (READ): ASCII 十六進位; Modbus n (1 或 2, 高字組在前) 個輸入暫存器
+        /// </summary>
+        internal static short GetStatus(CIO io, CmdDebug p, string key, int addr, int n, ref uint v)
+        {
+            short status;
+            if (io.useProtocol == 0)
+            {
+                string rec = string.Empty;
+                status = SendDCON(io, p, Var.CMD.READ, Cmd(io, key, -1, null), ref rec);
+                if (status == 0) status = ParseHex(rec, 3, -1, ref v);
+                return status;
+            }
+            ushort[] r = new ushort[n];
+            status = ReadRegs(io, p, Var.CMD.READ, 0x04, addr, r);
+            if (status == 0) v = (n == 2) ? (uint)(r[0] << 16 | r[1]) : r[0];
             return status;
         }
 

@@ -182,6 +182,9 @@ namespace LANNOTRA
             if (io.module.ID == null || io.MAC == null) return null;
             io.useInterface = (short)Var.INTERFACE.INTERNET_TCP;
             io.useProtocol = (short)Var.PROTOCOL.MTCP;
+            // 搜尋回覆不含序列埠設定: 顯示用的預設值
+            io.supportedProtocol = (short)Var.PROTOCOL.ASCII;
+            io.useBaudrate = (int)Var.SPEED.Bd115200;
             io.slotLocate = -1;
             io.module.moduleType = (short)ModuleType.normalIO;
             io.useTimeout = 1000;
@@ -218,14 +221,20 @@ namespace LANNOTRA
             foreach (Form f in Application.OpenForms) if (!before.Contains(f)) window = f;
             Type pType = plugin.GetType();
             MethodInfo update = pType.GetMethod("Update"), canUpdate = pType.GetMethod("CanUpdate"),
-                shutdown = pType.GetMethod("Shutdown"), onConfig = pType.GetMethod("OnConfigEvent");
+                shutdown = pType.GetMethod("Shutdown"), onConfig = pType.GetMethod("OnConfigEvent"),
+                onException = pType.GetMethod("OnExceptionMessage");
             if (window == null || update == null || canUpdate == null || shutdown == null)
                 return true;
             EventCenter.ConfigEventHandler config = delegate (int grade, string title, string message)
             {
                 if (onConfig != null) onConfig.Invoke(plugin, new object[] { grade, title, message });
             };
+            EventCenter.ExceptionHandler exception = delegate (string source, string message)
+            {
+                if (onException != null) onException.Invoke(plugin, new object[] { source, message });
+            };
             EventCenter.doConfigEvent += config;
+            EventCenter.ExceptionEvent += exception;
             try
             {
                 while (!window.IsDisposed && window.Visible)
@@ -241,6 +250,7 @@ namespace LANNOTRA
                 EventCenter.Raise((ex.InnerException ?? ex).Message, io.module.ID);
             }
             EventCenter.doConfigEvent -= config;
+            EventCenter.ExceptionEvent -= exception;
             return true;
         }
     }

@@ -3,22 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using IOModule;
-using ConfigCtrl;
-using AICtrl;
-using WDTCtrl;
-using DICtrl;
-using DILatchCtrl;
-using DICntCtrl;
-using AIAlarmCtrl;
-using DOAlarmCtrl;
-using LEDCtrl;
-using LogCtrl;
-using iniComment;
-using AOCtrl;
-using dipSWCtrl;
-using Utility;
-using ModuleConfiguration;
 
 namespace LANNOTRA
 {
@@ -62,18 +46,18 @@ namespace LANNOTRA
         #endregion
         #region Member Variable
         private static CIO gIO;
-        private ConfigCtrl.ConfigCtrl ioConfig = null;
-        private AICtrl.AICtrl ai = null;
-        private WDTCtrl.WDTCtrl wdt = null;
-        private DICtrl.DICtrl di = null;
-        private DILatchCtrl.DILatchCtrl diLatch = null;
-        private DICntCtrl.DICntCtrl diCnt = null;
-        private AIAlarmCtrl.aiAlarmCtrl aiAlarm = null;
-        private DOAlarmCtrl.DOAlarmCtrl doAlarm = null;
-        private LEDCtrl.LEDCtrl led = null;
+        private ConfigCtrl ioConfig = null;
+        private AICtrl ai = null;
+        private WDTCtrl wdt = null;
+        private DICtrl di = null;
+        private DILatchCtrl diLatch = null;
+        private DICntCtrl diCnt = null;
+        private aiAlarmCtrl aiAlarm = null;
+        private DOAlarmCtrl doAlarm = null;
+        private LEDCtrl led = null;
         private logCtrl log = null;
         private iniComment iniCtrl = null;
-        private AOCtrl.AOCtrl ao = null;
+        private AOCtrl ao = null;
         private dipSwCtrl dipSW = null;
         private System.Windows.Forms.Label[] lbBit = new System.Windows.Forms.Label[4];  // For 87017H..
         #endregion
@@ -439,6 +423,7 @@ public frmAI_VC(CIO io, bool ifOffline)
 			this.btnSaveEvent.Size = new System.Drawing.Size(177, 23);
 			this.btnSaveEvent.TabIndex = 108;
 			this.btnSaveEvent.Text = "Save to path\\log_report\\";
+			this.btnSaveEvent.Click += new System.EventHandler(this.btnSaveEvent_Click);
 			// 
 			// btnClear
 			// 
@@ -601,11 +586,11 @@ private void ConfigID()
 		lbTypeCode.Visible = false;
 		cboTypeCode.Visible = false;
 		ConfigTypeWDT(false, false);
-		ai = new AICtrl.AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
+		ai = new AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
 		tbAI.Controls.Add(ai);
 		supportModbusEngineer = false;
 		supportModuleTypeCode = false;
-		ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		tbConfiguration.Controls.Add(ioConfig);
 	}
 	else		// Need Set Protocol Format
@@ -685,9 +670,9 @@ private void ConfigID()
 			    else ckSingleEnded.Enabled = false;
 		        }
 		    GetSingleMode(); // For 7017Z
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true, false);
 		    useChannelTypeCode = new byte[AICh];
@@ -709,9 +694,9 @@ private void ConfigID()
 				supportChannelTypeCode[1] = 13;
 				supportChannelTypeCode[2] = 26;
 			}
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true, false);
 		    useChannelTypeCode = new byte[AICh];
@@ -729,9 +714,9 @@ private void ConfigID()
 		    for (byte i = 7; i <= 13; i++)		supportChannelTypeCode[i-7] = i;
 		    supportChannelTypeCode[7] = 26;
 		    supportChannelTypeCode[8] = 29;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true, false);
 		    useChannelTypeCode = new byte[AICh];
@@ -742,10 +727,10 @@ private void ConfigID()
 		    supportChannelTypeCode = new byte[9];
 		    for (byte i = 0; i < 8; i++)		supportChannelTypeCode[i] = i;
 		    supportChannelTypeCode[8] = 26;			
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
 		    tabAI.TabPages[0].Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true, false);
 		    tabAI.TabPages.RemoveAt(2); // Remove AO DoAlarm
@@ -761,32 +746,32 @@ private void ConfigID()
 		    for (byte i = 7; i <= 13; i++)		supportChannelTypeCode[i-7] = i;
 		    supportChannelTypeCode[7] = 26;
 		    gIO.module.hasDIActive = true;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true,true);
 		    tabWDT.Controls.Add(wdt);
 		    hasDI = true;
-		    di = new DICtrl.DICtrl(gIO, OfflineFlag);
+		    di = new DICtrl(gIO, OfflineFlag);
 		    tbDI.Controls.Add(di);
 		    di.Location = new System.Drawing.Point(20, 5);
 							
 		    hasDILatch = true;
-		    diLatch = new DILatchCtrl.DILatchCtrl(gIO, OfflineFlag);
+		    diLatch = new DILatchCtrl(gIO, OfflineFlag);
 		    tbDI.Controls.Add(diLatch);
 		    diLatch.Location = new System.Drawing.Point(di.Left, di.Top + di.Height + 10);
 
 		    hasCnt = true;
-		    diCnt = new DICntCtrl.DICntCtrl(gIO, OfflineFlag, false);
+		    diCnt = new DICntCtrl(gIO, OfflineFlag, false);
 		    tbDI.Controls.Add(diCnt);
 		    diCnt.Location = new System.Drawing.Point(diLatch.Left, diLatch.Top + diLatch.Height + 10);
 
-		    aiAlarm  = new AIAlarmCtrl.aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
+		    aiAlarm  = new aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
 		    tabAlarm.Controls.Add(aiAlarm);
 		    ai.Top = ai.Top + 20;
 
-		    doAlarm = new DOAlarmCtrl.DOAlarmCtrl(gIO, OfflineFlag, DOCh);
+		    doAlarm = new DOAlarmCtrl(gIO, OfflineFlag, DOCh);
 		    tabAlarm.Controls.Add(doAlarm);
 		    doAlarm.Location = new System.Drawing.Point(tabAlarm.Left + aiAlarm.Width +10, aiAlarm.Top);
 	    }
@@ -801,33 +786,33 @@ private void ConfigID()
 		    supportChannelTypeCode[6] = 13;
 		    supportChannelTypeCode[7] = 26;
 		    gIO.module.hasDIActive = true;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    tbAI.Text = "AI/DO Alarm";			
 		    removeTab(tabAlarm);
 		    ConfigTypeWDT( true,true);
 		    tabWDT.Controls.Add(wdt);
 		    hasDI = true;
-		    di = new DICtrl.DICtrl(gIO, OfflineFlag);
+		    di = new DICtrl(gIO, OfflineFlag);
 		    tbDI.Controls.Add(di);
 		    di.Location = new System.Drawing.Point(20, 10);
 		    hasDILatch = true;
-		    diLatch = new DILatchCtrl.DILatchCtrl(gIO, OfflineFlag);
+		    diLatch = new DILatchCtrl(gIO, OfflineFlag);
 		    tbDI.Controls.Add(diLatch);
 		    diLatch.Location = new System.Drawing.Point(di.Left, di.Top + di.Height);
 		    hasCnt = true;
-		    diCnt = new DICntCtrl.DICntCtrl(gIO, OfflineFlag, false);
+		    diCnt = new DICntCtrl(gIO, OfflineFlag, false);
 		    tbDI.Controls.Add(diCnt);
 		    diCnt.Location = new System.Drawing.Point(diLatch.Left, diLatch.Top + diLatch.Height);
 		    ai.Top = ai.Top + 10;
 
-		    aiAlarm  = new AIAlarmCtrl.aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
+		    aiAlarm  = new aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
 		    aiAlarm.Location = new System.Drawing.Point(ai.Left + ai.Width + 10, ai.Top-5);
 		    tbAI.Controls.Add(aiAlarm);
 
-		    doAlarm = new DOAlarmCtrl.DOAlarmCtrl(gIO, OfflineFlag, DOCh);
+		    doAlarm = new DOAlarmCtrl(gIO, OfflineFlag, DOCh);
 		    tbAI.Controls.Add(doAlarm);
 		    if (ID == "tAD4P2C2")
 		    {
@@ -852,9 +837,9 @@ private void ConfigID()
 		    supportChannelTypeCode[7] = 26;
 		    multiTypeCode = true;
 		    supportModuleTypeCode = false;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, multiTypeCode, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, multiTypeCode, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true,false);
 	    }
@@ -868,15 +853,15 @@ private void ConfigID()
 		    for (byte i = 7; i <= 13; i++)		supportChannelTypeCode[i-7] = i;
 		    supportChannelTypeCode[7] = 26;
 
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 
-		    aiAlarm  = new AIAlarmCtrl.aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
+		    aiAlarm  = new aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
 		    tabAlarm.Controls.Add(aiAlarm);
 		    ai.Top = ai.Top + 20;
-		    doAlarm = new DOAlarmCtrl.DOAlarmCtrl(gIO, OfflineFlag, DOCh);
+		    doAlarm = new DOAlarmCtrl(gIO, OfflineFlag, DOCh);
 		    tabAlarm.Controls.Add(doAlarm);
 		    doAlarm.Location = new System.Drawing.Point(tabAlarm.Left + aiAlarm.Width +10, aiAlarm.Top);
 		    ConfigTypeWDT( true,true);
@@ -894,9 +879,9 @@ private void ConfigID()
 			    supportChannelTypeCode[6] = 13;
 			    supportChannelTypeCode[7] = 26;
 			    gIO.module.hasDIActive = true;
-			    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+			    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 			    tbConfiguration.Controls.Add(ioConfig);
-			    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+			    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 			    tbAI.Controls.Add(ai);
 			    tbAI.Text = "AI";
 			    ai.Top = ai.Top + 20;
@@ -907,10 +892,10 @@ private void ConfigID()
 			    supportChannelTypeCode[6] = 13;
 			    supportChannelTypeCode[7] = 26;
 			    gIO.module.hasDIActive = true;
-			    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+			    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 			    tbConfiguration.Controls.Add(ioConfig);
 				if ((ID != "XV307") && (ID != "XV303")) {
-				    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+				    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 			    	tbAI.Controls.Add(ai);
 			    	tbAI.Text = "AI";
 			    	ai.Top = ai.Top + 20;
@@ -919,25 +904,25 @@ private void ConfigID()
 			}
 		    ConfigTypeWDT( true,false);
 		    hasDI = true;
-		    di = new DICtrl.DICtrl(gIO, OfflineFlag);
+		    di = new DICtrl(gIO, OfflineFlag);
 		    tbDI.Controls.Add(di);
 		    di.Location = new System.Drawing.Point(20, 10);
 		    hasDILatch = true;
-		    diLatch = new DILatchCtrl.DILatchCtrl(gIO, OfflineFlag);
+		    diLatch = new DILatchCtrl(gIO, OfflineFlag);
 		    tbDI.Controls.Add(diLatch);
 		    diLatch.Location = new System.Drawing.Point(di.Left, di.Top + di.Height);
 		    hasCnt = true;
-		    diCnt = new DICntCtrl.DICntCtrl(gIO, OfflineFlag, false);
+		    diCnt = new DICntCtrl(gIO, OfflineFlag, false);
 		    tbDI.Controls.Add(diCnt);
 		    diCnt.Location = new System.Drawing.Point(diLatch.Left, diLatch.Top + diLatch.Height);
-		    doAlarm = new DOAlarmCtrl.DOAlarmCtrl(gIO, OfflineFlag, DOCh);
+		    doAlarm = new DOAlarmCtrl(gIO, OfflineFlag, DOCh);
 		    tabAlarm.Text = "DO";
 		    tabAlarm.Controls.Add(doAlarm);
 		    if ((ID == "XV310") || (ID == "XV307") || (ID == "XV303"))  {
 				hasAO = true;
 				supportAoChannelTypeCode = new byte[6];
 				for (byte i = 0; i < 6; i++)		supportAoChannelTypeCode[i] = i;
-			    ao = new AOCtrl.AOCtrl(gIO, OfflineFlag, multiTypeCode, supportAoChannelTypeCode);
+			    ao = new AOCtrl(gIO, OfflineFlag, multiTypeCode, supportAoChannelTypeCode);
 			    tbAO.Controls.Add(ao);
 			}
 	    }
@@ -947,29 +932,29 @@ private void ConfigID()
 		    supportModuleTypeCode = true;
 		    supportChannelTypeCode = new byte[6];
 		    for (byte i = 8; i <= 13; i++)		supportChannelTypeCode[i-8] = i;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    useChannelTypeCode = new byte[1];
 		    useChannelTypeCode[0] = 8; // For Bipolar color use
-		    aiAlarm  = new AIAlarmCtrl.aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
+		    aiAlarm  = new aiAlarmCtrl(gIO, OfflineFlag, useChannelTypeCode);
 		    aiAlarm.Location = new System.Drawing.Point(ai.Left + ai.Width, 0);
 		    tabAI.TabPages[1].Controls.Add(aiAlarm);
 
-		    doAlarm = new DOAlarmCtrl.DOAlarmCtrl(gIO, OfflineFlag, 1);
+		    doAlarm = new DOAlarmCtrl(gIO, OfflineFlag, 1);
 		    doAlarm.Location = new System.Drawing.Point(ai.Left, aiAlarm.Top + aiAlarm.Height);
 		    tabAI.TabPages[1].Controls.Add(doAlarm);
 		    hasDI = true;
-		    di = new DICtrl.DICtrl(gIO, OfflineFlag);
+		    di = new DICtrl(gIO, OfflineFlag);
 		    di.Location = new System.Drawing.Point(ai.Left, 0 + doAlarm.Height + doAlarm.Top  + 10);
 		    tbDI.Controls.Add(di);
 		    hasDILatch = false;
 		    hasCnt = true;
-		    diCnt = new DICntCtrl.DICntCtrl(gIO, OfflineFlag, false);
+		    diCnt = new DICntCtrl(gIO, OfflineFlag, false);
 		    tbDI.Controls.Add(diCnt);
 		    diCnt.Location = new System.Drawing.Point(di.Left + di.Width + 10, di.Top);
-		    led = new LEDCtrl.LEDCtrl((CIO)gIO, OfflineFlag);
+		    led = new LEDCtrl((CIO)gIO, OfflineFlag);
 		    led.Location = new System.Drawing.Point(di.Left, di.Top + di.Height + 10);
 		    tbAI.Controls.Add(led);
 		    ConfigTypeWDT( false,true);
@@ -1028,9 +1013,9 @@ private void ConfigID()
 		    }
 
 
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( false,false);
 		    useChannelTypeCode = new byte[AICh];
@@ -1051,10 +1036,10 @@ private void ConfigID()
 		    cboTypeCode.Items.Add( "[" + Utility.Hex(13, 2) + "] " + Var.gsRangeCode[13]);
 		    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 		    multiTypeCode = true;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    ConfigTypeWDT(true, false);
 		    tbConfiguration.Controls.Add(ioConfig);
-		    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    log = new logCtrl(gIO, OfflineFlag);
 		    tbLogger.Controls.Add(log);
@@ -1074,7 +1059,7 @@ private void ConfigID()
 			    cboTypeCode.Items.Add( "[" + Utility.Hex(26, 2) + "] " + Var.gsRangeCode[26]);
 			    cboTypeCode.Items.Add( "[" + Utility.Hex(0xff, 2) + "] " + Var.gsRangeCode[0xff]);
 			    ConfigTypeWDT( true, hasWDT);
-			    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+			    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 			    tbAI.Controls.Add(ai);
 		    }
 		    else if (ID.IndexOf("7017RM") >= 0)
@@ -1088,7 +1073,7 @@ private void ConfigID()
 			    }
 			    cboTypeCode.Items.Add( "[" + Utility.Hex(0xff, 2) + "] " + Var.gsRangeCode[0xff]);
 			    ConfigTypeWDT( true, hasWDT);
-			    ai = new AICtrl.AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
+			    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 			    tbAI.Controls.Add(ai);
 		    }
 
@@ -1192,11 +1177,11 @@ private void ConfigID()
 				    }
 			    }
 			    ConfigTypeWDT( false,false);
-			    ai = new AICtrl.AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
+			    ai = new AICtrl(gIO, OfflineFlag, false, supportChannelTypeCode, useChannelTypeCode);
 			    tbAI.Controls.Add(ai);
 		    }
 		    if (ID == "7017R" || ID.IndexOf("7017RM") >= 0) supportModuleTypeCode = true;
-		    ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+		    ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
 		    tbConfiguration.Controls.Add(ioConfig);
 		    useChannelTypeCode = new byte[AICh];
         }
@@ -1530,7 +1515,7 @@ private void ConfigID()
 			}
 			if (ifWdt)
 			{
-				wdt = new WDTCtrl.WDTCtrl(gIO, OfflineFlag);
+				wdt = new WDTCtrl(gIO, OfflineFlag);
 			}
 		}
 		
@@ -1883,6 +1868,21 @@ public short GetDSubStatus()
 
                    retStatus = OffLineIO.SetCmd(gIO, gIO.netAddress, gIO.slotLocate, ref result, "25", "MODULE_CONFIG", str);  
                 }
+            }
+        }
+
+        private void btnSaveEvent_Click(object sender, System.EventArgs e)
+        {
+            try
+            {
+                for (int i = 0; i < lstEvent.Items.Count; i++)
+                {
+                    Document.TLog(ID, lstEvent.Items[i].ToString());
+                }
+            }
+            catch (Exception e1)
+            {
+                EventCenter.Raise(e1.Message, "Exception at SaveEventMessage");
             }
         }
 

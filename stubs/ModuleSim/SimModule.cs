@@ -1,6 +1,7 @@
 // Device stand-in (not part of the product): the state and Modbus register map of one simulated module.
 using System;
 using System.Diagnostics;
+using System.Net;
 
 namespace ModuleSim
 {
@@ -18,13 +19,17 @@ namespace ModuleSim
             H_RN_CH = 0x10B, H_RN_PAN = 0x10C, H_CE_LO = 0x10D, H_CE_HI = 0x10E, H_CS = 0x10F,
             H_TD = 0x110, H_SR = 0x111, H_SE = 0x112, H_FW = 0x113, H_RV = 0x114, H_CW = 0x115, H_GT = 0x116,
             H_BB = 0x117, H_BI = 0x118, H_BL = 0x119, H_AB = 0x11A, H_BE = 0x11B,
-            H_HO = 0x11C, H_TO = 0x11E, H_FO = 0x120, H_VO = 0x122, H_PS_PON = 0x124, H_PS_SAFE = 0x125;
+            H_HO = 0x11C, H_TO = 0x11E, H_FO = 0x120, H_VO = 0x122, H_PS_PON = 0x124, H_PS_SAFE = 0x125,
+            H_HWDT_EN = 0x130, H_HWDT_TO = 0x131, H_LOG_EN = 0x138, H_LOG_INT = 0x139, H_DHCP = 0x150, H_TCPPORT = 0x157,
+            H_SECU = 0x170, H_BLE_EN = 0x190, H_LED_SRC = 0x198, H_LED_VAL = 0x199;
+        // text: 16 registers of two ASCII chars (high byte first, NUL padded); IPv4: 2 registers of two bytes
+        public const int H_ALIAS = 0x140, H_SSID = 0x160, H_BLE_NAME = 0x180, H_IP = 0x151, H_MASK = 0x153, H_GW = 0x155;
         // per channel: + ch (AH/AL: + 2 ch, float32 high word first)
         public const int H_TC = 0x200, H_SLEWCH = 0x220, H_AO = 0x240, H_PO = 0x260, H_SV = 0x280,
             H_CJ = 0x2A0, H_TF = 0x2C0, H_AM = 0x2E0, H_AH = 0x300, H_AL = 0x340, H_AOTYPE = 0x380;
-        public const int I_AI = 0x000, I_RB = 0x020, I_CN = 0x040, I_DS = 0x080, I_WS = 0x081, I_NAME = 0x0A0;
+        public const int I_AI = 0x000, I_RB = 0x020, I_CN = 0x040, I_DS = 0x080, I_WS = 0x081, I_NAME = 0x0A0, I_HWDT = 0x082, I_LOG_CNT = 0x084, I_DIP = 0x088, I_CJC = 0x089;
         public const int D_DI = 0x000, D_LH = 0x020, D_LL = 0x040, D_AS_HI = 0x060, D_AS_LO = 0x080;
-        public const int C_DO = 0x000, C_CZ = 0x020, C_LC = 0x040, C_XH = 0x060, C_XL = 0x080;
+        public const int C_DO = 0x000, C_CZ = 0x020, C_LC = 0x040, C_XH = 0x060, C_XL = 0x080, C_HWDT_CLR = 0x0A0, C_LOG_CLR = 0x0A1;
         #endregion
 
         // type code, minimum, maximum, Modbus counts per engineering unit (as the shared library's range table)
@@ -58,9 +63,18 @@ namespace ModuleSim
         public bool[] DI = new bool[MaxCh], HighLatch = new bool[MaxCh], LowLatch = new bool[MaxCh], DO = new bool[MaxCh],
             HighAlarm = new bool[MaxCh], LowAlarm = new bool[MaxCh];
         public uint[] Counter = new uint[MaxCh];
+        /// <summary>Host watchdog (timeout in 0.1 s; status 1 = no request for the timeout), data logger (interval in s),
+        /// Wi-Fi settings (IP and TCP port wait for a restart; the search reply reports the rest), Bluetooth, LED display, DIP switch, CJC (degC x 100).</summary>
+        public ushort HostWDT, HostWDTTimeout = 100, HostWDTStatus, LogEnable, LogInterval = 60, Dhcp, TcpPort, Security = 3,
+            BLEEnable, LEDSource, DipSwitch;
+        public uint LogCount;
+        public string IP, Mask, Gateway, SSID = "", BLEName;
+        public float LEDValue;
+        public short CJCTemp = 2500;
 
         bool[] lastDI = new bool[MaxCh];
         Stopwatch clock = Stopwatch.StartNew();
+        double lastRequest, lastLog;
 
         public SimModule(string id, int index, int port, int[] counts)
         {
@@ -70,6 +84,8 @@ namespace ModuleSim
             Firmware = id == "7017" ? "C104" : char.IsDigit(id[0]) ? "B401" : "A201";
             Unit = (byte)(index + 1);
             Port = port;
+            TcpPort = (ushort)port;
+            BLEName = id;
             AICh = Math.Min(counts[0], MaxCh); AOCh = Math.Min(counts[1], MaxCh);
             DICh = Math.Min(counts[2], MaxCh); DOCh = Math.Min(counts[3], MaxCh);
             Kinds = LoggerKinds(id);
@@ -147,6 +163,9 @@ namespace ModuleSim
                 anyMode |= AlarmMode[ch] != 0;
                 anyAlarm |= HighAlarm[ch] || LowAlarm[ch];
             }
+            if (HostWDT != 0 && t - lastRequest > HostWDTTimeout / 10.0) HostWDTStatus = 1;
+            for (; LogEnable != 0 && LogInterval > 0 && t - lastLog >= LogInterval; lastLog += LogInterval) LogCount++;
+            if (Live) CJCTemp = (short)Math.Round(2500 + 50 * Math.Sin(2 * Math.PI * t / 60));
             // an alarm in use owns DO0
             if (anyMode && DOCh > 0) DO[0] = anyAlarm;
             for (int ch = 0; ch < DICh; ch++)
@@ -176,6 +195,28 @@ namespace ModuleSim
             uint bits = BitConverter.ToUInt32(BitConverter.GetBytes(f), 0);
             Half(ref bits, half == 0 ? 16 : 0, ref v, w);
             if (w) f = BitConverter.ToSingle(BitConverter.GetBytes(bits), 0);
+        }
+        /// <summary>Register i of a 32-char text: two chars, high byte first, NUL padded.</summary>
+        static void RwText(ref string f, int i, ref ushort v, bool w)
+        {
+            char[] c = (f ?? "").PadRight(32, '\0').ToCharArray(0, 32);
+            if (w)
+            {
+                c[2 * i] = (char)(v >> 8); c[2 * i + 1] = (char)(v & 0xFF);
+                f = new string(c).TrimEnd('\0');
+            }
+            else v = (ushort)((c[2 * i] & 0xFF) << 8 | c[2 * i + 1] & 0xFF);
+        }
+        /// <summary>Register i (0, 1) of an IPv4 address: bytes 2i, 2i+1.</summary>
+        static void RwIP(ref string f, int i, ref ushort v, bool w)
+        {
+            byte[] b = IPAddress.Parse(f ?? "0.0.0.0").GetAddressBytes();
+            if (w)
+            {
+                b[2 * i] = (byte)(v >> 8); b[2 * i + 1] = (byte)v;
+                f = new IPAddress(b).ToString();
+            }
+            else v = (ushort)(b[2 * i] << 8 | b[2 * i + 1]);
         }
         void FFBits(int mask, int shift, ref ushort v, bool w)
         {
@@ -226,6 +267,18 @@ namespace ModuleSim
                 case H_VO: case H_VO + 1: RwFloat(ref TVOCOffset, a - H_VO, ref v, w); return true;
                 case H_PS_PON: Rw(ref PowerOnDO, ref v, w); return true;
                 case H_PS_SAFE: Rw(ref SafeDO, ref v, w); return true;
+                case H_HWDT_EN: Rw(ref HostWDT, ref v, w); return true;
+                case H_HWDT_TO: Rw(ref HostWDTTimeout, ref v, w); return true;
+                case H_LOG_EN:
+                    if (w && LogEnable == 0 && v != 0) lastLog = clock.Elapsed.TotalSeconds;
+                    Rw(ref LogEnable, ref v, w); return true;
+                case H_LOG_INT: Rw(ref LogInterval, ref v, w); return true;
+                case H_DHCP: Rw(ref Dhcp, ref v, w); return true;
+                case H_TCPPORT: Rw(ref TcpPort, ref v, w); return true;
+                case H_SECU: Rw(ref Security, ref v, w); return true;
+                case H_BLE_EN: Rw(ref BLEEnable, ref v, w); return true;
+                case H_LED_SRC: Rw(ref LEDSource, ref v, w); return true;
+                case H_LED_VAL: case H_LED_VAL + 1: RwFloat(ref LEDValue, a - H_LED_VAL, ref v, w); return true;
             }
             // TC is the AI type; on a module without AI it is the AO type (the same as H_AOTYPE)
             if (In(a, H_TC, AICh > 0 ? AICh : AOCh, out ch)) Rw(ref (AICh > 0 ? AIType : AOType)[ch], ref v, w);
@@ -239,6 +292,12 @@ namespace ModuleSim
             else if (In(a, H_AM, AICh, out ch)) Rw(ref AlarmMode[ch], ref v, w);
             else if (In(a, H_AH, 2 * AICh, out ch)) RwFloat(ref HighLimit[ch / 2], ch % 2, ref v, w);
             else if (In(a, H_AL, 2 * AICh, out ch)) RwFloat(ref LowLimit[ch / 2], ch % 2, ref v, w);
+            else if (In(a, H_ALIAS, 16, out ch)) RwText(ref Alias, ch, ref v, w);
+            else if (In(a, H_SSID, 16, out ch)) RwText(ref SSID, ch, ref v, w);
+            else if (In(a, H_BLE_NAME, 16, out ch)) RwText(ref BLEName, ch, ref v, w);
+            else if (In(a, H_IP, 2, out ch)) RwIP(ref IP, ch, ref v, w);
+            else if (In(a, H_MASK, 2, out ch)) RwIP(ref Mask, ch, ref v, w);
+            else if (In(a, H_GW, 2, out ch)) RwIP(ref Gateway, ch, ref v, w);
             else return false;
             return true;
         }
@@ -252,6 +311,10 @@ namespace ModuleSim
             else if (In(a, I_CN, 2 * DICh, out ch)) v = (ushort)(Counter[ch / 2] >> (ch % 2 == 0 ? 16 : 0));
             else if (a == I_DS) v = DSub;
             else if (a == I_WS) v = WiringMask;
+            else if (a == I_HWDT) v = HostWDTStatus;
+            else if (In(a, I_LOG_CNT, 2, out ch)) v = (ushort)(LogCount >> (ch == 0 ? 16 : 0));
+            else if (a == I_DIP) v = DipSwitch;
+            else if (a == I_CJC) v = (ushort)CJCTemp;
             else if (In(a, I_NAME, 8, out ch)) v = (ushort)(NameChar(2 * ch) << 8 | NameChar(2 * ch + 1));
             else return false;
             return true;
@@ -284,6 +347,8 @@ namespace ModuleSim
             else if (a == C_LC) { if (Pulse(ref v, w)) { Array.Clear(HighLatch, 0, MaxCh); Array.Clear(LowLatch, 0, MaxCh); } }
             else if (In(a, C_XH, AICh, out ch)) { if (Pulse(ref v, w)) HighAlarm[ch] = false; }
             else if (In(a, C_XL, AICh, out ch)) { if (Pulse(ref v, w)) LowAlarm[ch] = false; }
+            else if (a == C_HWDT_CLR) { if (Pulse(ref v, w)) HostWDTStatus = 0; }
+            else if (a == C_LOG_CLR) { if (Pulse(ref v, w)) LogCount = 0; }
             else return false;
             return true;
         }
@@ -302,6 +367,7 @@ namespace ModuleSim
                 ushort v;
                 byte[] r;
                 Update();
+                lastRequest = clock.Elapsed.TotalSeconds;
                 switch (fc)
                 {
                     case 0x01:

@@ -18,7 +18,7 @@ namespace ModuleSim
         public const int SearchPort = 57321;
         public static readonly string[] DefaultIDs = {
             "DL-301-WF", "DL-302-WF", "DL-303-WF", "CL-202-WF", "PIR-230-WF", "CL204", "CL207", "CL208", "DL10",
-            "7017", "7002", "XV310", "6026", "7018", "7011", "7024", "DALI" };
+            "7017", "7002", "XV310", "6026", "7018", "7011", "7024", "DALI", "7019" };
 
         public readonly List<SimModule> Modules = new List<SimModule>();
         /// <summary>Reported in the search reply; ReplyIP null = the bind address (or, bound to Any, the local address toward the requester).</summary>
@@ -85,6 +85,9 @@ namespace ModuleSim
         public void Start()
         {
             running = true;
+            // the modules' network settings start as the stand-in's own
+            foreach (SimModule m in Modules)
+                if (m.IP == null) { m.IP = ReplyIP ?? bindAddress.ToString(); m.Mask = Mask; m.Gateway = Gateway; }
             udp = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             udp.Bind(new IPEndPoint(bindAddress, udpPort));
             Background(() => Listen(udp));
@@ -145,7 +148,7 @@ namespace ModuleSim
                 string ip = ReplyIP ?? (bindAddress.Equals(IPAddress.Any) ? LocalAddressToward((IPEndPoint)from) : bindAddress.ToString());
                 foreach (SimModule m in Modules)
                 {
-                    string reply = "FOUND\nID=" + m.ID + "\nALIAS=" + m.Alias + "\nDHCP=0\nIP=" + ip + "\nMASK=" + Mask + "\nGW=" + Gateway
+                    string reply = "FOUND\nID=" + m.ID + "\nALIAS=" + m.Alias + "\nDHCP=" + m.Dhcp + "\nIP=" + ip + "\nMASK=" + m.Mask + "\nGW=" + m.Gateway
                         + "\nMAC=" + m.Mac + "\nFW=" + m.Firmware + "\nNETID=" + m.Unit + "\nTCPPORT=" + m.Port + "\n";
                     try { udp.SendTo(Encoding.ASCII.GetBytes(reply), from); }
                     catch (SocketException) { }

@@ -173,6 +173,79 @@ namespace LANNOTRA.Tests
         }
 
         [Fact]
+        public void LEDSettingIsWrittenAndReadBack()
+        {
+            CIO io = standIn.Open("7011");
+            SimModule m = standIn.Sim.Module("7011");
+            try
+            {
+                LEDCtrl led = new LEDCtrl(io, false);
+                using (Host(led))
+                {
+                    Find<ComboBox>(led, "cboSource").SelectedIndex = 1;
+                    Find<TextBox>(led, "txtHostValue").Text = "12.5";
+                    Find<Button>(led, "btnSet").PerformClick();
+                }
+                Assert.Equal(new object[] { (ushort)1, 12.5f }, new object[] { m.LEDSource, m.LEDValue });
+                LEDCtrl again = new LEDCtrl(io, false);
+                Assert.Equal(new object[] { 1, "12.5" }, new object[] { Find<ComboBox>(again, "cboSource").SelectedIndex, Find<TextBox>(again, "txtHostValue").Text });
+            }
+            finally { m.LEDSource = 0; m.LEDValue = 0; io.CloseTCP(); }
+        }
+
+        [Fact]
+        public void DipSwitchStateGivesHardwareConfiguration()
+        {
+            CIO io = standIn.Open("7018");
+            SimModule m = standIn.Sim.Module("7018");
+            try
+            {
+                dipSwCtrl dip = new dipSwCtrl(io, false, 357, 12, Color.Red);
+                byte[] bits = new byte[16];
+                int addr = 0, format = 0, type = 0;
+                bool hardware = false, changed = false;
+                m.DipSwitch = 3 | 1 << 5 | 0x0F << 6;
+                dip.UpdateDipSwich(bits, ref addr, ref hardware, ref format, ref type, ref changed);
+                Assert.Equal(new object[] { (byte)1, (byte)1, (byte)0, 3, true, 2, 0x0F, true },
+                    new object[] { bits[0], bits[1], bits[2], addr, hardware, format & 3, type, changed });
+                Assert.Equal("ON", Find<Label>(dip, "SW5").Text);
+                dip.UpdateDipSwich(bits, ref addr, ref hardware, ref format, ref type, ref changed);
+                Assert.False(changed);
+                m.DipSwitch = 0;
+                dip.UpdateDipSwich(bits, ref addr, ref hardware, ref format, ref type, ref changed);
+                Assert.Equal(new object[] { false, true }, new object[] { hardware, changed });
+            }
+            finally { m.DipSwitch = 0; io.CloseTCP(); }
+        }
+
+        [Fact]
+        public void CJCOffsetStepsOnEveryChannelAndTemperatureShows()
+        {
+            CIO io = standIn.Open("7018");
+            SimModule m = standIn.Sim.Module("7018");
+            try
+            {
+                mCJCCtrl cjc = new mCJCCtrl(io, false);
+                using (Host(cjc))
+                {
+                    Find<Button>(cjc, "btnUp").PerformClick();
+                    Find<Button>(cjc, "btnUp").PerformClick();
+                    Find<Button>(cjc, "btnDown").PerformClick();
+                    Assert.Equal(new short[] { 1, 1 }, new[] { m.CJCOffset[0], m.CJCOffset[7] });
+                    Assert.Equal("0.10", Find<TextBox>(cjc, "txtOffset").Text);
+                    m.Live = false;
+                    m.CJCTemp = 2345;
+                    cjc.UpdateCJCTemper(true);
+                    Assert.Equal("23.45 °C", Find<Label>(cjc, "lbCJCTemper").Text);
+                    cjc.UpdateCJCTemper(false);
+                    Assert.Equal("N/A", Find<Label>(cjc, "lbCJCTemper").Text);
+                    Assert.False(Find<Button>(cjc, "btnUp").Enabled);
+                }
+            }
+            finally { m.Live = true; Array.Clear(m.CJCOffset, 0, m.CJCOffset.Length); io.CloseTCP(); }
+        }
+
+        [Fact]
         public void TemperatureOffsetStepsOneChannelOnlyForThermocoupleTypes()
         {
             CIO io = standIn.Open("7018");
@@ -195,5 +268,36 @@ namespace LANNOTRA.Tests
             finally { Array.Clear(m.TempOffsetCh, 0, m.TempOffsetCh.Length); io.CloseTCP(); }
         }
 
+        [Fact]
+        public void OfflineControlsSendNothingAndShowDefaults()
+        {
+            CIO io = new CIO();
+            io.module.ID = "7011";
+            io.module.aiCh = 1; io.module.diCh = 1; io.module.doCh = 1;
+            int errors = 0;
+            EventCenter.ExceptionHandler onError = (source, msg) => errors++;
+            EventCenter.ExceptionEvent += onError;
+            try
+            {
+                short a = 0, b = 0, c = 0;
+                int addr = 0, format = 0, type = 0;
+                bool hardware = true, changed = true;
+                new DICtrl(io, true).UpdateAlarmDIO(ref a, ref b, ref c);
+                new DILatchCtrl(io, true).UpdateDILatch();
+                new DICntCtrl(io, true, false).UpdateCnt();
+                Assert.Equal(new short[1], new aiAlarmCtrl(io, true, new byte[] { 0x0F }).UpdateUseTypeCode(new byte[] { 0x0F }));
+                DOAlarmCtrl dout = new DOAlarmCtrl(io, true, 1);
+                dout.UpdateAlarmDO(new short[1]);
+                Assert.Equal("OFF", Find<Label>(dout, "DO0").Text);
+                new dipSwCtrl(io, true, 357, 12, Color.Red).UpdateDipSwich(new byte[16], ref addr, ref hardware, ref format, ref type, ref changed);
+                Assert.False(hardware || changed);
+                mCJCCtrl cjc = new mCJCCtrl(io, true);
+                cjc.UpdateCJCTemper(true);
+                Assert.Equal("N/A", Find<Label>(cjc, "lbCJCTemper").Text);
+                Assert.False(Find<Button>(new LEDCtrl(io, true), "btnSet").Enabled);
+                Assert.Equal(0, errors);
+            }
+            finally { EventCenter.ExceptionEvent -= onError; }
+        }
     }
 }

@@ -9,7 +9,9 @@ namespace LANNOTRA.Tests
     /// </summary>
     public class StandIn : IDisposable
     {
-        public readonly Simulator Sim = new Simulator(Simulator.DefaultIDs, "127.0.0.1", Simulator.SearchPort, 5120);
+        // TCP ports of this test run's own, so that runs side by side do not answer each other
+        public readonly Simulator Sim = new Simulator(Simulator.DefaultIDs, "127.0.0.1", Simulator.SearchPort,
+            20000 + System.Diagnostics.Process.GetCurrentProcess().Id % 2000 * 20);
 
         public StandIn()
         {
@@ -30,6 +32,8 @@ namespace LANNOTRA.Tests
             io.netAddress = (short)m.Unit;
             io.useInterface = (short)Var.INTERFACE.INTERNET_TCP;
             io.useProtocol = (short)Var.PROTOCOL.MTCP;
+            io.supportedProtocol = (short)Var.PROTOCOL.ASCII;
+            io.useBaudrate = (int)Var.SPEED.Bd115200;
             io.slotLocate = -1;
             io.useTimeout = 500;
             io.retry = 1;
