@@ -185,6 +185,7 @@ namespace LANNOTRA
             // 搜尋回覆不含序列埠設定: 顯示用的預設值
             io.supportedProtocol = (short)Var.PROTOCOL.ASCII;
             io.useBaudrate = (int)Var.SPEED.Bd115200;
+            io.useStopBit = 1;
             io.slotLocate = -1;
             io.module.moduleType = (short)ModuleType.normalIO;
             io.useTimeout = 1000;

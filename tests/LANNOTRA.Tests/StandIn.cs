@@ -34,6 +34,7 @@ namespace LANNOTRA.Tests
             io.useProtocol = (short)Var.PROTOCOL.MTCP;
             io.supportedProtocol = (short)Var.PROTOCOL.ASCII;
             io.useBaudrate = (int)Var.SPEED.Bd115200;
+            io.useStopBit = 1;
             io.slotLocate = -1;
             io.useTimeout = 500;
             io.retry = 1;

@@ -25,6 +25,7 @@ namespace WiFi_Utility
             // 
             // NetcomboBox
             // 
+            this.NetcomboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.NetcomboBox.FormattingEnabled = true;
             this.NetcomboBox.Location = new System.Drawing.Point(13, 7);
             this.NetcomboBox.Name = "NetcomboBox";
