@@ -153,6 +153,9 @@ namespace LANNOTRA.Tests
         {
             CIO io = standIn.Open("7002");
             SimModule m = standIn.Sim.Module("7002");
+            // no alarm in use, so the stand-in does not drive DO0 itself
+            System.Array.Clear(m.AlarmMode, 0, m.AlarmMode.Length);
+            m.DO[0] = false;
             try
             {
                 DOAlarmCtrl dout = new DOAlarmCtrl(io, false, 3);
