@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Net;
-using System.Reflection;
 
 namespace LANNOTRA
 {
@@ -37,9 +36,8 @@ namespace LANNOTRA
             H_LED = 0x198, I_HOSTWDTSTATUS = 0x082, I_LOGCOUNT = 0x084, C_HOSTWDTCLEAR = 0x0A0, C_LOGCLEAR = 0x0A1, TEXT_REGS = 16;
         #endregion
 
-        static AssemblyName assemN = Assembly.GetExecutingAssembly().GetName();
-        public static string assemName = assemN.Name;
-        public static string assemVer = assemN.Version.ToString();
+        public static string assemName = IOModule.assemName;
+        public static string assemVer = IOModule.assemVer;
 
         public static string GetVersion()
         {

@@ -27,9 +27,8 @@ namespace LANNOTRA
         /// </summary>
         public static UDPInterface udpClient;
 
-        static AssemblyName assemN = Assembly.GetExecutingAssembly().GetName();
-        public static string assemName = assemN.Name;
-        public static string assemVer = assemN.Version.ToString();
+        public static string assemName = IOModule.assemName;
+        public static string assemVer = IOModule.assemVer;
 
         /// <summary>
         /// UDP 搜尋使用的埠號

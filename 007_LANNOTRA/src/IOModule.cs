@@ -824,7 +824,7 @@ namespace LANNOTRA
     /// </summary>
     public bool updateFinished = true;
     public double oneLoopTime;
-    public double GetTicks() { return System.Diagnostics.Stopwatch.GetTimestamp() * 1000.0 / System.Diagnostics.Stopwatch.Frequency; }
+    public double GetTicks() { return new HiResTimer().Value; }
 
     /// <summary>
     /// 開啟TCP Socket

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using ModuleSim;
 using Xunit;
+using static LANNOTRA.Tests.WindowDriver;
 
 namespace LANNOTRA.Tests
 {
@@ -69,23 +70,6 @@ namespace LANNOTRA.Tests
             finally { timer.Dispose(); io.CloseTCP(); }
             if (failure != null) throw failure;
             Assert.False(Field<bool>(w, "runFlag"));
-        }
-
-        static T Find<T>(Control c, string name) where T : Control
-        {
-            return (T)c.Controls.Find(name, true).First();
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static Control ShowTab(Form w, string page)
-        {
-            TabPage tb = Find<TabPage>(w, page);
-            ((TabControl)tb.Parent).SelectedTab = tb;
-            return tb;
         }
 
         static void Select(ComboBox cbo, string prefix)

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ModuleSim;
 using Xunit;
+using static LANNOTRA.Tests.WindowDriver;
 
 namespace LANNOTRA.Tests
 {
@@ -17,11 +18,6 @@ namespace LANNOTRA.Tests
         public IOControlTests(StandIn standIn)
         {
             this.standIn = standIn;
-        }
-
-        static T Find<T>(Control c, string name) where T : Control
-        {
-            return (T)c.Controls.Find(name, true)[0];
         }
 
         /// <summary>Shows the control on a form, so its buttons take clicks.</summary>

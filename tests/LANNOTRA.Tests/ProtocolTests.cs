@@ -9,38 +9,10 @@ namespace LANNOTRA.Tests
     /// <summary>
     /// The modules these tests change, on ports of their own (UDP 57344, TCP from 5340).
     /// </summary>
-    public class ProtocolStandIn : IDisposable
+    public class ProtocolStandIn : StandIn
     {
-        public readonly Simulator Sim = new Simulator(new[] { "DL-302-WF", "7017", "7002", "7024" }, "127.0.0.1", 57344, 5340);
-
-        public ProtocolStandIn()
+        public ProtocolStandIn() : base(new[] { "DL-302-WF", "7017", "7002", "7024" }, 57344, 5340)
         {
-            Sim.Start();
-        }
-
-        /// <summary>
-        /// A module as the search reports it, connected over Modbus TCP.
-        /// </summary>
-        public CIO Open(string id)
-        {
-            SimModule m = Sim.Module(id);
-            CIO io = new CIO();
-            io.module.ID = id;
-            io.IP = "127.0.0.1";
-            io.tcpPort = m.Port;
-            io.netAddress = m.Unit;
-            io.useInterface = (short)Var.INTERFACE.INTERNET_TCP;
-            io.useProtocol = (short)Var.PROTOCOL.MTCP;
-            io.useTimeout = 500;
-            io.retry = 1;
-            Document.LoadModuleINI(id, ref io);
-            io.OpenTCP();
-            return io;
-        }
-
-        public void Dispose()
-        {
-            Sim.Dispose();
         }
     }
 

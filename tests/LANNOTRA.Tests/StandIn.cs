@@ -9,12 +9,16 @@ namespace LANNOTRA.Tests
     /// </summary>
     public class StandIn : IDisposable
     {
-        // TCP ports of this test run's own, so that runs side by side do not answer each other
-        public readonly Simulator Sim = new Simulator(Simulator.DefaultIDs, "127.0.0.1", Simulator.SearchPort,
-            20000 + System.Diagnostics.Process.GetCurrentProcess().Id % 2000 * 20);
+        public readonly Simulator Sim;
 
-        public StandIn()
+        // TCP ports of this test run's own, so that runs side by side do not answer each other
+        public StandIn() : this(Simulator.DefaultIDs, Simulator.SearchPort, 20000 + System.Diagnostics.Process.GetCurrentProcess().Id % 2000 * 20)
         {
+        }
+
+        protected StandIn(string[] ids, int udpPort, int tcpBasePort)
+        {
+            Sim = new Simulator(ids, "127.0.0.1", udpPort, tcpBasePort);
             Sim.Start();
         }
 

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using ModuleSim;
 using Xunit;
+using static LANNOTRA.Tests.WindowDriver;
 
 namespace LANNOTRA.Tests
 {
@@ -101,23 +102,6 @@ namespace LANNOTRA.Tests
             }
             if (failure != null) throw failure;
             Assert.Equal(steps.Length + 1, next);
-        }
-
-        static T Find<T>(Control c, string name) where T : Control
-        {
-            return (T)c.Controls.Find(name, true).First();
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static Control ShowTab(Form w, string page)
-        {
-            TabPage tb = Find<TabPage>(w, page);
-            ((TabControl)tb.Parent).SelectedTab = tb;
-            return tb;
         }
 
         /// <summary>Presses the button through the message queue: Set runs the monitor loop again and returns only at Exit.</summary>
