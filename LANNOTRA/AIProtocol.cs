@@ -102,7 +102,7 @@ namespace LANNOTRA
         /// </summary>
         public static short Set7016ChannelSelect(CIO io, ref CmdDebug p, short ch)
         {
-            return Protocol.SetValue(io, p, K_CHSELECT, -1, 2, H_CHSELECT, (byte)ch);
+            return Protocol.SetValue(io, p, K_CHSELECT, -1, 2, H_CHSELECT, ch);
         }
 
         public static short Set7016DualChannel(CIO io, ref CmdDebug p)
@@ -168,7 +168,7 @@ namespace LANNOTRA
         /// </summary>
         public static short SetSoftWDT(CIO io, ref CmdDebug p, short en)
         {
-            return Protocol.SetValue(io, p, K_WDT, -1, 2, H_WDT, (byte)en);
+            return Protocol.SetValue(io, p, K_WDT, -1, 2, H_WDT, en);
         }
 
         public static short GetSoftWDT(CIO io, ref CmdDebug p, ref short en)
@@ -471,7 +471,7 @@ namespace LANNOTRA
         /// </summary>
         public static short SetDL30xBuzzer(CIO io, ref CmdDebug p, short s)
         {
-            return Protocol.SetValue(io, p, K_BUZZER, -1, 2, H_BUZZER, (byte)s);
+            return Protocol.SetValue(io, p, K_BUZZER, -1, 2, H_BUZZER, s);
         }
 
         public static short GetDL30xBuzzer(CIO io, ref CmdDebug p, ref short s)
@@ -484,7 +484,7 @@ namespace LANNOTRA
 
         public static short SetDL30xBackLight(CIO io, ref CmdDebug p, short v)
         {
-            return Protocol.SetValue(io, p, K_BACKLIGHT, -1, 2, H_BACKLIGHT, (byte)v);
+            return Protocol.SetValue(io, p, K_BACKLIGHT, -1, 2, H_BACKLIGHT, v);
         }
 
         public static short GetDL30xBackLight(CIO io, ref CmdDebug p, ref short v)
@@ -497,7 +497,7 @@ namespace LANNOTRA
 
         public static short SetDL30xAutoBaseline(CIO io, ref CmdDebug p, short en)
         {
-            return Protocol.SetValue(io, p, K_BASELINE, -1, 2, H_BASELINE, (byte)en);
+            return Protocol.SetValue(io, p, K_BASELINE, -1, 2, H_BASELINE, en);
         }
 
         public static short GetDL30xAutoBaseline(CIO io, ref CmdDebug p, ref short en)

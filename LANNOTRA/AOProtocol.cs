@@ -63,7 +63,7 @@ namespace LANNOTRA
         }
 
         /// <summary>
-        /// ASCII "$AA<key>[cc]=值"; Modbus 寫暫存器 addr + ch
+        /// ASCII "$AA<key>[cc]=值"; Modbus 寫暫存器 addr + ch, 放不進 16 位元的值不送
         /// </summary>
         static short SetAO(CIO io, CmdDebug p, string key, short ch, Var.CMD type, int addr, short fmt, float f, short h)
         {
@@ -77,8 +77,10 @@ namespace LANNOTRA
                     v = Protocol.FloatText(f, fmt == (short)DataFormat.Percent ? "000.00" : "0000.000");
                 return Protocol.SendDCON(io, p, type, Protocol.Cmd(io, key, ch, v), ref rec);
             }
-            ushort raw = fmt == (short)DataFormat.Hex ? (ushort)h : (ushort)(int)Math.Round(f);
-            return Protocol.WriteRegs(io, p, type, addr + Math.Max(ch, (short)0), raw);
+            double raw = fmt == (short)DataFormat.Hex ? (ushort)h : Math.Round(f);
+            if (raw < short.MinValue || raw > ushort.MaxValue)
+                return (short)Var.ERR_CODE.ERR_PassingParameter;
+            return Protocol.WriteRegs(io, p, type, addr + Math.Max(ch, (short)0), (ushort)(int)raw);
         }
 
         /// <summary>

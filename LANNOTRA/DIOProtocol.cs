@@ -129,7 +129,7 @@ namespace LANNOTRA
 
         public static short SetDIFIlterTime(CIO io, ref CmdDebug p, short w)
         {
-            return Protocol.SetValue(io, p, K_FILTER, -1, 2, H_FILTER, (byte)w);
+            return Protocol.SetValue(io, p, K_FILTER, -1, 2, H_FILTER, w);
         }
 
         public static short GetDOReverseFlag(CIO io, ref CmdDebug p, ref short f)
@@ -142,7 +142,7 @@ namespace LANNOTRA
 
         public static short SetDOReverseFlag(CIO io, ref CmdDebug p, short f)
         {
-            return Protocol.SetValue(io, p, K_REVERSE, -1, 2, H_REVERSE, (byte)f);
+            return Protocol.SetValue(io, p, K_REVERSE, -1, 2, H_REVERSE, f);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace LANNOTRA
 
         public static short EnableDI32BitCnt(CIO io, ref CmdDebug p, short v)
         {
-            return Protocol.SetValue(io, p, K_32BIT, -1, 2, H_32BIT, (byte)v);
+            return Protocol.SetValue(io, p, K_32BIT, -1, 2, H_32BIT, v);
         }
     }
 }

@@ -345,7 +345,7 @@ namespace LANNOTRA
 
         public static short SetRFPower(CIO io, ref CmdDebug p, short pwr)
         {
-            return SetValue(io, p, K_RFPOWER, -1, 2, H_RFPOWER, (byte)pwr);
+            return SetValue(io, p, K_RFPOWER, -1, 2, H_RFPOWER, pwr);
         }
 
         /// <summary>
@@ -524,16 +524,17 @@ namespace LANNOTRA
         }
 
         /// <summary>
-        /// 寫入 Wi-Fi 網路設定, 位址最後寫 (之後模組改用新位址); IP 與 TCP 埠於模組重新啟動後生效
+        /// 寫入 Wi-Fi 網路設定, 三個 IP 位址先解析 (有錯時不寫任何值), 位址最後寫 (之後模組改用新位址); IP 與 TCP 埠於模組重新啟動後生效
         /// </summary>
         public static short SetWiFiConfig(CIO io, ref CmdDebug p, string alias, short dhcp, string ip, string mask,
             string gateway, short netId, int tcpPort, string ssid, short security)
         {
+            IPAddress ipAddr = IPAddress.Parse(ip), maskAddr = IPAddress.Parse(mask), gatewayAddr = IPAddress.Parse(gateway);
             short status = SetText(io, p, K_ALIAS, H_ALIAS, alias);
             if (status == 0) status = SetValue(io, p, K_DHCP, -1, 2, H_DHCP, (uint)dhcp);
-            if (status == 0) status = SetIP(io, p, K_IP, H_IP, ip);
-            if (status == 0) status = SetIP(io, p, K_MASK, H_MASK, mask);
-            if (status == 0) status = SetIP(io, p, K_GATEWAY, H_GATEWAY, gateway);
+            if (status == 0) status = SetIP(io, p, K_IP, H_IP, ipAddr);
+            if (status == 0) status = SetIP(io, p, K_MASK, H_MASK, maskAddr);
+            if (status == 0) status = SetIP(io, p, K_GATEWAY, H_GATEWAY, gatewayAddr);
             if (status == 0) status = SetValue(io, p, K_TCPPORT, -1, 4, H_TCPPORT, (uint)tcpPort);
             if (status == 0) status = SetText(io, p, K_SSID, H_SSID, ssid);
             if (status == 0) status = SetValue(io, p, K_SECURITY, -1, 2, H_SECURITY, (uint)security);
@@ -697,11 +698,11 @@ namespace LANNOTRA
             return status;
         }
 
-        static short SetIP(CIO io, CmdDebug p, string key, int addr, string ip)
+        static short SetIP(CIO io, CmdDebug p, string key, int addr, IPAddress ip)
         {
-            byte[] b = IPAddress.Parse(ip).GetAddressBytes();
+            byte[] b = ip.GetAddressBytes();
             if (io.useProtocol == 0)
-                return SetText(io, p, key, addr, new IPAddress(b).ToString());
+                return SetText(io, p, key, addr, ip.ToString());
             return WriteRegs(io, p, Var.CMD.SET, addr, (ushort)(b[0] << 8 | b[1]), (ushort)(b[2] << 8 | b[3]));
         }
         #endregion
@@ -878,11 +879,13 @@ namespace LANNOTRA
         }
 
         /// <summary>
-        /// 設定一個值: ASCII "$AA<key>[cc]=<digits 位十六進位>" 回覆 "!AA"; Modbus 寫一個保持暫存器
+        /// 設定一個值: ASCII "$AA<key>[cc]=<digits 位十六進位>" 回覆 "!AA"; Modbus 寫一個保持暫存器; 放不進 digits 位的值不送
         /// </summary>
-        internal static short SetValue(CIO io, CmdDebug p, string key, short ch, int digits, int addr, uint v)
+        internal static short SetValue(CIO io, CmdDebug p, string key, short ch, int digits, int addr, long v)
         {
             string rec = string.Empty;
+            if (v < 0 || v >> (4 * digits) != 0)
+                return (short)Var.ERR_CODE.ERR_PassingParameter;
             if (io.useProtocol == 0)
                 return SendDCON(io, p, Var.CMD.SET, Cmd(io, key, ch, Utility.Hex((int)v, digits)), ref rec);
             return WriteRegs(io, p, Var.CMD.SET, addr, (ushort)v);

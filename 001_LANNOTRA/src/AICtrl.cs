@@ -607,7 +607,7 @@ namespace LANNOTRA
             }
             else
             {
-                if(hasCJC)
+                if (hasCJC && (aiCh >1))
                 {
                     this.Width = this.downCJC[aiCh - 1].Left + this.downCJC[aiCh - 1].Width + 10;
                 }

@@ -345,7 +345,7 @@ namespace LANNOTRA
                     {
                         if (ckAsEngineer.Checked)
                         {
-                            lbLASP[chIndex].Text = Utility.Float2Str(PercentToAO(tt, aoFVal), 2, 3);
+                            lbLASP[chIndex].Text = Utility.Float2Str(EngineeringToAOFloat(tt, aoFVal), 2, 3);
                         }
                         else
                         {

@@ -235,7 +235,12 @@ namespace ModuleSim
                 case H_BAUD: Rw(ref Baud, ref v, w); return true;
                 case H_PARITY: Rw(ref Parity, ref v, w); return true;
                 case H_PROTOCOL: Rw(ref Protocol, ref v, w); return true;
-                case H_TT: Rw(ref TT, ref v, w); return true;
+                case H_TT:
+                    Rw(ref TT, ref v, w);
+                    // one type for every AI channel, but on the modules whose windows set a type per channel
+                    if (w && ID != "7019" && ID != "6026")
+                        for (ch = 0; ch < AICh; ch++) AIType[ch] = (byte)TT;
+                    return true;
                 case H_FFV: FFBits(0xA0, 0, ref v, w); return true;
                 case H_MDF:
                     if (w) FF = (byte)(FF & ~3 | (v == 0 ? 2 : 0)); else v = (ushort)((FF & 3) == 2 ? 0 : 1);

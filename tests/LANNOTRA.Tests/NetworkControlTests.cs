@@ -85,11 +85,16 @@ namespace LANNOTRA.Tests
             Child<ComboBox>(wifi, "cboDHCP").SelectedIndex = 1;
             Child<TextBox>(wifi, "txtIP").Text = "127.0.0.40";
             Child<TextBox>(wifi, "txtMask").Text = "255.255.0.0";
-            Child<TextBox>(wifi, "txtGateway").Text = "127.0.0.254";
             Child<NumericUpDown>(wifi, "txtNetID").Value = 40;
             Child<NumericUpDown>(wifi, "txtTCPPort").Value = 6040;
             Child<TextBox>(wifi, "txtSSID").Text = "plant-floor";
             Child<ComboBox>(wifi, "cboSecurity").SelectedIndex = 2;
+            // a bad address writes nothing
+            string alias = m.Alias, mask = m.Mask;
+            Child<TextBox>(wifi, "txtGateway").Text = "10.0.0.999";
+            Assert.Equal(-1, wifi.UpdateWiFiConfig());
+            Assert.Equal(new[] { alias, mask }, new[] { m.Alias, m.Mask });
+            Child<TextBox>(wifi, "txtGateway").Text = "127.0.0.254";
             Assert.Equal(0, wifi.UpdateWiFiConfig());
             Assert.Equal(new object[] { "Line 4", 1, "127.0.0.40", "255.255.0.0", "127.0.0.254", 40, 6040, "plant-floor", 2, (short)40 },
                 new object[] { m.Alias, (int)m.Dhcp, m.IP, m.Mask, m.Gateway, (int)m.Unit, (int)m.TcpPort, m.SSID, (int)m.Security, io.netAddress });

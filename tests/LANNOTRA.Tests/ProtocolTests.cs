@@ -236,6 +236,23 @@ namespace LANNOTRA.Tests
             Assert.Equal(5, battery);
             io.CloseTCP();
         }
+
+        [Fact]
+        public void ValueOutsideItsFieldIsNotSent()
+        {
+            SimModule ao = standIn.Sim.Module("7024"), logger = standIn.Sim.Module("DL-302-WF");
+            CIO io = standIn.Open("7024");
+            CmdDebug p = Dbg();
+            ao.AO[3] = 100;
+            Assert.Equal((short)Var.ERR_CODE.ERR_PassingParameter, AOProtocol.Write_AO(io, ref p, 3, 0, 99999f, 0));
+            Assert.Equal(100, ao.AO[3]);
+            io.CloseTCP();
+            io = standIn.Open("DL-302-WF");
+            logger.BuzzerSec = 10;
+            Assert.Equal((short)Var.ERR_CODE.ERR_PassingParameter, AIProtocol.SetDL30xBuzzer(io, ref p, 300));
+            Assert.Equal(10, logger.BuzzerSec);
+            io.CloseTCP();
+        }
         #endregion
 
         #region DIOProtocol

@@ -123,7 +123,11 @@ namespace LANNOTRA.Tests
             Run(id, w =>
             {
                 Assert.Equal(id + " Firmware[B401]", w.Text);
-                Assert.StartsWith("02345 [+234.5", Find<Label>(Field<Control>(w, "ai"), "AI0").Text);
+                Control ai = Field<Control>(w, "ai");
+                Label reading = Find<Label>(ai, "AI0");
+                Assert.StartsWith("02345 [+234.5", reading.Text);
+                // the alarm panel beside the channels does not cover the reading
+                if (id == "7011") Assert.True(ai.Left + reading.Right <= Field<Control>(w, "aiAlarm").Left);
                 Assert.EndsWith("°C", Find<Label>(w, "lbCJCTemper").Text);
                 Assert.Equal(id == "7011", Find<TabControl>(w, "tabAIThermo").TabPages.ContainsKey("tbWDT"));
             });

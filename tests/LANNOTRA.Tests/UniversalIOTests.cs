@@ -141,6 +141,9 @@ namespace LANNOTRA.Tests
             Assert.Equal(12000, m.AO[4]);
             Pass();
             Assert.Equal("12000", C<Label>("lbRAO4").Text);
+            C<CheckBox>("ckAsEngineer").Checked = true;
+            Pass();
+            Assert.Equal(C<Label>("lbRAO4").Text, C<Label>("lbLAO4").Text);
         }
 
         [Fact]

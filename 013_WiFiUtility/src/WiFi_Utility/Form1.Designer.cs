@@ -160,8 +160,10 @@ namespace WiFi_Utility
             this.columnHeader2,
             this.columnHeader3,
             this.columnHeader4});
+            this.lstV.FullRowSelect = true;
             this.lstV.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lstV.Location = new System.Drawing.Point(1, 66);
+            this.lstV.MultiSelect = false;
             this.lstV.Name = "lstV";
             this.lstV.Size = new System.Drawing.Size(960, 300);
             this.lstV.TabIndex = 79;
