@@ -76,9 +76,17 @@ namespace WiFi_Utility
                             if (Desc.IndexOf("Microsoft Wi-Fi Direct") < 0 && Desc.IndexOf("Bluetooth Device") < 0 && Desc.IndexOf("Virtual") < 0) //Virtual machine網路卡就忽略 Virtual
                             {
                                 byte[] ip = aa.Address.GetAddressBytes();
-                                // An IPv4 address is 4 bytes; the MAC copy below takes 6.
+                                // An adapter with several addresses can give more entries than adapters.
+                                if (j == EthCard.Length)
+                                {
+                                    Array.Resize(ref EthCard, j + 1);
+                                    EthCard[j].ipaddr = new byte[4];
+                                    EthCard[j].macaddr = new byte[6];
+                                }
+                                // An IPv4 address is 4 bytes; the MAC copy below takes up to 6, a VPN
+                                // or dial-up adapter has a shorter or empty one and keeps zeros.
                                 Array.Copy(ip, EthCard[j].ipaddr, 4);
-                                Array.Copy(phyaddr, EthCard[j].macaddr, 6);
+                                Array.Copy(phyaddr, EthCard[j].macaddr, Math.Min(phyaddr.Length, 6));
                                 EthCard[j].name = Desc;
                                 NetcomboBox.Items.Add(Desc);
                                 EthCard[j].ipaddrStr = EthCard[j].ipaddr[0] + "." + EthCard[j].ipaddr[1] + "." + EthCard[j].ipaddr[2] + "." + EthCard[j].ipaddr[3];
