@@ -739,7 +739,7 @@ namespace LANNOTRA
         }
 
         /// <summary>
-        /// 送出 Modbus 請求 (p.cmdType 為 0 時這次用 type); 回覆的功能碼不符時 (TCP 重試失敗仍傳回 0) 視為逾時, 例外回覆為錯誤回應
+        /// 送出 Modbus 請求 (p.cmdType 為 0 時這次用 type); 回覆的功能碼不符時視為逾時, 例外回覆為錯誤回應
         /// </summary>
         internal static short SendModbus(CIO io, CmdDebug p, Var.CMD type, byte[] req, byte[] rec)
         {

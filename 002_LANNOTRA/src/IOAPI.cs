@@ -250,6 +250,7 @@ namespace LANNOTRA
                     {
                         EventCenter.Raise("Exception to open Comport " + port.ToString() + "  " + e.Message,
                         "Open Comport Failed ");
+                        return (short)Var.ERR_CODE.ERR_OpenPort;
                     }
                 }
             }
@@ -368,7 +369,7 @@ namespace LANNOTRA
 
                     ClientInterface _clienIO = InterfaceContainer[i];
 
-                    if (_clienIO.interfaceType == (int)Var.INTERFACE.COMPORT)
+                    if ((_clienIO.interfaceType == (int)Var.INTERFACE.COMPORT) && (_clienIO.portIndex == port))
                     {
 
                         if (_clienIO._IOPort.IsOpen)
@@ -617,6 +618,7 @@ namespace LANNOTRA
                                                         Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
                                                     }
                                                     status = 17;
+                                                    continue;
                                                 }
                                             }
                                             else
@@ -688,7 +690,7 @@ namespace LANNOTRA
 
                                                 }
                                             }
-                                            return (short)Var.ERR_CODE.ERR_NoError;
+                                            return status;
                                         }
                                     }
                                     else
@@ -1012,6 +1014,7 @@ namespace LANNOTRA
                                                         Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");
                                                     }
                                                     status = 17;
+                                                    continue;
                                                 }
                                             }
                                             else
@@ -1080,7 +1083,7 @@ namespace LANNOTRA
                                                 }
                                             }
 
-                                            return (short)Var.ERR_CODE.ERR_NoError;
+                                            return status;
                                         }
                                     }
                                     else
@@ -1470,9 +1473,9 @@ namespace LANNOTRA
 
                 do
                 {
+                    io.retry--;
                     if (io.useProtocol == (short)Var.PROTOCOL.MTCP)
                     {
-                        io.retry--;
                         sendBuf = new byte[(sendCnt + 6)];
                         sendBuf[0] = 0x01;
                         sendBuf[1] = 0x02;
@@ -1599,7 +1602,7 @@ namespace LANNOTRA
                     }
 
                 } while (io.retry > 0);
-                return (short)Var.ERR_CODE.ERR_NoError;
+                return status;
             }
 
 

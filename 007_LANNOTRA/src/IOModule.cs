@@ -845,6 +845,7 @@ namespace LANNOTRA
         }
         catch(Exception)
         {
+          tcpClient.Close();
           return false;
         }
       }

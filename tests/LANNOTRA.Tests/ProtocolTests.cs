@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using ModuleSim;
 using Xunit;
 
@@ -108,6 +109,15 @@ namespace LANNOTRA.Tests
             CmdDebug p = Dbg();
             byte tt = 0;
             Assert.Equal((short)Var.ERR_CODE.ERR_ResponseTimeout, Protocol.GetModuleTypeCode(io, ref p, ref tt));
+            // the transport itself reports the failure; a protocol it cannot send fails at once
+            short readCnt = 0, wT = 0;
+            byte[] req = { 1, 0x03, 0x01, 0x04, 0, 1 };
+            io.retry = 1;
+            Assert.Equal((short)Var.ERR_CODE.ERR_ResponseTimeout, IOAPI.doModbusCmd(io, p, (short)req.Length, req, ref readCnt, new byte[260], ref wT));
+            io.useProtocol = (short)Var.PROTOCOL.RTU;
+            Task<short> rtu = Task.Run(() => IOAPI.doModbusCmd(io, p, (short)req.Length, req, ref readCnt, new byte[260], ref wT));
+            Assert.True(rtu.Wait(5000));
+            Assert.NotEqual(0, rtu.Result);
             io.CloseTCP();
             silent.Stop();
         }
