@@ -567,7 +567,7 @@ namespace LANNOTRA
                         o.useStopBit = Stopbit;
 
                         ioData.ReadINI(devName, "DeviceName", "0", ref sPath);
-                        o.module.ID = sPath;
+                        o.module.ID = sPath.Substring(sPath.IndexOf('-') + 1); //without the "I-"/"M-" of SaveSearchIOInfo
                         ioData.ReadINI(devName, "Description", "0", ref sPath);
                         o.module.ioDescr = sPath;
                         ioData.ReadINI(devName, "IOType", "0", ref sPath);
@@ -1010,6 +1010,7 @@ namespace LANNOTRA
                                                     }
                                                     catch (Exception e)
                                                     {
+                                                        retval = -1;
                                                         string excepMsg = "SendCmd Exception " + j + "  " + configInfo.DebugCmd[j] + "  " + IsCmdEcho + "  " + e.Message;
                                                         Console.WriteLine(excepMsg);
                                                     }
@@ -1189,7 +1190,7 @@ namespace LANNOTRA
             {
                 INI iniFile = new INI(autoConfigPath + file);
 
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < configArr.Length; i++)
                 {
                     if (configArr[i] != null)
                     {

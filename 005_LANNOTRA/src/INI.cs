@@ -59,11 +59,12 @@ namespace LANNOTRA
 
             variable = String.Empty;
             StreamReader iniReader = new StreamReader(iniFile, System.Text.Encoding.Default);
-            while (!iniReader.EndOfStream)
+            while (!iniReader.EndOfStream || str.Length > 0)
             {
-                String temp = iniReader.ReadLine().Trim();
+                String temp = (str.Length > 0 ? str : iniReader.ReadLine()).Trim();
+                str = String.Empty;
                 temp = Regex.Replace(temp, "^[ \t]+|[ \t]+$", "");
-                if (temp.Length > 3)
+                if (temp.Length > 0)
                 {
                     if (temp.Substring(0, 1) != "/" && temp.Substring(0, 1) != ";" && temp.Substring(0, 1) != "*")
                     {
@@ -79,7 +80,7 @@ namespace LANNOTRA
                         {
                             if (temp.IndexOf("=") >= 0)
                             {
-                                string[] values = temp.Split(separtor);
+                                string[] values = temp.Split(separtor, 2);
                                 prop = Regex.Replace(values[0], "^[ \t]+|[ \t]+$", "");
                                 value = Regex.Replace(values[1], "^[ \t]+|[ \t]+$", "");
                                 if (value == "")
@@ -88,15 +89,20 @@ namespace LANNOTRA
                                     {
                                         string mtmp = iniReader.ReadLine().Trim();
                                         
-                                        if (mtmp.Length > 0)
+                                        if (mtmp.Length > 0 && mtmp.IndexOf("=") < 0 && !Regex.IsMatch(mtmp, "\\[[^\\]]*\\]"))
                                             value += mtmp;
                                         else
+                                        {
+                                            str = mtmp; //a key or section line: read it next round
                                             break;
+                                        }
                                     }
                                 }
                                 Pair pn = new Pair();
                                 pn.key = prop;
                                 pn.val = value;
+                                if (base.Count == 0)
+                                    Add(new SectionGroup(""));
                                 Property pair = this[(short)(base.Count - 1)].pairList;
                                 pair.Add(pn);
                                 n = 3;

@@ -277,6 +277,7 @@ namespace LANNOTRA
         {
             Boolean exist = false;
             int lineNumber = 0;
+            bool found = false;
             string rowData = string.Empty;
             if (RLogOpened)
                 return lineNumber;
@@ -292,19 +293,22 @@ namespace LANNOTRA
                 {
                     rowData = RLog.ReadLine().Trim();
                     string[] splitList = rowData.Split(delmilter);
-                    if (splitList[searchIndex] == searchString)
+                    if (splitList.Length > searchIndex && splitList[searchIndex] == searchString)
                     {
+                        found = true;
                         break;
                     }
                     lineNumber++;
                 }
                 RLog.Close();
+                if (!found)
+                    return -1;
                 data = rowData;
                 return lineNumber;
             }
             catch (IOException ioe)
             {
-                RLog.Close();
+                if (RLog != null) RLog.Close();
                 Console.WriteLine("OpenReader " + filePathWithName + " Failed " + ioe.Message);
                 return lineNumber;
             }
@@ -352,7 +356,7 @@ namespace LANNOTRA
             }
             catch (IOException ioe)
             {
-                RLog.Close();
+                if (RLog != null) RLog.Close();
                 Console.WriteLine("ReadKey " + filePathWithName + " Failed " + ioe.Message);
                 return lineNumber;
             }
@@ -439,8 +443,8 @@ namespace LANNOTRA
             }
             catch (IOException ioe)
             {
-                RLog.Close();
-                OLog.Close();
+                if (RLog != null) RLog.Close();
+                if (OLog != null) OLog.Close();
                 Console.WriteLine("WriteKey " + filePathWithName + " Failed " + ioe.Message);
 
             }
@@ -477,7 +481,7 @@ namespace LANNOTRA
             }
             catch (IOException ioe)
             {
-                RLog.Close();
+                if (RLog != null) RLog.Close();
                 Console.WriteLine("OpenReader " + filePathWithName + " Failed " + ioe.Message);
                 return lineNumber;
             }
@@ -510,11 +514,12 @@ namespace LANNOTRA
                     lineNumber++;
                 }
                 RLog.Close();
-                FileUtil.DeleteFile(filePathWithName);
 
                 SortData(sortDirection, delmilter, sortIndex, ReadList);
               
-                ReadList.Insert(0, fileHead);
+                if (hasFileHead)
+                    ReadList.Insert(0, fileHead);
+                FileUtil.DeleteFile(filePathWithName);
 
                 OLog = new StreamWriter(filePathWithName, false, System.Text.Encoding.Default);
                 foreach (string data in ReadList)
@@ -524,7 +529,7 @@ namespace LANNOTRA
             }
             catch (IOException ioe)
             {
-                RLog.Close();
+                if (RLog != null) RLog.Close();
                 Console.WriteLine("OpenReader " + filePathWithName + " Failed " + ioe.Message);
                 return ReadList;
             }

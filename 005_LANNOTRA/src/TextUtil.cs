@@ -17,8 +17,8 @@ namespace LANNOTRA
                     {
                         break;
                     }
-                    string[] items = str.Split('=');
-                    if (items[0] == key)
+                    string[] items = str.Split(new char[] { '=' }, 2);
+                    if (items[0] == key && items.Length > 1)
                         return items[1];
                 }
                 else

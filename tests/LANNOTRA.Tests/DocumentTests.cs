@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using Microsoft.Win32;
 using Xunit;
 
 namespace LANNOTRA.Tests
@@ -84,6 +85,27 @@ namespace LANNOTRA.Tests
             Document.SaveSearchOption();
             Document.LoadSearchOption();
             Assert.Equal(new[] { 0, 255 }, new int[] { o.startAddress, o.endAddress });
+
+            // start-up: the saved options, and the folders from a registry key that has no Path value
+            string remote = Document.remoteConfigPath, remoteDir = Path.Combine(app, "remote_config");
+            bool hadRemoteDir = Directory.Exists(remoteDir);
+            undo.Add(() => { Document.remoteConfigPath = remote; if (!hadRemoteDir && Directory.Exists(remoteDir)) Directory.Delete(remoteDir, true); });
+            RegistryKey key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Apps\\Dcon_Utility");
+            object[] old = { key.GetValue("Path"), key.GetValue("Remote") };
+            undo.Add(() =>
+            {
+                RegistryKey k = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Apps\\Dcon_Utility");
+                if (old[0] == null) k.DeleteValue("Path", false); else k.SetValue("Path", old[0]);
+                if (old[1] == null) k.DeleteValue("Remote", false); else k.SetValue("Remote", old[1]);
+                k.Close();
+            });
+            key.DeleteValue("Path", false);
+            key.SetValue("Remote", dir + sep);
+            key.Close();
+            Utility.sOption = new SearchComportOption();
+            Document.Init();
+            Assert.Equal(new object[] { 255, app + "\\auto_Config\\", dir + sep },
+                new object[] { (int)Utility.sOption.endAddress, Document.autoConfigPath, Document.remoteConfigPath });
         }
 
         [Fact]
@@ -105,9 +127,9 @@ namespace LANNOTRA.Tests
             Assert.Equal(new object[] { (short)0, 3, 19200, Parity.Even, StopBits.Two, (short)1, null },
                 new object[] { com.interfaceType, com.portIndex, com._IOPort.BaudRate, com._IOPort.Parity, com._IOPort.StopBits, tcp.interfaceType, tcp._IOPort });
             CIO c = com[0], t = tcp[0];
-            Assert.Equal(new object[] { "I-7017", "7017 module", (short)5, (short)3, 7, (short)2, (short)2, (short)300 },
+            Assert.Equal(new object[] { "7017", "7017 module", (short)5, (short)3, 7, (short)2, (short)2, (short)300 },
                 new object[] { c.module.ID, c.module.ioDescr, c.netAddress, c.usePort, c.useBaudrate, c.useParity, c.useStopBit, c.useTimeout });
-            Assert.Equal(new object[] { "M-DL-302-WF", "DL-302-WF module", (short)1, (short)4 },
+            Assert.Equal(new object[] { "DL-302-WF", "DL-302-WF module", (short)1, (short)4 },
                 new object[] { t.module.ID, t.module.ioDescr, t.netAddress, t.module.aiCh });
         }
 
@@ -210,8 +232,22 @@ namespace LANNOTRA.Tests
             Assert.Equal(new[] { "Keys", "10,5", "11,2", "12,7" }, log.ReadAll(-1, ',', 0, false));
             log.ReadKey("13", ref v);
             Assert.Equal("0", v);
+            Assert.Equal(2, log.Read(',', 1, "2", ref v));
+            Assert.Equal("11,2", v);
+            Assert.Equal(-1, log.Read(',', 0, "13", ref v));
             using (new FileStream(Path.Combine(dir, "keys.csv"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
                 Assert.False(new Log(dir, "keys.csv").OpenAppend("Keys"));
+                Assert.Equal(0, new Log(dir, "keys.csv").Read(',', 0, "10", ref v));
+            }
+
+            Log order = new Log(dir, "order.csv");
+            File.WriteAllText(Path.Combine(dir, "order.csv"), "b,2\r\na,1\r\n");
+            Assert.Equal(new[] { "a,1", "b,2" }, order.ReadSaveAsOrder(0, ',', 1, false));
+            Assert.Equal(new[] { "a,1", "b,2" }, File.ReadAllLines(Path.Combine(dir, "order.csv")));
+            File.WriteAllText(Path.Combine(dir, "order.csv"), "Head\r\nb,2\r\nc,x\r\n");
+            Assert.Throws<FormatException>(() => order.ReadSaveAsOrder(0, ',', 1, true));
+            Assert.Equal(new[] { "Head", "b,2", "c,x" }, File.ReadAllLines(Path.Combine(dir, "order.csv")));
 
             Document.logPath = dir + sep;
             Document.TLog("T", "started");

@@ -16,6 +16,19 @@ namespace LANNOTRA.Tests
             string value = string.Empty;
             new INI(file).ReadINI("SYSTEM", "language", "English", ref value);
             Assert.Equal("Deutsch", value);
+
+            File.WriteAllText(file, "k=1\r\n[A]\r\ne=\r\nb=x=y\r\n[S]\r\nc=2\r\n");
+            ini = new INI(file);
+            ini.WriteINI("S", "d", "4");
+            ini.Save(file);
+            ini = new INI(file);
+            string k = null, e = null, b = null, c = null, d = null;
+            ini.ReadINI("", "k", "-", ref k);
+            ini.ReadINI("A", "e", "-", ref e);
+            ini.ReadINI("A", "b", "-", ref b);
+            ini.ReadINI("S", "c", "-", ref c);
+            ini.ReadINI("S", "d", "-", ref d);
+            Assert.Equal(new[] { "1", "", "x=y", "2", "4" }, new[] { k, e, b, c, d });
             File.Delete(file);
         }
 
