@@ -297,7 +297,7 @@ namespace LANNOTRA
                             rdoCh[i].Width = 60;
                             rdoCh[i].Height = 20;
                             rdoCh[i].Name = "RDO_" + i.ToString();
-                            rdoCh[i].Text = String.Format("CH:{0:D2}", 1);
+                            rdoCh[i].Text = String.Format("CH:{0:D2}", i);
                             rdoCh[i].CheckedChanged += new EventHandler(OnCHSelectChanged);
                             rdoCh[i].Location = new Point(10, 50 + (i % mid) * yOfs);
                             this.Controls.Add(rdoCh[i]);
@@ -813,6 +813,7 @@ namespace LANNOTRA
             }
             catch (Exception ex)
             {
+                actived = true;
                 EventCenter.Raise(ex.Message, "Exception at GetChannelStatus");
             }
             return iErr;
@@ -931,6 +932,7 @@ namespace LANNOTRA
             }
             catch (Exception ex)
             {
+                actived = true;
                 EventCenter.Raise(ex.Message, "Exception at GetChTypeCode");
             }
             return iErr;
@@ -1087,8 +1089,6 @@ namespace LANNOTRA
         public byte[] UpdateAI()
         {
             short iErr = 0;
-            int[] hArray = new int[32];
-            float[] fArray = new float[32];
             CmdDebug cmddebug = new CmdDebug("ReadAI");
             float fValue = 0;
             short hValue = 0;
@@ -1142,6 +1142,8 @@ namespace LANNOTRA
 
                     if (iErr == 0)
                     {
+                        fArray[startIdx] = fValue;
+                        hArray[startIdx] = hValue;
                         if (displayFormat == 0x02)
                         {
                             if (fValue >= 0)

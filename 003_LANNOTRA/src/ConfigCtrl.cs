@@ -105,8 +105,8 @@ namespace LANNOTRA
         private bool needRFPower = false;
 
         /// <summary>
-        /// Last values read from the module, -1 until read; SetRFNetwork sends a command only when
-        /// the spinners differ from preZTCh or preZTPan.
+        /// Last values read from the module, -1 until read; SetRFPower and SetRFNetwork send a
+        /// command only when the spinners differ from preZTPower, preZTCh or preZTPan.
         /// </summary>
         private short preZTAA = -1;
         private short preZTPower = -1;
@@ -277,8 +277,9 @@ namespace LANNOTRA
         }
 
         /// <summary>
-        /// Reads RF power into the spinner; a value outside the designer range 7 to 15 makes
-        /// NumericUpDown throw, reported by GetConfig's catch.
+        /// Reads RF power into the spinner and stores it as the baseline that SetRFPower compares
+        /// against; a value outside the designer range 7 to 15 makes NumericUpDown throw, reported
+        /// by GetConfig's catch.
         /// </summary>
         private void GetRFPower()
         {
@@ -290,6 +291,7 @@ namespace LANNOTRA
             if (err == Var.OK)
             {
                 this.txtRFPower.Value = val;
+                this.preZTPower = val;
             }
         }
 
@@ -303,7 +305,7 @@ namespace LANNOTRA
             short val = 0;
 
             CmdDebug cmdDbg = new CmdDebug("SetRF_Power");
-            if (val != this.preZTPower)
+            if ((short)this.txtRFPower.Value != this.preZTPower)
             {
                 val = (short)this.txtRFPower.Value;
                 err = Protocol.SetRFPower(this.gIO, ref cmdDbg, val);
@@ -587,8 +589,7 @@ namespace LANNOTRA
                 }
 
                 // For 7080 models bit 2 of gIO.FF follows the gate-time setting: 1 sets it,
-                // anything else masks FF with 0x0B, which keeps bits 0, 1 and 3 only; for example
-                // 0x46 becomes 0x02.
+                // anything else clears it and keeps the other bits; for example 0x46 becomes 0x42.
                 if (gIO.module.ID.IndexOf("7080") >= 0)
                 {
                     short tempVal = 0;
@@ -602,7 +603,7 @@ namespace LANNOTRA
                         }
                         else
                         {
-                            gIO.FF &= 0x0B;
+                            gIO.FF &= 0xFB;
                         }
                     }
                 }
@@ -971,11 +972,12 @@ namespace LANNOTRA
                 bThirdProtocol = true;
             }
 
-            // Runs before the try block, so text that Convert.ToInt16 cannot parse, such as empty,
-            // letters or a value above 32767, throws to the caller.
-            if (SupportDelayTime)
+            // Runs before the try block; text that is not a number from -32768 to 32767, such as
+            // empty or letters, sends no delay.
+            short delayT;
+            if (SupportDelayTime && Int16.TryParse(txtDelayTime.Text, out delayT))
             {
-                SetDelayTime(Convert.ToInt16(txtDelayTime.Text));
+                SetDelayTime(delayT);
             }
 
             if (gIO.module.hasDIFilter)
@@ -2105,17 +2107,18 @@ namespace LANNOTRA
 
         /// <summary>
         /// For remote modules with delay support, raises Var.waitFlag and writes the typed delay
-        /// only when Var.waitReady returns true, then clears the flag; text Convert.ToInt16 cannot
-        /// parse throws.
+        /// only when Var.waitReady returns true, then clears the flag; text that is not a number,
+        /// such as an empty box, writes nothing.
         /// </summary>
         private void txtDelayTime_TextChanged(object sender, EventArgs e)
         {
             if (gIO.isRemote && SupportDelayTime)
             {
                 Var.waitFlag = true;
-                if (Var.waitReady())
+                short delayT;
+                if (Var.waitReady() && Int16.TryParse(txtDelayTime.Text, out delayT))
                 {
-                    SetDelayTime(Convert.ToInt16(txtDelayTime.Text));
+                    SetDelayTime(delayT);
                 }
                 Var.waitFlag = false;
             }

@@ -51,7 +51,7 @@ namespace LANNOTRA
 
               l.OpenAppend("Name,Mode,Address Code,Group,Address,Max.Level,Min.Level,Power On Level,Failure Level,Fade Time,Fade Rate,Lamp Operation,Lamp Option,Lamp Level,Scene,Scene Level,Comments");
 
-             string   sLog = dConf.daliConfigName + "," + 
+             string   sLog = CsvField(dConf.daliConfigName) + "," + 
                     dConf.addressOptionStr + ","+ 
                     dConf.addressOption +","+ 
                     dConf.group+","+ 
@@ -67,7 +67,7 @@ namespace LANNOTRA
                 dConf.lampLevel+ "," + 
                     dConf.scene  + "," + 
                      dConf.sceneLevel  + "," + 
-                dConf.daliDescription;
+                CsvField(dConf.daliDescription);
 
   List<string> ls = new List<string>();
             ls.Add(sLog);
@@ -76,6 +76,14 @@ namespace LANNOTRA
             this.Close();
         }
 
+
+        // A typed field with a comma, quote or line break goes in quotes, its quotes doubled (RFC 4180).
+        private static string CsvField(string field)
+        {
+            if (field.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+                return field;
+            return "\"" + field.Replace("\"", "\"\"") + "\"";
+        }
 
         private void btnCancel_Click(object sender, EventArgs e)
         {

@@ -102,7 +102,7 @@ namespace LANNOTRA
                 for (short i = 0; i < this.gIO.module.aoCh; i++)
                 {
                     GetTypeSlew(i);
-                    if (ID.IndexOf("24U") >= 0 || ID.IndexOf("28U") >= 0|| ID == "97024")
+                    if (this.gIO.module.moduleType == -1 && (ID.IndexOf("24U") >= 0 || ID.IndexOf("28U") >= 0|| ID == "97024"))
                         GetBatteryBackup(i);
                 }
             }
@@ -489,6 +489,9 @@ namespace LANNOTRA
                     else
                     {
                         this.lbAO.Visible = false;
+                        // not shown for this kind; holds the AO value for the lines that read it
+                        this.lbAOVal[i] = new System.Windows.Forms.Label();
+                        this.lbAOVal[i].Location = new System.Drawing.Point(lbAO.Left, YPos + (i * Offset));
                     }
                     this.lbReadBack.Left = XPos;
                     this.lbReadBack.Width = 72;
@@ -518,6 +521,13 @@ namespace LANNOTRA
                         Controls.Add(this.lbUnit[i]);
                         XPos = XPos + this.lbUnit[i].Width + 5;
                     }
+                    else
+                    {
+                        XPos = XPos + this.lbAOReadBack[i].Width + 5;
+                        this.lbUnitRange.Visible = false;
+                        // not shown for this kind either; holds the range text
+                        this.lbUnit[i] = new System.Windows.Forms.Label();
+                    }
 
                     this.txtOutput[i] = new System.Windows.Forms.TextBox();
                     this.txtOutput[i].Width = 50;
@@ -542,7 +552,10 @@ namespace LANNOTRA
                 if (ifMultiTypeCode)
                 {
                     this.lbCHType.Left = cboChType[0].Left;
-                    this.lbCHSlew.Left = cboChSlew[0].Left;
+                    if (cboChSlew[0] != null)
+                        this.lbCHSlew.Left = cboChSlew[0].Left;
+                    else
+                        this.lbCHSlew.Visible = false;
                 }
                 else
                 {
@@ -562,7 +575,7 @@ namespace LANNOTRA
                     }
                 }
                 this.lbUnitRange.Left = lbUnit[0].Left;
-                if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024") this.lbBattery.Left = this.ckBatterybackup[0].Left - 30;
+                if (this.gIO.module.moduleType == -1 && (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")) this.lbBattery.Left = this.ckBatterybackup[0].Left - 30;
                 this.lbOutVal.Left = txtOutput[0].Left;
                 this.ckAsEngineer.Left = lbAO.Left;
                 if (ifMultiTypeCode)
@@ -2119,7 +2132,9 @@ namespace LANNOTRA
                 short chIndex = 0;
                 short error = 0;
                 byte typeCode = System.Convert.ToByte(cboChType[0].Text.Substring(1, 2), 16);
-                byte slewRate = (byte)(cboChSlew[chIndex].SelectedIndex);
+                byte slewRate = 0;
+                if (cboChSlew[chIndex] != null)
+                    slewRate = (byte)(cboChSlew[chIndex].SelectedIndex);
                 try
                 {
                     for (chIndex = 0; chIndex < gIO.module.aoCh; chIndex++)

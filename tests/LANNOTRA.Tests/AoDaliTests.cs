@@ -165,12 +165,14 @@ namespace LANNOTRA.Tests
             Document.logPath = dir + "\\";
             try
             {
-                Open(standIn.Open("DALI"), "frmDALI", w => SaveDALI(w, "Hall", "Main hall"), w => SaveDALI(w, "Stairs", "Night"));
+                Open(standIn.Open("DALI"), "frmDALI", w => SaveDALI(w, "Hall", "Main hall"), w => SaveDALI(w, "Stairs", "Night, \"low\""));
                 string[] rows = File.ReadAllLines(Path.Combine(dir, "DALI_Configurations.csv"));
                 Assert.Equal(3, rows.Length);
                 Assert.StartsWith("Name,Mode,Address Code,Group,Address,", rows[0]);
                 Assert.Equal("Hall,Group,1,3,12,200,10,180,150,4,7,Direct Level,1,90,5,60,Main hall", rows[1]);
                 Assert.StartsWith("Stairs,", rows[2]);
+                // a comma or quote typed in the description stays in its column
+                Assert.EndsWith(",60,\"Night, \"\"low\"\"\"", rows[2]);
             }
             finally
             {

@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using ModuleSim;
 using Xunit;
@@ -265,6 +267,79 @@ namespace LANNOTRA.Tests
                 }
             }
             finally { Array.Clear(m.TempOffsetCh, 0, m.TempOffsetCh.Length); io.CloseTCP(); }
+        }
+
+        [Fact]
+        public void AIChannelsKeepTheirReadingsTypeChangesAndNames()
+        {
+            CIO io = standIn.Open("7002");
+            SimModule m = standIn.Sim.Module("7002");
+            TcpListener lost = new TcpListener(IPAddress.Loopback, 0);
+            m.Live = false;
+            try
+            {
+                m.AI[1] = 1234;
+                AICtrl ai = new AICtrl(io, false, true, new byte[] { 0x08, 0x0D }, new byte[io.module.aiCh]);
+                using (Host(ai))
+                {
+                    // GetAIStatus gives what the last pass read
+                    ai.UpdateAI();
+                    float[] f = new float[io.module.aiCh];
+                    short format = 0;
+                    ai.GetAIStatus(f, new short[io.module.aiCh], new byte[io.module.aiCh], ref format);
+                    Assert.Equal(1234f, f[1]);
+                    // a type code read cut off by a lost link does not leave later type changes unsent
+                    int port = io.tcpPort;
+                    lost.Start();
+                    io.CloseTCP();
+                    io.tcpPort = ((IPEndPoint)lost.LocalEndpoint).Port;
+                    io.OpenTCP();
+                    Socket peer = lost.AcceptSocket();
+                    peer.LingerState = new LingerOption(true, 0);
+                    peer.Close();
+                    System.Threading.Thread.Sleep(100);
+                    ai.GetChTypeCode(0);
+                    io.CloseTCP();
+                    io.tcpPort = port;
+                    io.OpenTCP();
+                    Find<ComboBox>(ai, "TY1").SelectedIndex = 1;
+                    Assert.Equal(0x0D, m.AIType[1]);
+                }
+                // the two channel buttons of a 7016 name their own channels
+                io.module.ID = "7016";
+                io.module.aiCh = 2;
+                AICtrl ai16 = new AICtrl(io, false, false, new byte[] { 0x08 }, new byte[2]);
+                Assert.Equal(new[] { "CH:00", "CH:01" }, new[] { Find<RadioButton>(ai16, "RDO_0").Text, Find<RadioButton>(ai16, "RDO_1").Text });
+            }
+            finally { m.Live = true; m.AIType[1] = 0x08; lost.Stop(); io.CloseTCP(); }
+        }
+
+        [Fact]
+        public void AOControlOfAnI8KModuleLaysOutUpdatesAndSetsTypesAsCH0()
+        {
+            CIO io = standIn.Open("7024");
+            int errors = 0;
+            EventCenter.ExceptionHandler onError = (source, msg) => errors++;
+            EventCenter.ExceptionEvent += onError;
+            try
+            {
+                // a module in an I-8K slot: no slew rate, AO value or range columns; the 8028U has battery backup
+                io.module.moduleType = 1;
+                foreach (string id in new[] { "8024", "8028U" })
+                {
+                    io.module.ID = id;
+                    AOCtrl ao = new AOCtrl(io, false, true, new byte[] { 0, 1, 2, 3, 4, 5 });
+                    using (Host(ao))
+                    {
+                        // the readback shows beside the output box
+                        Assert.True(Find<Label>(ao, "AOVal0").Right < Find<TextBox>(ao, "txtAO0").Left);
+                        ao.UpdateAO();
+                        Find<Button>(ao, "btnAsCh0").PerformClick();
+                    }
+                }
+                Assert.Equal(0, errors);
+            }
+            finally { EventCenter.ExceptionEvent -= onError; io.CloseTCP(); }
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using ModuleSim;
 using Xunit;
 
@@ -77,6 +78,20 @@ namespace LANNOTRA.Tests
             Assert.Equal(0x21, addr);
             m.Unit = unit;
             io.CloseTCP();
+            // ConfigCtrl on a ZT module: RF power left as read is not written again, so no reset is asked
+            CIO zt = standIn.Open("7017");
+            zt.module.ID = "ZT-2060";
+            zt.module.aiCh = 0;
+            Assert.Equal(0, new ConfigCtrl(zt, false, false, false, false, false).UpdateModuleConfig((byte)zt.TT));
+            zt.CloseTCP();
+            // on a remote module the delay box may be emptied while a new delay is typed
+            CIO remote = standIn.Open("7017");
+            remote.isRemote = true;
+            Control delayBox = new ConfigCtrl(remote, false, false, true, false, false).Controls.Find("txtDelayTime", true)[0];
+            delayBox.Text = "";
+            delayBox.Text = "7";
+            Assert.Equal(7, m.DelayTime);
+            remote.CloseTCP();
         }
 
         [Fact]
