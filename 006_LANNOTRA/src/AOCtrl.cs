@@ -1418,7 +1418,7 @@ namespace LANNOTRA
                                     lbUnit[chIndex].Text = "0~10000";
                                     break;
                                 case 3:
-                                    if (aoFVal > 36767)
+                                    if (aoFVal > 32767)
                                         lbAOVal[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else
                                         lbAOVal[chIndex].Text = string.Format("{0}", aoFVal);
@@ -1429,7 +1429,7 @@ namespace LANNOTRA
                                     lbUnit[chIndex].Text = "0~5000";
                                     break;
                                 case 5:
-                                    if (aoFVal > 36767)
+                                    if (aoFVal > 32767)
                                         lbAOVal[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else
                                         lbAOVal[chIndex].Text = string.Format("{0}", aoFVal);
@@ -1488,7 +1488,7 @@ namespace LANNOTRA
                                     break;
                                 case 3:
                                 case 5:
-                                    if (aoFVal > 36767)
+                                    if (aoFVal > 32767)
                                         lbAOReadBack[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else
                                         lbAOReadBack[chIndex].Text = string.Format("{0}", aoFVal);
@@ -1554,7 +1554,7 @@ namespace LANNOTRA
                                                 break;
                                             case 3:
                                             case 5:
-                                                if (foutput > 36767)
+                                                if (foutput > 32767)
                                                     this.txtOutput[chIndex].Text = string.Format("{0}", (short)(foutput - 65536));
                                                 else
                                                     this.txtOutput[chIndex].Text = string.Format("{0}", foutput);
@@ -1952,7 +1952,7 @@ namespace LANNOTRA
         }
         private void aoFloatToHex(float rawData, float refBegin, float refEnd, int targetBegin, int targetEnd, ref int ResultData)
         {
-            ResultData = (short)(targetEnd - (targetEnd - targetBegin) * ((refEnd - rawData) / (refEnd - refBegin)));
+            ResultData = (int)(targetEnd - (targetEnd - targetBegin) * ((refEnd - rawData) / (refEnd - refBegin)));
         }
         private float ToAOPercent(short typeCode, float rawData)
         {

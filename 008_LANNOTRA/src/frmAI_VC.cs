@@ -508,7 +508,7 @@ private void OnProtocolChanged(int protocol)
 		else
 		{
 			cboDataFormat.Items.Clear();
-			if (!(Firmware < 0xb209 && ID != "7002" && ID != "87002" && ID != "2002" && ID != "7017HL" && ID.IndexOf("tAD") < 0))
+			if (!(Firmware < 0xb209 && ID != "7002" && ID != "7003" && ID != "87002" && ID != "2002" && ID != "7017HL" && ID.IndexOf("tAD") < 0 && ID.Substring(0,2) != "XV" && ID.IndexOf("ZT") < 0 && ID.IndexOf("17mC") < 0))
 			{
 				supportModbusEngineer = true;
 				cboDataFormat.Items.Add(Var.formatString[2]);
@@ -597,7 +597,7 @@ private void ConfigID()
 	{
 		if (firmware >= 45574 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportParity = true;   	// >= 0xB206
 		if (firmware >= 45825 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportDelay = true;   	// >= 0xB301
-		if (firmware >= 0x209 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportModbusEngineer = true;
+		if (firmware >= 0xB209 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportModbusEngineer = true;
 		if (gIO.useProtocol < 1 && idNoSpace.IndexOf("17") >= 0)
 		{
 		    if (firmware >= 45825) supportDelay = true;   	// >= 0xB301
@@ -733,9 +733,9 @@ private void ConfigID()
 		    ai = new AICtrl(gIO, OfflineFlag, true, supportChannelTypeCode, useChannelTypeCode);
 		    tbAI.Controls.Add(ai);
 		    ConfigTypeWDT( true, false);
-		    tabAI.TabPages.RemoveAt(2); // Remove AO DoAlarm
-		    tabAI.TabPages.RemoveAt(2); // Remove AO DoAlarm			
-		    tabAI.TabPages.RemoveAt(2); // Remove AO DoAlarm
+		    tabAI.TabPages.Remove(tbAO); // Remove AO DoAlarm
+		    tabAI.TabPages.Remove(tabAlarm); // Remove AO DoAlarm			
+		    tabAI.TabPages.Remove(tbDI); // Remove AO DoAlarm
 		    useChannelTypeCode = new byte[AICh];        
 	    }
 	    else if (ID == "7002" || ID == "2002")		// 7002
@@ -1004,6 +1004,7 @@ private void ConfigID()
 		    }
 		    else if (ID == "tAD8C")
 		    {
+			    supportChannelTypeCode = new byte[3];
 			    supportChannelTypeCode[0] = 7;
 			    supportChannelTypeCode[1] = 13;
 			    supportChannelTypeCode[2] = 26;
@@ -1500,7 +1501,7 @@ private void ConfigID()
 				if (hasCnt)      lstAbout.Items.Add(diCnt.assemName + ".dll Version :" + diCnt.assemVer);
 				if (hasDILatch)  lstAbout.Items.Add(diLatch.assemName + ".dll Version :" + diLatch.assemVer);
 			}
-			if (gIO.module.ID.Substring(ID.Length-1, 1) == "D" && ID != "87017D") lstAbout.Items.Add(led.assemName + ".dll Version :" + led.assemVer);
+			if (gIO.module.ID.Substring(ID.Length-1, 1) == "D" && ID != "87017D" && led != null) lstAbout.Items.Add(led.assemName + ".dll Version :" + led.assemVer);
 			if (gIO.isRemote)	lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemVer);
 		}
 		#endregion

@@ -560,7 +560,7 @@ namespace LANNOTRA
                                             Utility.Float2Str((float)(val / Var.gMEnginSize[code]), 2, 4));							// Byte Size
                                     else
                                         ai[i].Text = String.Format("{0:00000} [{1}]", val,
-                                            (float)(val / Var.gMEnginSize[code]));											// Word Size
+                                            Utility.Float2Str((float)(val / Var.gMEnginSize[code]), 3, 3));							// Word Size
                                 }
                                 else
                                 {
@@ -595,6 +595,8 @@ namespace LANNOTRA
                             ai[i].Text = Utility.Float2Str(val, 3, 2) + " [ExceedRange]";
                         }
                     }
+                    else
+                        ai[i].Text = "Error";
                 }
                 else
                     ai[i].Text = "";

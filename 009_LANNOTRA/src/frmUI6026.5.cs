@@ -116,41 +116,48 @@ namespace LANNOTRA
             Var.waitFlag = true;
             if (Var.waitReady())
             {
-                chIndex = short.Parse(((Button)sender).Tag.ToString());
-                useChAOType = useChAOTypeCode[chIndex];
-                if (useDataFormat == 0)
+                try
                 {
-                    if (gIO.useProtocol < 1)
+                    chIndex = short.Parse(((Button)sender).Tag.ToString());
+                    useChAOType = useChAOTypeCode[chIndex];
+                    if (useDataFormat == 0)
                     {
-                        aoFVal = Utility.Str2Float(txtAO[chIndex].Text);
+                        if (gIO.useProtocol < 1)
+                        {
+                            aoFVal = Utility.Str2Float(txtAO[chIndex].Text);
+                            aoHVal = 0;
+                        }
+                        else
+                        {
+                            if (ckAsEngineer.Checked)
+                                aoFVal = FloatToEngineering(useChAOType, Utility.Str2Float(txtAO[chIndex].Text));
+                            else
+                                aoFVal = Utility.Str2Float(txtAO[chIndex].Text);
+                            aoHVal = 0;
+                        }
+                    }
+                    else if (useDataFormat == 1)
+                    {
+                        if (ckAsEngineer.Checked)
+                            aoFVal = ToAOPercent(useChAOType, Utility.Str2Float(txtAO[chIndex].Text));
+                        else
+                            aoFVal = Utility.Str2Float(txtAO[chIndex].Text);
                         aoHVal = 0;
                     }
                     else
                     {
                         if (ckAsEngineer.Checked)
-                            aoFVal = FloatToEngineering(useChAOType, Utility.Str2Float(txtAO[chIndex].Text));
+                            aoHVal = (short)ToAOHex(useChAOType, Utility.Str2Float(txtAO[chIndex].Text));
                         else
-                            aoFVal = Utility.Str2Float(txtAO[chIndex].Text);
-                        aoHVal = 0;
+                            aoHVal = Convert.ToInt16(txtAO[chIndex].Text, 16);
+                        aoFVal = 0;
                     }
+                    stat = WriteAO(chIndex, aoFVal, aoHVal);
                 }
-                else if (useDataFormat == 1)
+                catch (Exception ex)
                 {
-                    if (ckAsEngineer.Checked)
-                        aoFVal = ToAOPercent(useChAOType, Utility.Str2Float(txtAO[chIndex].Text));
-                    else
-                        aoFVal = Utility.Str2Float(txtAO[chIndex].Text);
-                    aoHVal = 0;
+                    EventCenter.Raise(ex.Message, "Exception at WriteAO");
                 }
-                else
-                {
-                    if (ckAsEngineer.Checked)
-                        aoHVal = (short)ToAOHex(useChAOType, Utility.Str2Float(txtAO[chIndex].Text));
-                    else
-                        aoHVal = Convert.ToInt16(txtAO[chIndex].Text, 16);
-                    aoFVal = 0;
-                }
-                stat = WriteAO(chIndex, aoFVal, aoHVal);
             }
             Var.waitFlag = false;
         }
@@ -361,14 +368,14 @@ namespace LANNOTRA
                                     lbLASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                                 case 3:			// -10..10V
-                                    if (aoFVal > 36767f) lbLASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
+                                    if (aoFVal > 32767f) lbLASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else lbLASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                                 case 4:			// -5..5V
                                     lbLASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                                 case 5:			// -20..20V
-                                    if (aoFVal > 36767f) lbLASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
+                                    if (aoFVal > 32767f) lbLASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else lbLASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                             }
@@ -419,14 +426,14 @@ namespace LANNOTRA
                                     lbRASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                                 case 3:			// -10..10V
-                                    if (aoFVal > 36767f) lbRASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
+                                    if (aoFVal > 32767f) lbRASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else lbRASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                                 case 4:			// -5..5V
                                     lbRASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                                 case 5:			// -20..20V
-                                    if (aoFVal > 36767f) lbRASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
+                                    if (aoFVal > 32767f) lbRASP[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                     else lbRASP[chIndex].Text = string.Format("{0}", aoFVal);
                                     break;
                             }
@@ -502,14 +509,14 @@ namespace LANNOTRA
                                             txtAO[chIndex].Text = string.Format("{0}", aoFVal);
                                             break;
                                         case 3:			// -10..10V
-                                            if (aoFVal > 36767f) txtAO[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
+                                            if (aoFVal > 32767f) txtAO[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                             else txtAO[chIndex].Text = string.Format("{0}", aoFVal);
                                             break;
                                         case 4:			// -5..5V
                                             txtAO[chIndex].Text = string.Format("{0}", aoFVal);
                                             break;
                                         case 5:			// -20..20V
-                                            if (aoFVal > 36767f) txtAO[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
+                                            if (aoFVal > 32767f) txtAO[chIndex].Text = string.Format("{0}", (short)(aoFVal - 65536));
                                             else txtAO[chIndex].Text = string.Format("{0}", aoFVal);
                                             break;
                                     }
@@ -552,6 +559,7 @@ namespace LANNOTRA
                 try
                 {
                     stat = GetPowerOnValue(chIndex, ref aoFVal, ref aoHVal);
+                    if (stat != 0) continue;
 
                     byte tt = 0;
                     tt = (byte)useChAOTypeCode[chIndex];
@@ -604,7 +612,7 @@ namespace LANNOTRA
             }
             catch (Exception)
             {
-
+                stat = -1;
             }
             return stat;
         }

@@ -286,7 +286,7 @@ namespace LANNOTRA
         /// <param name="ResultData">AO Hex Value</param>
         private void aoFloatToHex(float rawData, float refBegin, float refEnd, int targetBegin, int targetEnd, out int ResultData)
         {
-            ResultData = (short)(targetEnd - (((float)targetEnd - (float)targetBegin) * ((float)(refEnd - rawData) / (float)(refEnd - refBegin))));
+            ResultData = (int)(targetEnd - (((float)targetEnd - (float)targetBegin) * ((float)(refEnd - rawData) / (float)(refEnd - refBegin))));
         }
         /// <summary>
         /// Transform Standart Value To Range Output Percent

@@ -30,7 +30,11 @@ namespace LANNOTRA.Tests
         /// </summary>
         void Run(string id, bool debug, params Action<Form>[] steps)
         {
-            CIO io = standIn.Open(id);
+            Run(standIn.Open(id), debug, steps);
+        }
+
+        void Run(CIO io, bool debug, params Action<Form>[] steps)
+        {
             io.ifDebug = (short)(debug ? 1 : 0);
             Type type = Assembly.LoadFrom(Platform.GetAppPath() + @"\system\ioLib\AI_VC.dll").GetType("LANNOTRA.frmAI_VC");
             Form w = (Form)Activator.CreateInstance(type, io, false);
@@ -98,6 +102,25 @@ namespace LANNOTRA.Tests
                 });
             }
             finally { m.Live = true; }
+        }
+
+        [Fact]
+        public void AnAIOnlyModuleKeepsItsAboutTabAndFormats()
+        {
+            SimModule m = standIn.Sim.Module("7017");
+            byte[] types = (byte[])m.AIType.Clone();
+            for (int ch = 0; ch < 8; ch++) m.AIType[ch] = 0x07;
+            CIO io = standIn.Open("7017");
+            io.module.ID = "7017HL";
+            try
+            {
+                Run(io, false, w =>
+                {
+                    Assert.Equal("Configuration,AI,About", string.Join(",", Find<TabControl>(w, "tabAI").TabPages.Cast<TabPage>().Select(t => t.Text)));
+                    Assert.Equal(2, Find<ComboBox>(w, "cboDataFormat").Items.Count);
+                });
+            }
+            finally { types.CopyTo(m.AIType, 0); }
         }
 
         [Fact]

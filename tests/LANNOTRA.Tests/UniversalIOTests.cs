@@ -144,6 +144,14 @@ namespace LANNOTRA.Tests
             C<CheckBox>("ckAsEngineer").Checked = true;
             Pass();
             Assert.Equal(C<Label>("lbRAO4").Text, C<Label>("lbLAO4").Text);
+            C<CheckBox>("ckAsEngineer").Checked = false;
+            io.FF = 2;
+            Pass();
+            C<TextBox>("txtAO4").Text = "12X";
+            C<Button>("bAO4").PerformClick();
+            C<TextBox>("txtAO4").Text = "2EE1";
+            C<Button>("bAO4").PerformClick();
+            Assert.Equal(12001, m.AO[4]);
         }
 
         [Fact]
