@@ -614,7 +614,7 @@ namespace LANNOTRA
                     cmd = new CmdDebug("DisableAI_ChAlarm");
                     status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChHCHO);
                 }
-                else
+                else if (alarmMode > 0)
                 {
                     cmd = new CmdDebug("EnableAI_ChAlarmMode");
                     status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChHCHO, modetag[alarmMode]);
@@ -633,7 +633,7 @@ namespace LANNOTRA
                     cmd = new CmdDebug("DisableAI_ChAlarm");
                     status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChTVOC);
                 }
-                else
+                else if (alarmMode > 0)
                 {
                     cmd = new CmdDebug("EnableAI_ChAlarmMode");
                     status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChTVOC, modetag[alarmMode]);
@@ -650,7 +650,7 @@ namespace LANNOTRA
                 cmd = new CmdDebug("DisableAI_ChAlarm");
                 status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChHumid);
             }
-            else
+            else if (alarmMode > 0)
             {
                 cmd = new CmdDebug("EnableAI_ChAlarmMode");
                 status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChHumid, modetag[alarmMode]);
@@ -671,7 +671,7 @@ namespace LANNOTRA
                     cmd = new CmdDebug("DisableAI_ChAlarm");
                     status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChTempC);
                 }
-                else
+                else if (alarmMode > 0)
                 {
                     cmd = new CmdDebug("EnableAI_ChAlarmMode");
                     status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChTempC, modetag[alarmMode]);
@@ -691,7 +691,7 @@ namespace LANNOTRA
                     cmd = new CmdDebug("DisableAI_ChAlarm");
                     status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChTempF);
                 }
-                else
+                else if (alarmMode > 0)
                 {
                     cmd = new CmdDebug("EnableAI_ChAlarmMode");
                     status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChTempF, modetag[alarmMode]);
@@ -713,7 +713,7 @@ namespace LANNOTRA
                     cmd = new CmdDebug("DisableAI_ChAlarm");
                     status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChDewC);
                 }
-                else
+                else if (alarmMode > 0)
                 {
                     cmd = new CmdDebug("EnableAI_ChAlarmMode");
                     status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChDewC, modetag[alarmMode]);
@@ -733,7 +733,7 @@ namespace LANNOTRA
                     cmd = new CmdDebug("DisableAI_ChAlarm");
                     status = AIProtocol.DisableAI_ChAlarm(gIO, ref cmd, ChDewF);
                 }
-                else
+                else if (alarmMode > 0)
                 {
                     cmd = new CmdDebug("EnableAI_ChAlarmMode");
                     status = AIProtocol.EnableAI_ChAlarmMode(gIO, ref cmd, ChDewF, modetag[alarmMode]);
@@ -748,8 +748,9 @@ namespace LANNOTRA
             }
 
             CheckBox[] checkBoxs = new CheckBox[7] { ckHHCHO, ckHTVOC, ckHHum, ckHTem, ckHTem, ckHDew, ckHDew };
+            if (ChHumid == 1) checkBoxs = new CheckBox[6] { this.ID.IndexOf("CL208") < 0 ? ckHHCHO : ckHTVOC, ckHHum, ckHTem, ckHTem, ckHDew, ckHDew };
             Int16 alarmON = 0;
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < checkBoxs.Length; j++)
             {
                 if (checkBoxs[j].Checked)
                 {
@@ -773,6 +774,7 @@ namespace LANNOTRA
             CmdDebug cmd = new CmdDebug("");
             bool alarmEnable = false;
             CheckBox[] checkBoxs = new CheckBox[7] { ckHHCHO, ckHTVOC, ckHHum, ckHTem, ckHTem, ckHDew, ckHDew };
+            if (ChHumid == 1) checkBoxs = new CheckBox[6] { this.ID.IndexOf("CL208") < 0 ? ckHHCHO : ckHTVOC, ckHHum, ckHTem, ckHTem, ckHDew, ckHDew };
 
             if (this.ID.IndexOf("CL208") < 0)
             {
@@ -1134,7 +1136,7 @@ namespace LANNOTRA
             CmdDebug cmd = new CmdDebug("SetBuzzerInterval");
 
             if (cboBuzzer.SelectedIndex == 0)
-                result = AIProtocol.SetDL30xBuzzer(gIO, ref cmd, Convert.ToInt16(txtBuzzer.Text));
+                result = AIProtocol.SetDL30xBuzzer(gIO, ref cmd, (Int16)Utility.Str2Float(txtBuzzer.Text));
             else
                 result = AIProtocol.SetDL30xBuzzer(gIO, ref cmd, 251);
 
@@ -1309,7 +1311,7 @@ namespace LANNOTRA
         }
         private void btnHumidityUp_Click(object sender, EventArgs e)
         {
-            double humidOffset = Convert.ToDouble(txtHumidityOffset.Text);
+            double humidOffset = Utility.Str2Float(txtHumidityOffset.Text);
 
             if (rdo1.Checked) humidOffset++; else humidOffset += 0.1;
             Int16 status = 0;
@@ -1338,7 +1340,7 @@ namespace LANNOTRA
 
         private void btnHumidityDown_Click(object sender, EventArgs e)
         {
-            double humidOffset = Convert.ToDouble(txtHumidityOffset.Text);
+            double humidOffset = Utility.Str2Float(txtHumidityOffset.Text);
 
             if (rdo1.Checked) humidOffset--; else humidOffset -= 0.1;
 
@@ -1354,7 +1356,7 @@ namespace LANNOTRA
 
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
-            double tempOffset = Convert.ToDouble(txtTemperatureOffset.Text);
+            double tempOffset = Utility.Str2Float(txtTemperatureOffset.Text);
 
             if (rdo1.Checked) tempOffset++; else tempOffset += 0.1;
 
@@ -1385,7 +1387,7 @@ namespace LANNOTRA
 
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
-            double tempOffset = Convert.ToDouble(txtTemperatureOffset.Text);
+            double tempOffset = Utility.Str2Float(txtTemperatureOffset.Text);
 
             if (rdo1.Checked) tempOffset--; else tempOffset -= 0.1;
 
@@ -1542,7 +1544,7 @@ namespace LANNOTRA
         //TVOC Offset
         private void SetTVOCOffset(object sender, EventArgs e)
         {
-            double tvocOffset = Convert.ToDouble(txtTVOCOffset.Text);
+            double tvocOffset = Utility.Str2Float(txtTVOCOffset.Text);
             string senderTag = ((Button)sender).Tag.ToString();
 
             if (senderTag == "0")
@@ -2813,7 +2815,7 @@ namespace LANNOTRA
                 picDT.Visible = false;
                 picT.Visible = false;
             }
-
+            this.GetAlarmConfig();
         }
 
         private void rdoF_CheckedChanged(object sender, EventArgs e)
@@ -2873,7 +2875,7 @@ namespace LANNOTRA
         //HCHO Offset
         private void SetHCHOOffset(object sender, EventArgs e)
         {
-            double hchoOffset = Convert.ToDouble(txtHCHOOffset.Text);
+            double hchoOffset = Utility.Str2Float(txtHCHOOffset.Text);
             string senderTag = ((Button)sender).Tag.ToString();
 
             if (senderTag == "0")

@@ -363,7 +363,7 @@ namespace LANNOTRA
 
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(txtTemperatureOffset.Text);//輸入框的值
+            double offset = Utility.Str2Float(txtTemperatureOffset.Text);//輸入框的值
 
             if (rdo1.Checked)//degree
             {
@@ -398,7 +398,7 @@ namespace LANNOTRA
 
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(txtTemperatureOffset.Text);//輸入框的值
+            double offset = Utility.Str2Float(txtTemperatureOffset.Text);//輸入框的值
 
             if (rdo1.Checked)//degree
             {

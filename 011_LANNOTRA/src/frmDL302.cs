@@ -720,7 +720,7 @@ namespace LANNOTRA
                     dbg = new CmdDebug("DisableAI_ChAlarm");
                     nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChCO);
                 }
-                else
+                else if (mode > 0)
                 {
                     dbg = new CmdDebug("EnableAI_ChAlarmMode");
                     nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChCO, cs[mode]);
@@ -739,7 +739,7 @@ namespace LANNOTRA
                     dbg = new CmdDebug("DisableAI_ChAlarm");
                     nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChCO2);
                 }
-                else
+                else if (mode > 0)
                 {
                     dbg = new CmdDebug("EnableAI_ChAlarmMode");
                     nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChCO2, cs[mode]);
@@ -757,7 +757,7 @@ namespace LANNOTRA
                 dbg = new CmdDebug("DisableAI_ChAlarm");
                 nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChHumid);
             }
-            else
+            else if (mode > 0)
             {
                 dbg = new CmdDebug("EnableAI_ChAlarmMode");
                 nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChHumid, cs[mode]);
@@ -780,7 +780,7 @@ namespace LANNOTRA
                     dbg = new CmdDebug("DisableAI_ChAlarm");
                     nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChTempC);
                 }
-                else
+                else if (mode > 0)
                 {
                     dbg = new CmdDebug("EnableAI_ChAlarmMode");
                     nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChTempC, cs[mode]);
@@ -800,7 +800,7 @@ namespace LANNOTRA
                     dbg = new CmdDebug("DisableAI_ChAlarm");
                     nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChTempF);
                 }
-                else
+                else if (mode > 0)
                 {
                     dbg = new CmdDebug("EnableAI_ChAlarmMode");
                     nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChTempF, cs[mode]);
@@ -823,7 +823,7 @@ namespace LANNOTRA
                     dbg = new CmdDebug("DisableAI_ChAlarm");
                     nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChDewC);
                 }
-                else
+                else if (mode > 0)
                 {
                     dbg = new CmdDebug("EnableAI_ChAlarmMode");
                     nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChDewC, cs[mode]);
@@ -843,7 +843,7 @@ namespace LANNOTRA
                     dbg = new CmdDebug("DisableAI_ChAlarm");
                     nRet = AIProtocol.DisableAI_ChAlarm(gIO, ref dbg, ChDewF);
                 }
-                else
+                else if (mode > 0)
                 {
                     dbg = new CmdDebug("EnableAI_ChAlarmMode");
                     nRet = AIProtocol.EnableAI_ChAlarmMode(gIO, ref dbg, ChDewF, cs[mode]);
@@ -1474,7 +1474,7 @@ namespace LANNOTRA
 
         private void btnHumidityUp_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(txtHumidityOffset.Text);
+            double offset = Utility.Str2Float(txtHumidityOffset.Text);
             short ret;
             CmdDebug dbg;
 
@@ -1506,7 +1506,7 @@ namespace LANNOTRA
 
         private void btnHumidityDown_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(txtHumidityOffset.Text);
+            double offset = Utility.Str2Float(txtHumidityOffset.Text);
             short ret;
             CmdDebug dbg;
 
@@ -1526,7 +1526,7 @@ namespace LANNOTRA
 
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(txtTemperatureOffset.Text);
+            double offset = Utility.Str2Float(txtTemperatureOffset.Text);
             short ret;
             CmdDebug dbg;
 
@@ -1557,7 +1557,7 @@ namespace LANNOTRA
 
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(txtTemperatureOffset.Text);
+            double offset = Utility.Str2Float(txtTemperatureOffset.Text);
             short ret;
             CmdDebug dbg;
 
@@ -1690,6 +1690,7 @@ namespace LANNOTRA
                 picT.Visible = false;
                 picTF.Visible = true;
             }
+            GetAlarmConfig();
         }
 
         private void trkBuzzer_ValueChanged_1(object sender, EventArgs e)
@@ -2179,6 +2180,7 @@ namespace LANNOTRA
             this.rdoC.Size = new System.Drawing.Size(24, 20);
             this.rdoC.TabIndex = 207;
             this.rdoC.TabStop = false;
+            this.rdoC.CheckedChanged += new System.EventHandler(this.SelectDisplayFormat);
             // 
             // rdoF
             // 

@@ -383,7 +383,7 @@ namespace LANNOTRA
             if (gIO.isRemote)
             {
                 cboDataFormat.Items.Clear();
-                if (gIO.useProtocol < 1)
+                if (protocol < 1)
                 {
                     for (int i = 0; i < 3; i++)
                     {
@@ -750,8 +750,8 @@ namespace LANNOTRA
                             ai = new AICtrl(gIO, OfflineFlag, multiTypeCode, supportChannelTypeCode, useChannelTypeCode);
                             this.tabAIThermo.TabPages[1].Controls.Add(ai);
                         }
-                        else if ((gIO.module.ID.IndexOf("6018") >= 0 || gIO.module.ID.IndexOf("201816") >= 0) && ((gIO.supportedProtocol < 1 && Firmware >= 0xB402)||
-                            (gIO.supportedProtocol > 0 && Firmware >=0xB405)) && ID == "7018R")
+                        else if ((gIO.module.ID.IndexOf("6018") >= 0 || gIO.module.ID.IndexOf("201816") >= 0 || ID == "7018R") && ((gIO.supportedProtocol < 1 && Firmware >= 0xB402)||
+                            (gIO.supportedProtocol > 0 && Firmware >=0xB405)))
                         {
                             multiTypeCode = true;
                             supportModuleTypeCode = false;
@@ -1092,7 +1092,7 @@ namespace LANNOTRA
                 lstAbout.Items.Add(doAlarm.assemName + ".dll Version :" + doAlarm.assemVer);
             }
             if (gIO.isRemote)
-                lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemName);
+                lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemVer);
         }
 
         private void frm18_Load(object sender, System.EventArgs e)

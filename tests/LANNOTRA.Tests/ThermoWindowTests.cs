@@ -19,6 +19,8 @@ namespace LANNOTRA.Tests
     public class ThermoWindowTests
     {
         readonly StandIn standIn;
+        // what a test changes in the module as the search reports it, before its window is built
+        Action<CIO> reported = io => { };
 
         public ThermoWindowTests(StandIn standIn)
         {
@@ -48,6 +50,7 @@ namespace LANNOTRA.Tests
         void Run(string id, params Action<Form>[] steps)
         {
             CIO io = standIn.Open(id);
+            reported(io);
             Type type = Assembly.LoadFrom(Platform.GetAppPath() + @"\system\ioLib\Thermo.dll").GetType("LANNOTRA.UI_Thermo");
             Form w = (Form)Activator.CreateInstance(type, io, false);
             Exception failure = null;
@@ -147,6 +150,33 @@ namespace LANNOTRA.Tests
             {
                 Assert.Equal(0x0E, m.TT);
                 Assert.StartsWith("[0E]", Find<ComboBox>(w, "cboTypeCode").Text);
+            });
+        }
+
+        [Fact]
+        public void The7018RFromB405OffersTheMixedTypeCode()
+        {
+            reported = io => { io.module.ID = "7018R"; io.module.Firmware = "B405"; };
+            Run("7018", w =>
+            {
+                ComboBox types = Find<ComboBox>(w, "cboTypeCode");
+                Assert.StartsWith("[0F]", types.Text);
+                Assert.Contains(types.Items.Cast<string>(), t => t.StartsWith("[FF]"));
+            });
+        }
+
+        [Fact]
+        public void FormatListFollowsTheWantedProtocol()
+        {
+            CIO module = null;
+            reported = io => module = io;
+            Run("7018", w =>
+            {
+                // a remote module's configuration: the protocol chosen is DCON (ASCII), whose three formats are listed
+                module.isRemote = true;
+                Find<ComboBox>(Field<Control>(w, "ioConfig"), "cboProtocol").SelectedIndex = 0;
+                module.isRemote = false;
+                Assert.Equal(3, Find<ComboBox>(w, "cboDataFormat").Items.Count);
             });
         }
 

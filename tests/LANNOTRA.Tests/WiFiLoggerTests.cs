@@ -166,15 +166,23 @@ namespace LANNOTRA.Tests
         public void DL302AlarmShowsAndSetsTheCelsiusChannels()
         {
             SimModule m = Reset("DL-302-WF");
+            m.AlarmMode[0] = 2;
             Window(m, "DL302WF", form =>
             {
                 Assert.Equal(new[] { "1002", "-2" }, new[] { Find<TextBox>(form, "txtHLimitTemp").Text, Find<TextBox>(form, "txtLLimitTemp").Text });
                 Find<ComboBox>(form, "cboModeTemp").SelectedIndex = 1;
                 Find<TextBox>(form, "txtHLimitTemp").Text = "30";
                 Find<TextBox>(form, "txtLLimitTemp").Text = "10.5";
+                // a mode that could not be read (no choice shown) is left as the module has it
+                Find<ComboBox>(form, "cboModeCO2").SelectedIndex = -1;
                 Click(form, "btnSetAlarm");
-                Assert.Equal(new object[] { (byte)1, 30f, 10.5f, (byte)0, 1003f }, new object[] { m.AlarmMode[2], m.HighLimit[2], m.LowLimit[2], m.AlarmMode[3], m.HighLimit[3] });
+                Assert.Equal(new object[] { (byte)1, 30f, 10.5f, (byte)0, 1003f, (byte)2 }, new object[] { m.AlarmMode[2], m.HighLimit[2], m.LowLimit[2], m.AlarmMode[3], m.HighLimit[3], m.AlarmMode[0] });
                 Assert.False(Find<Panel>(form, "panelDO").Enabled);
+                // the °F view shows and sets the °F channel's limits
+                Click(form, "rdoF");
+                Assert.Equal("1003", Find<TextBox>(form, "txtHLimitTemp").Text);
+                Click(form, "btnSetAlarm");
+                Assert.Equal(new[] { 30f, 1003f }, new[] { m.HighLimit[2], m.HighLimit[3] });
             });
         }
 
@@ -228,6 +236,10 @@ namespace LANNOTRA.Tests
                 Click(form, "rdo1");
                 Click(form, "btnHumidityDown");
                 Assert.Equal(-1f, m.HumidOffset);
+                // an empty box (its read failed) steps from zero
+                Find<TextBox>(form, "txtHumidityOffset").Text = "";
+                Click(form, "btnHumidityUp");
+                Assert.Equal(1f, m.HumidOffset);
             });
         }
 
@@ -274,6 +286,25 @@ namespace LANNOTRA.Tests
                 Find<CheckBox>(form, "ckHTVOC").Checked = true;
                 Click(form, "btnSetAlarm");
                 Assert.Equal(new object[] { (byte)2, 100f, 2 }, new object[] { m.AlarmMode[0], m.HighLimit[0], (int)m.BuzzerMask });
+                // the °F view shows and sets the °F channel's limits
+                Click(form, "rdoF");
+                Assert.Equal("1004", Find<TextBox>(form, "txtHLimitTemp").Text);
+                Click(form, "btnSetAlarm");
+                Assert.Equal(new[] { 1003f, 1004f }, new[] { m.HighLimit[3], m.HighLimit[4] });
+            });
+        }
+
+        [Fact]
+        public void CL208SetsTheTVOCBuzzerEnableOnItsChannel()
+        {
+            SimModule m = Reset("CL208");
+            m.BuzzerMask = 0;
+            Window(m, "CL208", form =>
+            {
+                Find<CheckBox>(form, "ckHTVOC").Checked = true;
+                Click(form, "btnSetAlarm");
+                Assert.Equal(1, (int)m.BuzzerMask);
+                Assert.True(Find<CheckBox>(form, "ckHTVOC").Checked);
             });
         }
 
@@ -340,6 +371,10 @@ namespace LANNOTRA.Tests
                 Click(form, "btnTemperatureUp");
                 Assert.Equal(1f, m.TempOffset);
                 Assert.Equal("1.00", Find<TextBox>(form, "txtTemperatureOffset").Text);
+                // an empty box (its read failed) steps from zero
+                Find<TextBox>(form, "txtTemperatureOffset").Text = "";
+                Click(form, "btnTemperatureDown");
+                Assert.Equal(-1f, m.TempOffset);
             });
         }
     }
