@@ -436,6 +436,8 @@ namespace LANNOTRA
                     rowData = key + ',' + value;
                     tempList.Add(rowData);
                 }
+                if (RLog == null)	// not read: the file stays as it is
+                    return;
                 RLog.Close();
 
                 OpenOverwrite("");

@@ -108,7 +108,6 @@ namespace LANNOTRA
             try
             {
                 LoadVer();
-                LoadConfig(gIO);
                 GetChannelStatus();
 
                 ai = 0;
@@ -121,6 +120,7 @@ namespace LANNOTRA
 
                     ai++;
                 }
+                LoadConfig(gIO);		// Initial outputs, converted with the output types read above
             }
             catch (Exception ex)
             {

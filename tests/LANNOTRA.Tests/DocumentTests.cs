@@ -239,7 +239,9 @@ namespace LANNOTRA.Tests
             {
                 Assert.False(new Log(dir, "keys.csv").OpenAppend("Keys"));
                 Assert.Equal(0, new Log(dir, "keys.csv").Read(',', 0, "10", ref v));
+                new Log(dir, "keys.csv").WriteKey("11", "9");
             }
+            Assert.Equal(new[] { "Keys", "10,5", "11,2", "12,7" }, log.ReadAll(-1, ',', 0, false));
 
             Log order = new Log(dir, "order.csv");
             File.WriteAllText(Path.Combine(dir, "order.csv"), "b,2\r\na,1\r\n");
