@@ -7,7 +7,7 @@
 //
 // --bind  address to listen on (default 0.0.0.0); --ip  the IP the search reply reports;
 // --port  first module's TCP port (default 5020, then +1 per module); --modules  module INI folder
-// (default 013_WiFiUtility/system/module above the exe or the current folder). No IDs: the default set.
+// (default WiFi_Utility/system/module above the exe or the current folder). No IDs: the default set.
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -46,13 +46,13 @@ namespace ModuleSim
             return Modules.Find(m => m.ID == id);
         }
 
-        /// <summary>The module INI folder: 013_WiFiUtility/system/module above the exe's folder or the current folder.</summary>
+        /// <summary>The module INI folder: WiFi_Utility/system/module above the exe's folder or the current folder.</summary>
         public static string FindModulesDir()
         {
             foreach (string start in new[] { AppDomain.CurrentDomain.BaseDirectory, Environment.CurrentDirectory })
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    string p = Path.Combine(d.FullName, "013_WiFiUtility", "system", "module");
+                    string p = Path.Combine(d.FullName, "WiFi_Utility", "system", "module");
                     if (Directory.Exists(p)) return p;
                 }
             return null;
