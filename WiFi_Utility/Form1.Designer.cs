@@ -25,20 +25,20 @@ namespace WiFi_Utility
             this.tlStopSearch = new System.Windows.Forms.ToolBarButton();
             this.imgList = new System.Windows.Forms.ImageList(this.components);
             this.statusBar = new System.Windows.Forms.StatusBar();
-            this.clmStatus = new System.Windows.Forms.ColumnHeader();
-            this.clmFormat = new System.Windows.Forms.ColumnHeader();
+            this.clmMAC = new System.Windows.Forms.ColumnHeader();
+            this.clmGateway = new System.Windows.Forms.ColumnHeader();
             this.btnFAQ = new System.Windows.Forms.Button();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
-            this.clmChecksum = new System.Windows.Forms.ColumnHeader();
-            this.clmModule = new System.Windows.Forms.ColumnHeader();
-            this.clmAddress = new System.Windows.Forms.ColumnHeader();
-            this.clmBaudrate = new System.Windows.Forms.ColumnHeader();
+            this.clmMask = new System.Windows.Forms.ColumnHeader();
+            this.clmName = new System.Windows.Forms.ColumnHeader();
+            this.clmAlias = new System.Windows.Forms.ColumnHeader();
+            this.clmIP = new System.Windows.Forms.ColumnHeader();
             this.pBar = new System.Windows.Forms.ProgressBar();
             this.lstV = new System.Windows.Forms.ListView();
-            this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
-            this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
+            this.clmDHCP = new System.Windows.Forms.ColumnHeader();
+            this.clmVersion = new System.Windows.Forms.ColumnHeader();
+            this.clmNetID = new System.Windows.Forms.ColumnHeader();
+            this.clmTcpPort = new System.Windows.Forms.ColumnHeader();
             this.listBox1 = new System.Windows.Forms.ListBox();
             this.SuspendLayout();
             // 
@@ -100,15 +100,15 @@ namespace WiFi_Utility
             this.statusBar.Size = new System.Drawing.Size(961, 27);
             this.statusBar.TabIndex = 85;
             // 
-            // clmStatus
+            // clmMAC
             // 
-            this.clmStatus.Text = "MAC";
-            this.clmStatus.Width = 150;
+            this.clmMAC.Text = "MAC";
+            this.clmMAC.Width = 150;
             // 
-            // clmFormat
+            // clmGateway
             // 
-            this.clmFormat.Text = "Gateway";
-            this.clmFormat.Width = 62;
+            this.clmGateway.Text = "Gateway";
+            this.clmGateway.Width = 62;
             // 
             // btnFAQ
             // 
@@ -120,25 +120,25 @@ namespace WiFi_Utility
             this.btnFAQ.UseVisualStyleBackColor = true;
             this.btnFAQ.Visible = false;
             // 
-            // clmChecksum
+            // clmMask
             // 
-            this.clmChecksum.Text = "Mask";
-            this.clmChecksum.Width = 83;
+            this.clmMask.Text = "Mask";
+            this.clmMask.Width = 83;
             // 
-            // clmModule
+            // clmName
             // 
-            this.clmModule.Text = "Name";
-            this.clmModule.Width = 100;
+            this.clmName.Text = "Name";
+            this.clmName.Width = 100;
             // 
-            // clmAddress
+            // clmAlias
             // 
-            this.clmAddress.Text = "Alias";
-            this.clmAddress.Width = 100;
+            this.clmAlias.Text = "Alias";
+            this.clmAlias.Width = 100;
             // 
-            // clmBaudrate
+            // clmIP
             // 
-            this.clmBaudrate.Text = "IP";
-            this.clmBaudrate.Width = 85;
+            this.clmIP.Text = "IP";
+            this.clmIP.Width = 85;
             // 
             // pBar
             // 
@@ -150,16 +150,16 @@ namespace WiFi_Utility
             // lstV
             // 
             this.lstV.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.clmModule,
-            this.clmAddress,
-            this.columnHeader1,
-            this.clmBaudrate,
-            this.clmChecksum,
-            this.clmFormat,
-            this.clmStatus,
-            this.columnHeader2,
-            this.columnHeader3,
-            this.columnHeader4});
+            this.clmName,
+            this.clmAlias,
+            this.clmDHCP,
+            this.clmIP,
+            this.clmMask,
+            this.clmGateway,
+            this.clmMAC,
+            this.clmVersion,
+            this.clmNetID,
+            this.clmTcpPort});
             this.lstV.FullRowSelect = true;
             this.lstV.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lstV.Location = new System.Drawing.Point(1, 66);
@@ -171,22 +171,22 @@ namespace WiFi_Utility
             this.lstV.View = System.Windows.Forms.View.Details;
             this.lstV.SelectedIndexChanged += new System.EventHandler(this.lstV_SelectedIndexChanged);
             // 
-            // columnHeader1
+            // clmDHCP
             // 
-            this.columnHeader1.Text = "DHCP";
+            this.clmDHCP.Text = "DHCP";
             // 
-            // columnHeader2
+            // clmVersion
             // 
-            this.columnHeader2.Text = "Version";
+            this.clmVersion.Text = "Version";
             // 
-            // columnHeader3
+            // clmNetID
             // 
-            this.columnHeader3.Text = "Net ID";
+            this.clmNetID.Text = "Net ID";
             // 
-            // columnHeader4
+            // clmTcpPort
             // 
-            this.columnHeader4.Text = "Modbus TCP Port";
-            this.columnHeader4.Width = 120;
+            this.clmTcpPort.Text = "Modbus TCP Port";
+            this.clmTcpPort.Width = 120;
             // 
             // listBox1
             // 
@@ -227,20 +227,20 @@ namespace WiFi_Utility
         private System.Windows.Forms.ToolBarButton tlStopSearch;
         private System.Windows.Forms.ImageList imgList;
         private System.Windows.Forms.StatusBar statusBar;
-        private System.Windows.Forms.ColumnHeader clmStatus;
-        private System.Windows.Forms.ColumnHeader clmFormat;
+        private System.Windows.Forms.ColumnHeader clmMAC;
+        private System.Windows.Forms.ColumnHeader clmGateway;
         private System.Windows.Forms.Button btnFAQ;
         private System.Windows.Forms.Timer timer1;
-        private System.Windows.Forms.ColumnHeader clmChecksum;
-        private System.Windows.Forms.ColumnHeader clmModule;
-        private System.Windows.Forms.ColumnHeader clmAddress;
-        private System.Windows.Forms.ColumnHeader clmBaudrate;
+        private System.Windows.Forms.ColumnHeader clmMask;
+        private System.Windows.Forms.ColumnHeader clmName;
+        private System.Windows.Forms.ColumnHeader clmAlias;
+        private System.Windows.Forms.ColumnHeader clmIP;
         private System.Windows.Forms.ProgressBar pBar;
         private System.Windows.Forms.ListView lstV;
-        private System.Windows.Forms.ColumnHeader columnHeader1;
+        private System.Windows.Forms.ColumnHeader clmDHCP;
         private System.Windows.Forms.ListBox listBox1;
-        private System.Windows.Forms.ColumnHeader columnHeader2;
-        private System.Windows.Forms.ColumnHeader columnHeader3;
-        private System.Windows.Forms.ColumnHeader columnHeader4;
+        private System.Windows.Forms.ColumnHeader clmVersion;
+        private System.Windows.Forms.ColumnHeader clmNetID;
+        private System.Windows.Forms.ColumnHeader clmTcpPort;
     }
 }
