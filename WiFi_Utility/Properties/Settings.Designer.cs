@@ -1,4 +1,4 @@
-namespace WiFi_IIOT_Utility.Properties {
+namespace WiFi_Utility.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
