@@ -62,7 +62,7 @@ namespace WiFi_Utility
             // EventCenter events are static, so these subscriptions stay in place for the life of
             // the process.
             LANNOTRA.EventCenter.ExceptionEvent       += new LANNOTRA.EventCenter.ExceptionHandler(OnExceptionMessage); 
-            LANNOTRA.EventCenter.UDPSearchEvent       += new LANNOTRA.EventCenter.SearchingUDPHandler(OnSearchChagneEvent); 
+            LANNOTRA.EventCenter.UDPSearchEvent       += new LANNOTRA.EventCenter.SearchingUDPHandler(OnSearchChangeEvent); 
             LANNOTRA.EventCenter.FindIOEvent          += new LANNOTRA.EventCenter.IOFoundEventHandler(OnSearchEvent);
             LANNOTRA.EventCenter.updateAddressEvent   += new LANNOTRA.EventCenter.ChangeAddressHandler(OnUpdateAddress);
                         
@@ -81,7 +81,7 @@ namespace WiFi_Utility
             lstV.Items[configIndex].SubItems[1].Text = aa.ToString() + String.Format("[{0:X2}h]", aa);
         }
         
-        private void OnSearchChagneEvent(int cntIndex)
+        private void OnSearchChangeEvent(int cntIndex)
         {
             pBar.Value = cntIndex;
             // Once the counter reaches 99 the bar drops back to 0; DoEvents lets the bar repaint
@@ -150,8 +150,6 @@ namespace WiFi_Utility
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            System.Text.ASCIIEncoding asciiEncoding = new System.Text.ASCIIEncoding();
-
             pBar.Value = 0;
         }
 

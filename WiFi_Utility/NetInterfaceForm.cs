@@ -65,17 +65,17 @@ namespace WiFi_Utility
             foreach (NetworkInterface adapter in nics)
             {
                 byte[] phyaddr = adapter.GetPhysicalAddress().GetAddressBytes();
-                string Desc = adapter.Description.ToString();
-                foreach (IPAddressInformation aa in adapter.GetIPProperties().UnicastAddresses)
+                string Desc = adapter.Description;
+                foreach (IPAddressInformation address in adapter.GetIPProperties().UnicastAddresses)
                 {
-                    if (!IPAddress.IsLoopback(aa.Address))  // 不是 loopback 的地址就是
+                    if (!IPAddress.IsLoopback(address.Address))  // 不是 loopback 的地址就是
                     {
-                        if (aa.Address.AddressFamily != System.Net.Sockets.AddressFamily.InterNetworkV6)  // IP6 才不要
+                        if (address.Address.AddressFamily != System.Net.Sockets.AddressFamily.InterNetworkV6)  // IP6 才不要
                         {
                             // The description tests are case-sensitive substring matches.
                             if (Desc.IndexOf("Microsoft Wi-Fi Direct") < 0 && Desc.IndexOf("Bluetooth Device") < 0 && Desc.IndexOf("Virtual") < 0) //Virtual machine網路卡就忽略 Virtual
                             {
-                                byte[] ip = aa.Address.GetAddressBytes();
+                                byte[] ip = address.Address.GetAddressBytes();
                                 // An adapter with several addresses can give more entries than adapters.
                                 if (j == EthCard.Length)
                                 {
