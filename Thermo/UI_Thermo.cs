@@ -306,9 +306,9 @@ namespace LANNOTRA
             this.MinimizeBox = false;
             this.Name = "UI_Thermo";
             this.Text = "frm18";
-            this.Load += new System.EventHandler(this.frm18_Load);
-            this.Activated += new System.EventHandler(this.frm18_Activated);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.frm18_Closing);
+            this.Load += new System.EventHandler(this.UI_Thermo_Load);
+            this.Activated += new System.EventHandler(this.UI_Thermo_Activated);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.UI_Thermo_Closing);
             this.tbConfiguration.ResumeLayout(false);
             this.tabAIThermo.ResumeLayout(false);
             this.tbEvent.ResumeLayout(false);
@@ -1095,7 +1095,7 @@ namespace LANNOTRA
                 lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemVer);
         }
 
-        private void frm18_Load(object sender, System.EventArgs e)
+        private void UI_Thermo_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -1156,7 +1156,7 @@ namespace LANNOTRA
 
         }
 
-        private void frm18_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void UI_Thermo_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             runFlag = false;
             activated = false;
@@ -1168,7 +1168,7 @@ namespace LANNOTRA
             }
         }
         bool timerActived = false;
-        private void frm18_Activated(object sender, System.EventArgs e)
+        private void UI_Thermo_Activated(object sender, System.EventArgs e)
         {
             if (!timerActived)
             {
