@@ -1261,7 +1261,7 @@ namespace LANNOTRA
 
             useDataFormat = (short)(gIO.FF & 0x03);
 
-            cboInputFilter.SelectedIndex = (char)(gIO.FF & 0x80) >> 7;
+            cboInputFilter.SelectedIndex = (gIO.FF & 0x80) >> 7;
             if (!multiTypeCode || ID == "7018R")
             {
                 string selStr;
