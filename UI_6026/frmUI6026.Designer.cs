@@ -6,7 +6,7 @@ namespace LANNOTRA
 
     public partial class frmUI6026 : Form
     {
-        private void InitializeComponentPart3()
+        private void InitializeAODIChannelControls()
         {
             lbRAO4.Text = "label97";
             lbRAO3.BackColor = Color.White;

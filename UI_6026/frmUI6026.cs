@@ -980,9 +980,9 @@ namespace LANNOTRA
             this.bdown6.Size = new System.Drawing.Size(22, 22);
             this.bdown6.TabIndex = 381;
             this.bdown6.Tag = "6";
-            InitializeComponentPart2();
-            InitializeComponentPart3();
-            InitializeComponentPart4();
+            InitializeOffsetAndRangeControls();
+            InitializeAODIChannelControls();
+            InitializeAOTypesAndOtherTabs();
         }
     }
     #endregion

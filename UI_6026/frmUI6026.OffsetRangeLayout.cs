@@ -16,7 +16,7 @@ public partial class frmUI6026:System.Windows.Forms.Form{
         /// All channels share one handler per control kind, and each control's Tag holds its
         /// channel number as a string.
         /// </summary>
-        private void InitializeComponentPart2(){
+        private void InitializeOffsetAndRangeControls(){
 		this.bdown6.Text = "-";
 		this.bdown6.Click += new EventHandler(this.DownOffset);
 		this.bdown5.Location = new System.Drawing.Point(401, 163);

@@ -9,7 +9,7 @@ namespace LANNOTRA
         /// Each channel's combo box and button share one handler, with the channel number held as a
         /// string in Tag.
         /// </summary>
-        private void InitializeComponentPart4()
+        private void InitializeAOTypesAndOtherTabs()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmUI6026));
             // 
