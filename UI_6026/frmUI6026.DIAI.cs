@@ -315,15 +315,15 @@ namespace LANNOTRA
                         switch (buf[i])
                         {
                             case 0:
-                                SetLatchCorlor(diLatch[i], 0);
+                                SetLatchColor(diLatch[i], 0);
                                 break;
                             case 1:
-                                SetLatchCorlor(diLatch[i], 1);
+                                SetLatchColor(diLatch[i], 1);
                                 break;
                         }
                     }
                     else
-                        SetLatchCorlor(diLatch[i], 15);
+                        SetLatchColor(diLatch[i], 15);
                 }
             }
             return rc;
@@ -366,21 +366,21 @@ namespace LANNOTRA
                         switch (buf[i])
                         {
                             case 0:
-                                SetLatchCorlor(di[i], 0);
+                                SetLatchColor(di[i], 0);
                                 break;
                             case 1:
-                                SetLatchCorlor(di[i], 1);
+                                SetLatchColor(di[i], 1);
                                 break;
                         }
                     }
                     else
-                        SetLatchCorlor(di[i], 15);
+                        SetLatchColor(di[i], 15);
                 }
             }
             return rc;
         }
 
-        void SetLatchCorlor(Label di, byte on)
+        void SetLatchColor(Label di, byte on)
         {
             if (on == 1)
             {
@@ -433,9 +433,9 @@ namespace LANNOTRA
                 for (int i = 0; i < gIO.module.diCh; i++)
                 {
                     if (DIEnBit[i] == 1)
-                        SetCorlor(di[i], buf[i]);
+                        SetColor(di[i], buf[i]);
                     else
-                        SetCorlor(di[i], 15);
+                        SetColor(di[i], 15);
                 }
             }
             else //Offline
@@ -449,7 +449,7 @@ namespace LANNOTRA
             return rc;
         }
 
-        void SetCorlor(Label di, byte on)
+        void SetColor(Label di, byte on)
         {
             if (on == 1)
             {
