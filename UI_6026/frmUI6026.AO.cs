@@ -67,8 +67,7 @@ namespace LANNOTRA
         {
             short stat = 0;
             CmdDebug dbg = new CmdDebug("SetChTempOffset");
-            float gTofs = tempOffset;
-            stat = AIProtocol.SetTemperatureOffset(gIO, ref dbg, chIndex, (short)gTofs);
+            stat = AIProtocol.SetTemperatureOffset(gIO, ref dbg, chIndex, (short)tempOffset);
             return stat;
         }
 
@@ -299,7 +298,7 @@ namespace LANNOTRA
             }
             if (stat == 0)
             {
-                ShowData(chIndex, 0, (byte)tt, aoFVal, aoHVal);
+                ShowData(chIndex, 0, tt, aoFVal, aoHVal);
             }
             return stat;
         }

@@ -30,7 +30,6 @@ namespace LANNOTRA
 									  cboSlew8, cboSlew9, cboSlew10, cboSlew11, cboSlew12, cboSlew13, cboSlew14, cboSlew15 };
             Button[] bAOList = { bAO0, bAO1, bAO2, bAO3, bAO4, bAO5, bAO6, bAO7, bAO8, bAO9, bAO10, bAO11, bAO12, bAO13, bAO14, bAO15 };
             Button[] bClrList = { bClr0, bClr1, bClr2, bClr3, bClr4, bClr5, bClr6, bClr7, bClr8, bClr9, bClr10, bClr11, bClr12, bClr13, bClr14, bClr15 };
-            string id = gIO.module.ID;
 
             try
             {
@@ -113,71 +112,71 @@ namespace LANNOTRA
 
                     // -8: 0 ~20mA     -24: 0 ~ 20mA
                     if (ID.IndexOf("7021") >= 0 || ID.IndexOf("7022") >= 0 || ID == "87028C")
-                        aoHexToFloat((ushort)rawData, 0, 4095, (float)0, (float)20, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 4095, 0, 20, out resultData);
                     else if (ID.IndexOf("7024") >= 0 && (ID.IndexOf("24C") < 0) && (ID.IndexOf("24U") < 0) && (ID != "97024"))
-                        aoHexToFloat((ushort)rawData, 0, 16383, (float)0, (float)20, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 16383, 0, 20, out resultData);
                     else
-                        aoHexToFloat((ushort)rawData, 0, 65535, (float)0, (float)20, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 65535, 0, 20, out resultData);
                     break;
                 case 0x01:
                     // -8: 4 ~20mA     -24: 4 ~ 20mA
                     if (ID.IndexOf("7021") >= 0 || ID.IndexOf("7022") >= 0 || ID == "87028C")
-                        aoHexToFloat((ushort)rawData, 0, 4095, (float)4, (float)20, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 4095, 4, 20, out resultData);
                     else if (ID.IndexOf("7024") >= 0 && (ID.IndexOf("24C") < 0) && (ID.IndexOf("24U") < 0) && (ID != "97024"))
-                        aoHexToFloat((ushort)rawData, 0, 16383, (float)4, (float)20, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 16383, 4, 20, out resultData);
                     else
-                        aoHexToFloat((ushort)rawData, 0, 65535, (float)4, (float)20, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 65535, 4, 20, out resultData);
                     break;
                 case 0x02:
                     // -8: 0 ~10V     -24: 0 ~ 10V
                     if (ID.IndexOf("7021") >= 0 || ID.IndexOf("7022") >= 0 || ID == "87028C")
-                        aoHexToFloat((ushort)rawData, 0, 4095, (float)0, (float)10, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 4095, 0, 10, out resultData);
                     else if (ID.IndexOf("7024") >= 0 && (ID.IndexOf("24C") < 0) && (ID.IndexOf("24U") < 0) && (ID != "97024"))
-                        aoHexToFloat((ushort)rawData, 0, 16383, (float)0, (float)10, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 16383, 0, 10, out resultData);
                     else
-                        aoHexToFloat((ushort)rawData, 0, 65535, (float)0, (float)10, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 65535, 0, 10, out resultData);
                     break;
                 case 0x03:
                     // -8: -10 ~ 10V     -24: -10 ~ 10V
                     if (ID.IndexOf("7024") >= 0 && (ID.IndexOf("24C") < 0) && (ID.IndexOf("24U") < 0) && (ID != "97024"))
-                        aoHexToFloat(rawData, -16384, 16383, (float)-10, (float)10, out resultData);
+                        aoHexToFloat(rawData, -16384, 16383, -10, 10, out resultData);
                     else if (ID == "87028C" || ID == "7021A")
                     {
                         if (rawData > 2047)
                             rawData = -1 * (4096 - rawData);
-                        aoHexToFloat(rawData, -2048, 2047, (float)-10, (float)10, out resultData);
+                        aoHexToFloat(rawData, -2048, 2047, -10, 10, out resultData);
                     }
                     else
                     {
                         if (rawData > 32767)
                             rawData = -1 * (65536 - rawData);
-                        aoHexToFloat(rawData, -32768, 32767, (float)-10, (float)10, out resultData);
+                        aoHexToFloat(rawData, -32768, 32767, -10, 10, out resultData);
                     }
                     break;
                 case 0x04:
                     // -7022A: 0 ~ 5V     -24: 0 ~ 5V
                     if (ID.IndexOf("7022") >= 0 || ID == "87028C" || ID == "7021A")
-                        aoHexToFloat((ushort)rawData, 0, 4095, (float)0, (float)5, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 4095, 0, 5, out resultData);
                     else if (ID.IndexOf("7024") >= 0 && (ID.IndexOf("24C") < 0) && (ID.IndexOf("24U") < 0) && (ID != "97024"))
-                        aoHexToFloat((ushort)rawData, 0, 16383, (float)0, (float)5, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 16383, 0, 5, out resultData);
                     else
-                        aoHexToFloat((ushort)rawData, 0, 65535, (float)0, (float)5, out resultData);
+                        aoHexToFloat((ushort)rawData, 0, 65535, 0, 5, out resultData);
                     break;
                 case 0x05:
                     // -7022A: -5 ~ 5V     -24: -5 ~ 5V
                     if (ID.IndexOf("7024") >= 0 && (ID.IndexOf("24C") < 0) && (ID.IndexOf("24U") < 0) && (ID != "97024"))
-                        aoHexToFloat(rawData, -16384, 16383, (float)-5, (float)5, out resultData);
+                        aoHexToFloat(rawData, -16384, 16383, -5, 5, out resultData);
                     else if (ID == "87028C" || ID == "7021A")
                     {
                         if (rawData > 2047)
                             rawData = -1 * (4096 - rawData);
-                        aoHexToFloat(rawData, -2048, 2047, (float)-5, (float)5, out resultData);
+                        aoHexToFloat(rawData, -2048, 2047, -5, 5, out resultData);
                     }
                     else
                     {
                         if (rawData > 32767)
                             rawData = -1 * (65536 - rawData);
-                        aoHexToFloat(rawData, -32768, 32767, (float)-5, (float)5, out resultData);
+                        aoHexToFloat(rawData, -32768, 32767, -5, 5, out resultData);
                     }
                     break;
             }
@@ -194,7 +193,7 @@ namespace LANNOTRA
         /// <param name="ResultData">Standart Value</param>
         private void aoHexToFloat(int rawData, int refBegin, int refEnd, float targetBegin, float targetEnd, out float ResultData)
         {
-            ResultData = (float)targetEnd - (((float)targetEnd - (float)targetBegin) * ((float)(refEnd - rawData) / (float)(refEnd - refBegin)));
+            ResultData = targetEnd - ((targetEnd - targetBegin) * ((float)(refEnd - rawData) / (float)(refEnd - refBegin)));
         }
         /// <summary>
         /// Transform Standart Value To 16bit AO Hex Value
@@ -625,9 +624,9 @@ namespace LANNOTRA
                             for (i = 0; i < this.gIO.module.aoCh; i++)
                             {
                                 CmdDebug nCmd = new CmdDebug("AO " + i.ToString());
-                                AOProtocol.Write_AO(this.gIO, ref nCmd, i, (short)2, (float)ff, 0);
-                                AOProtocol.SetPowerOn_AO(this.gIO, ref nCmd, (short)2, i, (short)ff, 0);
-                                AOProtocol.SetSafeValue_AO(this.gIO, ref nCmd, (short)2, i, (short)ff, 0);
+                                AOProtocol.Write_AO(this.gIO, ref nCmd, i, 2, ff, 0);
+                                AOProtocol.SetPowerOn_AO(this.gIO, ref nCmd, 2, i, ff, 0);
+                                AOProtocol.SetSafeValue_AO(this.gIO, ref nCmd, 2, i, ff, 0);
                                 this.gIO.FF = ff;
                             }
                         }

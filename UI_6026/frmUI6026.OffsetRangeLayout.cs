@@ -4,8 +4,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using System.Net.Sockets;
-using Net = System.Net.Sockets;
 using LANNOTRA;
 
 
