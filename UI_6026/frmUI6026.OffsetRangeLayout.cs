@@ -4,8 +4,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using System.Net.Sockets;
-using Net = System.Net.Sockets;
 using LANNOTRA;
 
 
@@ -16,7 +14,7 @@ public partial class frmUI6026:System.Windows.Forms.Form{
         /// All channels share one handler per control kind, and each control's Tag holds its
         /// channel number as a string.
         /// </summary>
-        private void InitializeComponentPart2(){
+        private void InitializeOffsetAndRangeControls(){
 		this.bdown6.Text = "-";
 		this.bdown6.Click += new EventHandler(this.DownOffset);
 		this.bdown5.Location = new System.Drawing.Point(401, 163);
