@@ -368,7 +368,7 @@ namespace LANNOTRA
         /************************************************************************/
         /* Start of Main Form                                                   */
         /************************************************************************/
-        private void frmLC302_Load(object sender, System.EventArgs e)
+        private void frmDL302_Load(object sender, System.EventArgs e)
         {
             rdoC.Checked = true;
             LoadConfig(gIO);
@@ -1749,7 +1749,7 @@ namespace LANNOTRA
             }
         }
 
-        private void frmLC302_Activated(object sender, EventArgs e)
+        private void frmDL302_Activated(object sender, EventArgs e)
         {
             if (frmActivated == false)
             {
@@ -1760,7 +1760,7 @@ namespace LANNOTRA
             }
         }
 
-        private void frmLC302_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void frmDL302_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             runFlag = false;
 
@@ -2960,9 +2960,9 @@ namespace LANNOTRA
             this.MinimizeBox = false;
             this.Name = "frmDL302";
             this.Text = "frmDL302";
-            this.Load += new System.EventHandler(this.frmLC302_Load);
-            this.Activated += new System.EventHandler(this.frmLC302_Activated);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmLC302_Closing);
+            this.Load += new System.EventHandler(this.frmDL302_Load);
+            this.Activated += new System.EventHandler(this.frmDL302_Activated);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmDL302_Closing);
             this.tbDO.ResumeLayout(false);
             this.panelDO.ResumeLayout(false);
             this.tabAI.ResumeLayout(false);
