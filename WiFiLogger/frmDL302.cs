@@ -727,7 +727,7 @@ namespace LANNOTRA
                 }
                 fLimit1 = Utility.Str2Float(txtHLimitCO.Text);
                 dbg = new CmdDebug("Set_High_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChCO, (short)1, fLimit1);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChCO, 1, fLimit1);
             }
 
             //CO2
@@ -746,7 +746,7 @@ namespace LANNOTRA
                 }
                 fLimit1 = Utility.Str2Float(txtHLimitCO2.Text);
                 dbg = new CmdDebug("Set_High_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChCO2, (short)1, fLimit1);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChCO2, 1, fLimit1);
             }
 
 
@@ -764,11 +764,11 @@ namespace LANNOTRA
             }
             fLimit1 = Utility.Str2Float(txtHLimitHumid.Text);
             dbg = new CmdDebug("Set_High_AlarmLimit");
-            nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChHumid, (short)1, fLimit1);
+            nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChHumid, 1, fLimit1);
 
             fLimit2 = Utility.Str2Float(txtLLimitHumid.Text);
             dbg = new CmdDebug("Set_Low_AlarmLimit");
-            nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChHumid, (short)0, fLimit2);
+            nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChHumid, 0, fLimit2);
 
 
             //Temperature
@@ -787,11 +787,11 @@ namespace LANNOTRA
                 }
                 fLimit1 = Utility.Str2Float(txtHLimitTemp.Text);
                 dbg = new CmdDebug("Set_High_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempC, (short)1, fLimit1);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempC, 1, fLimit1);
 
                 fLimit2 = Utility.Str2Float(txtLLimitTemp.Text);
                 dbg = new CmdDebug("Set_Low_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempC, (short)0, fLimit2);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempC, 0, fLimit2);
             }
             else
             {
@@ -807,11 +807,11 @@ namespace LANNOTRA
                 }
                 fLimit1 = Utility.Str2Float(txtHLimitTemp.Text);
                 dbg = new CmdDebug("Set_High_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempF, (short)1, fLimit1);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempF, 1, fLimit1);
 
                 fLimit2 = Utility.Str2Float(txtLLimitTemp.Text);
                 dbg = new CmdDebug("Set_Low_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempF, (short)0, fLimit2);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChTempF, 0, fLimit2);
             }
 
             //Dew
@@ -830,11 +830,11 @@ namespace LANNOTRA
                 }
                 fLimit1 = Utility.Str2Float(txtHLimitDew.Text);
                 dbg = new CmdDebug("Set_High_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewC, (short)1, fLimit1);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewC, 1, fLimit1);
 
                 fLimit2 = Utility.Str2Float(txtLLimitDew.Text);
                 dbg = new CmdDebug("Set_Low_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewC, (short)0, fLimit2);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewC, 0, fLimit2);
             }
             else
             {
@@ -850,11 +850,11 @@ namespace LANNOTRA
                 }
                 fLimit1 = Utility.Str2Float(txtHLimitDew.Text);
                 dbg = new CmdDebug("Set_High_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewF, (short)1, fLimit1);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewF, 1, fLimit1);
 
                 fLimit2 = Utility.Str2Float(txtLLimitDew.Text);
                 dbg = new CmdDebug("Set_Low_AlarmLimit");
-                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewF, (short)0, fLimit2);
+                nRet = AIProtocol.SetDL30xAlarmLimit(gIO, ref dbg, ChDewF, 0, fLimit2);
             }
 
             GetAlarmConfig();
@@ -873,7 +873,7 @@ namespace LANNOTRA
             if (ID.IndexOf("DL301") >= 0 || ID.IndexOf("DL303") >= 0 || ID.IndexOf("CL203") >= 0 || ID.IndexOf("CL201") >= 0)
             {
                 dbg = new CmdDebug("Get_CO_High_AlarmLimit");
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChCO, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChCO, 1, ref fLimit1);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtHLimitCO.Text = fLimit1.ToString();
@@ -883,7 +883,7 @@ namespace LANNOTRA
                 nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChCO, ref mode);
                 if (nRet == (short)Error.NO_ERROR)
                 {
-                    cboModeCO.SelectedIndex = (int)mode;
+                    cboModeCO.SelectedIndex = mode;
                     if (mode != (short)Constant.ALARM_MODE_DISABLE)
                         bActive = true;
                 }
@@ -892,7 +892,7 @@ namespace LANNOTRA
             if (ID.IndexOf("DL302") >= 0 || ID.IndexOf("DL303") >= 0 || ID.IndexOf("CL203") >= 0 || ID.IndexOf("CL202") >= 0)
             {
                 dbg = new CmdDebug("Get_CO2_High_AlarmLimit");
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChCO2, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChCO2, 1, ref fLimit1);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtHLimitCO2.Text = fLimit1.ToString();
@@ -902,21 +902,21 @@ namespace LANNOTRA
                 nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChCO2, ref mode);
                 if (nRet == (short)Error.NO_ERROR)
                 {
-                    cboModeCO2.SelectedIndex = (int)mode;
+                    cboModeCO2.SelectedIndex = mode;
                     if (mode != (short)Constant.ALARM_MODE_DISABLE)
                         bActive = true;
                 }
             }
 
             dbg = new CmdDebug("Get_Humidity_High_AlarmLimit");
-            nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChHumid, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+            nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChHumid, 1, ref fLimit1);  //1 for Limit 0 for Limit2
             if (nRet == (short)Error.NO_ERROR)
             {
                 txtHLimitHumid.Text = fLimit1.ToString();
             }
 
             dbg = new CmdDebug("Get_Humidity_Low_AlarmLimit");
-            nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChHumid, (short)0, ref fLimit2);  //1 for Limit 0 for Limit2
+            nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChHumid, 0, ref fLimit2);  //1 for Limit 0 for Limit2
             if (nRet == (short)Error.NO_ERROR)
             {
                 txtLLimitHumid.Text = fLimit2.ToString();
@@ -926,7 +926,7 @@ namespace LANNOTRA
             nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChHumid, ref mode);
             if (nRet == (short)Error.NO_ERROR)
             {
-                cboModeHumid.SelectedIndex = (int)mode;
+                cboModeHumid.SelectedIndex = mode;
                 if (mode != (short)Constant.ALARM_MODE_DISABLE)
                     bActive = true;
             }
@@ -934,14 +934,14 @@ namespace LANNOTRA
             dbg = new CmdDebug("Get_Temperature_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempC, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempC, 1, ref fLimit1);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtHLimitTemp.Text = fLimit1.ToString();
                 }
 
                 dbg = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempC, (short)0, ref fLimit2);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempC, 0, ref fLimit2);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtLLimitTemp.Text = fLimit2.ToString();
@@ -951,7 +951,7 @@ namespace LANNOTRA
                 nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChTempC, ref mode);
                 if (nRet == (short)Error.NO_ERROR)
                 {
-                    cboModeTemp.SelectedIndex = (int)mode;
+                    cboModeTemp.SelectedIndex = mode;
                     if (mode != (short)Constant.ALARM_MODE_DISABLE)
                         bActive = true;
                 }
@@ -959,14 +959,14 @@ namespace LANNOTRA
             }
             else
             {
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempF, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempF, 1, ref fLimit1);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtHLimitTemp.Text = fLimit1.ToString();
                 }
 
                 dbg = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempF, (short)0, ref fLimit2);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChTempF, 0, ref fLimit2);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtLLimitTemp.Text = fLimit2.ToString();
@@ -976,7 +976,7 @@ namespace LANNOTRA
                 nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChTempF, ref mode);
                 if (nRet == (short)Error.NO_ERROR)
                 {
-                    cboModeTemp.SelectedIndex = (int)mode;
+                    cboModeTemp.SelectedIndex = mode;
                     if (mode != (short)Constant.ALARM_MODE_DISABLE)
                         bActive = true;
                 }
@@ -987,14 +987,14 @@ namespace LANNOTRA
             dbg = new CmdDebug("Get_Dew_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewC, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewC, 1, ref fLimit1);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtHLimitDew.Text = fLimit1.ToString();
                 }
 
                 dbg = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewC, (short)0, ref fLimit2);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewC, 0, ref fLimit2);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtLLimitDew.Text = fLimit2.ToString();
@@ -1004,7 +1004,7 @@ namespace LANNOTRA
                 nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChDewC, ref mode);
                 if (nRet == (short)Error.NO_ERROR)
                 {
-                    cboModeDew.SelectedIndex = (int)mode;
+                    cboModeDew.SelectedIndex = mode;
                     if (mode != (short)Constant.ALARM_MODE_DISABLE)
                         bActive = true;
                 }
@@ -1012,14 +1012,14 @@ namespace LANNOTRA
             }
             else
             {
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewF, (short)1, ref fLimit1);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewF, 1, ref fLimit1);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtHLimitDew.Text = fLimit1.ToString();
                 }
 
                 dbg = new CmdDebug("Get_Dew_Low_AlarmLimit");
-                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewF, (short)0, ref fLimit2);  //1 for Limit 0 for Limit2
+                nRet = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref dbg, ChDewF, 0, ref fLimit2);  //1 for Limit 0 for Limit2
                 if (nRet == (short)Error.NO_ERROR)
                 {
                     txtLLimitDew.Text = fLimit2.ToString();
@@ -1029,7 +1029,7 @@ namespace LANNOTRA
                 nRet = AIProtocol.GetAI_ChAlarmMode(gIO, ref dbg, ChDewF, ref mode);
                 if (nRet == (short)Error.NO_ERROR)
                 {
-                    cboModeDew.SelectedIndex = (int)mode;
+                    cboModeDew.SelectedIndex = mode;
                     if (mode != (short)Constant.ALARM_MODE_DISABLE)
                         bActive = true;
                 }
@@ -1125,7 +1125,7 @@ namespace LANNOTRA
             activated = false;
 
             ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref dbg,
-                (short)-1,
+                -1,
                 ref aiConfig,
                 ref aiStatus,
                 alarmHi,
@@ -1588,38 +1588,38 @@ namespace LANNOTRA
             {
                 case "CO":
                     dbg = new CmdDebug("Clear_CO_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChCO);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChCO);
                     break;
                 case "CO2":
                     dbg = new CmdDebug("Clear_CO2_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChCO2);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChCO2);
                     break;
                 case "Humidity":
                     dbg = new CmdDebug("Clear_Humidity_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChHumid);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChHumid);
                     break;
                 case "Temperature":
                     if (rdoC.Checked)
                     {
                         dbg = new CmdDebug("Clear_Temperature_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChTempC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChTempC);
                     }
                     else
                     {
                         dbg = new CmdDebug("Clear_Temperature_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChTempF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChTempF);
                     }
                     break;
                 case "Dew":
                     if (rdoC.Checked)
                     {
                         dbg = new CmdDebug("Clear_Dew_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChDewC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChDewC);
                     }
                     else
                     {
                         dbg = new CmdDebug("Clear_Dew_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)1, ChDewF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 1, ChDewF);
                     }
                     break;
             }
@@ -1635,38 +1635,38 @@ namespace LANNOTRA
             {
                 case "CO":
                     dbg = new CmdDebug("Clear_CO_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChCO);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChCO);
                     break;
                 case "CO2":
                     dbg = new CmdDebug("Clear_CO2_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChCO2);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChCO2);
                     break;
                 case "Humidity":
                     dbg = new CmdDebug("Clear_Humidity_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChHumid);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChHumid);
                     break;
                 case "Temperature":
                     if (rdoC.Checked)
                     {
                         dbg = new CmdDebug("Clear_Temperature_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChTempC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChTempC);
                     }
                     else
                     {
                         dbg = new CmdDebug("Clear_Temperature_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChTempF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChTempF);
                     }
                     break;
                 case "Dew":
                     if (rdoC.Checked)
                     {
                         dbg = new CmdDebug("Clear_Dew_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChDewC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChDewC);
                     }
                     else
                     {
                         dbg = new CmdDebug("Clear_Dew_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, (short)0, ChDewF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref dbg, 0, ChDewF);
                     }
                     break;
             }
@@ -1727,14 +1727,14 @@ namespace LANNOTRA
                 doBit[bitNo] = 0;
 
             if (gIO.useProtocol > 0)
-                ret = AIProtocol.SetAI_DOOutput(gIO, ref dbg, bitNo, (short)doBit[bitNo]);
+                ret = AIProtocol.SetAI_DOOutput(gIO, ref dbg, bitNo, doBit[bitNo]);
             else
             {
                 for (i = 0; i < DOCh; i++)
                 {
                     doVal = (short)(doVal + (doBit[i] << i));
                 }
-                ret = AIProtocol.SetAI_DOOutput(gIO, ref dbg, (short)-1, doVal);
+                ret = AIProtocol.SetAI_DOOutput(gIO, ref dbg, -1, doVal);
             }
         }
 
