@@ -866,7 +866,6 @@ namespace LANNOTRA
             short mode = 0;
             float fLimit1 = 0;
             float fLimit2 = 0;
-            short AIAlarm = 0;
             CmdDebug dbg = new CmdDebug("");
             bool bActive = false;
 
@@ -1036,14 +1035,12 @@ namespace LANNOTRA
 
             }
 
-            AIAlarm = nRet;
-
             if (bActive)
                 panelDO.Enabled = false;
             else
                 panelDO.Enabled = true;
 
-            return AIAlarm;
+            return nRet;
         }
 
         public void UpdateAlarmDO()
