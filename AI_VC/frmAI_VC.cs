@@ -570,8 +570,7 @@ private void ConfigID()
 	}
 
 	int firmware = Firmware;
-	string idNoSpace = gIO.module.ID;
-	if (idNoSpace == "7H17" || idNoSpace == "87H17")			// 7017H
+	if (ID == "7H17" || ID == "87H17")			// 7017H
 	{
 		useChannelTypeCode = new byte[1];
 		useChannelTypeCode[0] = 7;
@@ -595,33 +594,33 @@ private void ConfigID()
 	}
 	else		// Need Set Protocol Format
 	{
-		if (firmware >= 45574 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportParity = true;   	// >= 0xB206
-		if (firmware >= 45825 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportDelay = true;   	// >= 0xB301
-		if (firmware >= 0xB209 || idNoSpace.IndexOf("02") >= 0 || idNoSpace.IndexOf("003") >= 0) supportModbusEngineer = true;
-		if (gIO.useProtocol < 1 && idNoSpace.IndexOf("17") >= 0)
+		if (firmware >= 45574 || ID.IndexOf("02") >= 0 || ID.IndexOf("003") >= 0) supportParity = true;   	// >= 0xB206
+		if (firmware >= 45825 || ID.IndexOf("02") >= 0 || ID.IndexOf("003") >= 0) supportDelay = true;   	// >= 0xB301
+		if (firmware >= 0xB209 || ID.IndexOf("02") >= 0 || ID.IndexOf("003") >= 0) supportModbusEngineer = true;
+		if (gIO.useProtocol < 1 && ID.IndexOf("17") >= 0)
 		{
 		    if (firmware >= 45825) supportDelay = true;   	// >= 0xB301
 		    if (firmware == 49412)	// 0xC104, Not Support Delay Transfer
 		    {
 		        supportDelay = false;
 		    }
-		    if (idNoSpace == "7017A5")		supportDelay = true;   	// Need to add Delay
+		    if (ID == "7017A5")		supportDelay = true;   	// Need to add Delay
 		}
 		else
 		{
-			if (idNoSpace == "7017A5")		supportDelay = true;   	// Need to add Delay
+			if (ID == "7017A5")		supportDelay = true;   	// Need to add Delay
  		}
-	    if (idNoSpace.IndexOf("tAD") >= 0 || idNoSpace.Substring(0,2) == "XV")
+	    if (ID.IndexOf("tAD") >= 0 || ID.Substring(0,2) == "XV")
 	    {
 		    supportParity = true;
 		    supportModbusEngineer = true;
-		    if (idNoSpace.Substring(0,2) != "ZT" && idNoSpace.Substring(0,2) != "20") // ZT & 520
+		    if (ID.Substring(0,2) != "ZT" && ID.Substring(0,2) != "20") // ZT & 520
 		    {
 		        supportDelay = true;
 		    }
 	    }
 
-	    if (idNoSpace.IndexOf("tAD") >= 0)
+	    if (ID.IndexOf("tAD") >= 0)
 	    {
 		    lbFilter.Visible = false;
 		    cboInputFilter.Visible = false;
