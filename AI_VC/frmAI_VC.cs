@@ -953,7 +953,7 @@ private void ConfigID()
 		    diCnt = new DICntCtrl(gIO, OfflineFlag, false);
 		    tbDI.Controls.Add(diCnt);
 		    diCnt.Location = new System.Drawing.Point(di.Left + di.Width + 10, di.Top);
-		    led = new LEDCtrl((CIO)gIO, OfflineFlag);
+		    led = new LEDCtrl(gIO, OfflineFlag);
 		    led.Location = new System.Drawing.Point(di.Left, di.Top + di.Height + 10);
 		    tbAI.Controls.Add(led);
 		    ConfigTypeWDT( false,true);
