@@ -116,9 +116,9 @@ private string savePath = string.Empty;
 public frmAI_VC(CIO io, bool ifOffline)
 {
     System.Reflection.Assembly assem = System.Reflection.Assembly.GetExecutingAssembly();
-    System.Reflection.AssemblyName assemName0 = assem.GetName();
-    assemName = assemName0.Name;
-    assemVer = assemName0.Version.ToString();
+    System.Reflection.AssemblyName assemblyName = assem.GetName();
+    assemName = assemblyName.Name;
+    assemVer = assemblyName.Version.ToString();
     gIO = io;
     activated = false;
     frmActivated = false;
