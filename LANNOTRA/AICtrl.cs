@@ -113,17 +113,17 @@ namespace LANNOTRA
                 {
                     if (gIO.module.moduleType == 2)
                     {
-                        cboChType[j].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.g8KTypeCode[(int)supportTypeCode[i]]);
+                        cboChType[j].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.g8KTypeCode[supportTypeCode[i]]);
                     }
                     else if ((gIO.module.ID == "tAD8") || (gIO.module.ID == "tAD8C") || (gIO.module.ID == "tAD2"))
-                        cboChType[j].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsUniRangeCode[supportTypeCode[i]]);
+                        cboChType[j].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsUniRangeCode[supportTypeCode[i]]);
                     else if (gIO.module.ID.IndexOf("ZT-2005") >= 0)
                     {
                         cboChType[j].Items.Add(Var.gsFixRangeCode[supportTypeCode[i]]);
                         channelTypeCode[j] = 0xF0;
                     }
                     else
-                        cboChType[j].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsRangeCode[(int)supportTypeCode[i]]);
+                        cboChType[j].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i]]);
                 }
             }          
         }   //InitChTypeCode
@@ -926,7 +926,7 @@ namespace LANNOTRA
                     }
 
                     if (!hit)
-                        MessageBox.Show(gIO.module.ID + "has not channel type " + String.Format("{0:X2}h", (byte)code), "Error");
+                        MessageBox.Show(gIO.module.ID + "has not channel type " + String.Format("{0:X2}h", code), "Error");
                 }
                 actived = true;
             }
@@ -1168,9 +1168,9 @@ namespace LANNOTRA
                                 if (gIO.useProtocol >0)
                                 {
                                     if ((displayType == 0x04) || (displayType == 0x05) || (displayType == 0x09) || (displayType == 0x0A))
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str((float)(fValue / Var.gMEnginSize[displayType]), 2, 4));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str(fValue / Var.gMEnginSize[displayType], 2, 4));
                                     else
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str((float)(fValue / Var.gMEnginSize[displayType]), 3, 3));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str(fValue / Var.gMEnginSize[displayType], 3, 3));
                                 }
                                 else
                                 {
@@ -1188,9 +1188,9 @@ namespace LANNOTRA
                                 if (gIO.useProtocol > 0)
                                 {
                                     if ((displayType == 0x04) || (displayType == 0x05) || (displayType == 0x09) || (displayType == 0x0A))
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, Utility.Float2Str((float)(fValue / Var.gMEnginSize[displayType]), 2, 4));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, Utility.Float2Str(fValue / Var.gMEnginSize[displayType], 2, 4));
                                     else
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, (float)(fValue / Var.gMEnginSize[displayType]));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, fValue / Var.gMEnginSize[displayType]);
                                 }
                                 else
                                 {
@@ -1351,7 +1351,7 @@ namespace LANNOTRA
             {
                 iErr = AIProtocol.GetCJCOffset(gIO, ref cmd, chIndex, ref cjcOffset);
                 if (iErr == 0)
-                    this.txtCHCJC[chIndex].Text = Utility.Float2Str((float)(cjcOffset), 1, 2);
+                    this.txtCHCJC[chIndex].Text = Utility.Float2Str(cjcOffset, 1, 2);
             }
             catch (Exception ex)
             {
