@@ -776,7 +776,7 @@ namespace LANNOTRA
             try
             {
                 iErr = Protocol.SetChannelStatus(gIO, ref cmd, status);
-                if (gIO.module.moduleType != -1)
+                if (gIO.module.moduleType != (short)ModuleType.normalIO)
                     System.Threading.Thread.Sleep(500);
             }
             catch (Exception ex)
@@ -1116,7 +1116,7 @@ namespace LANNOTRA
                 if (channelEnableBit[startIdx] == 1)
                 {
                     //for 7016
-                    if (ID.IndexOf("7016") >= 0 && ID != "87016" && chMode != 0x02 && gIO.useProtocol == 0)
+                    if (ID.IndexOf("7016") >= 0 && ID != "87016" && chMode != 0x02 && gIO.useProtocol == (short)Var.PROTOCOL.DCON)
                     {
                         startIdx = -1;
                     }
@@ -1144,7 +1144,7 @@ namespace LANNOTRA
                     {
                         fArray[startIdx] = fValue;
                         hArray[startIdx] = hValue;
-                        if (displayFormat == 0x02)
+                        if (displayFormat == (byte)DataFormat.Hex)
                         {
                             if (fValue >= 0)
                             {
@@ -1204,9 +1204,9 @@ namespace LANNOTRA
                     }
                     else
                     {
-                        if (iErr == 19)
+                        if (iErr == (short)ErrorCode.UnderInputRange)
                         {
-                            if (displayFormat == 0x02)
+                            if (displayFormat == (byte)DataFormat.Hex)
                             {
                                 lbAI[startIdx].Text = String.Format("{0:X4}", hValue) + " [UnderRange]";
                             }
@@ -1217,9 +1217,9 @@ namespace LANNOTRA
                         }
                         else
                         {
-                            if (iErr == 20)
+                            if (iErr == (short)ErrorCode.ExceedInputRange)
                             {
-                                if (displayFormat == 0x02)
+                                if (displayFormat == (byte)DataFormat.Hex)
                                 {
                                     lbAI[startIdx].Text = String.Format("{0:X4}", hValue) + " [ExceedRange]";
                                 }
