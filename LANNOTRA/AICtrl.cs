@@ -515,7 +515,7 @@ namespace LANNOTRA
                         downCJC[i].Tag = i;
                         downCJC[i].Location = new Point(lOftCH + 20, this.lbAI[i].Top);
                         this.Controls.Add(downCJC[i]);
-                        downCJC[i].Click += new EventHandler(this.dwonEvent);
+                        downCJC[i].Click += new EventHandler(this.downEvent);
 
                         if (gIO.module.ru87K && gIO.module.autoConfig && !gIO.isOffline)
                         {
@@ -576,7 +576,7 @@ namespace LANNOTRA
                         downCJC[i].Tag = i;
                         downCJC[i].Location = new Point(lOftCH + 20, this.lbAI[i].Top);
                         this.Controls.Add(downCJC[i]);
-                        downCJC[i].Click += new EventHandler(this.dwonEvent);
+                        downCJC[i].Click += new EventHandler(this.downEvent);
 
                         if (gIO.module.ru87K && gIO.module.autoConfig && !gIO.isOffline)
                         {
@@ -754,17 +754,17 @@ namespace LANNOTRA
         void OnCHStatusChanged(object sender, EventArgs e)
         {
             short iErr = 0; 
-            uint ofs = 0;
+            uint mask = 0;
 
             if (actived)
             {
                 for (int i = 0; i < gIO.module.aiCh; i++)
                 {
                     if (chSelected[i].Checked)
-                        ofs = ofs + (((uint)1) << i);
+                        mask = mask + (((uint)1) << i);
                 }
 
-                iErr = SetChannelStatus(ofs);
+                iErr = SetChannelStatus(mask);
                 GetChannelStatus();
             }
         }
@@ -1253,7 +1253,7 @@ namespace LANNOTRA
                 iErr = GetChCJCOffset(chIndex);
         }
 
-        private void dwonEvent(object sender, EventArgs e)
+        private void downEvent(object sender, EventArgs e)
         {
             float cjcOffset = 0;
             short iErr = 0;
