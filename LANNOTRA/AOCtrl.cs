@@ -303,9 +303,9 @@ namespace LANNOTRA
                 for (int i = 0; i < supportTypeCode.Length; i++)
                 {
                     if (supportTypeCode[i] < 0x30)
-                        cboChType[ch].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i] + 48]);
+                        cboChType[ch].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i] + 48]);
                     else
-                        cboChType[ch].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i]]);
+                        cboChType[ch].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i]]);
                 }
             }
         }
@@ -795,7 +795,7 @@ namespace LANNOTRA
             short error = 0;
             CmdDebug cmdDebug = new CmdDebug("WriteAO_" + chIndex.ToString());
             if (!gIO.isOffline)
-                error = AOProtocol.Write_AO(gIO, ref cmdDebug, chIndex, (short)useDataFormat, aoFVal, aoHex);
+                error = AOProtocol.Write_AO(gIO, ref cmdDebug, chIndex, useDataFormat, aoFVal, aoHex);
             offlineAO[chIndex] = aoFVal;
             offlineAOHex[chIndex] = aoHex;
             if (error == 0)
@@ -1049,7 +1049,7 @@ namespace LANNOTRA
                             }
                             if (!found)
                                 System.Windows.Forms.MessageBox.Show(gIO.module.ID + "has not channel type " + string.Format("{0:X2}h", typeCode), "Error");
-                            cboChSlew[chIndex].SelectedIndex = (int)slewRate;
+                            cboChSlew[chIndex].SelectedIndex = slewRate;
                         }
                     }
                 }
@@ -1270,7 +1270,7 @@ namespace LANNOTRA
             }
             else
             {
-                error = AOProtocol.Read_AO(gIO, ref cmdDebug, chIndex, (short)useDataFormat, ref aoFVal, ref aoHVal);
+                error = AOProtocol.Read_AO(gIO, ref cmdDebug, chIndex, useDataFormat, ref aoFVal, ref aoHVal);
             }
             if (error == 0)
             {
@@ -1294,7 +1294,7 @@ namespace LANNOTRA
             }
             else
             {
-                error = AOProtocol.Read_LastAO(gIO, ref cmdDebug, chIndex, (short)useDataFormat, ref aoFVal, ref aoHVal);
+                error = AOProtocol.Read_LastAO(gIO, ref cmdDebug, chIndex, useDataFormat, ref aoFVal, ref aoHVal);
                 realAO[chIndex] = aoFVal;
                 realAOHex[chIndex] = (short)aoHVal;
             }
@@ -1681,7 +1681,7 @@ namespace LANNOTRA
         {
             short error = 0;
             CmdDebug cmdDebug = new CmdDebug("SetAOPowerOnValue_" + chIndex.ToString());
-            error = AOProtocol.SetPowerOn_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, realAOHex[chIndex], realAO[chIndex]);
+            error = AOProtocol.SetPowerOn_AO(gIO, ref cmdDebug, useDataFormat, chIndex, realAOHex[chIndex], realAO[chIndex]);
             return error;
         }
         private short GetPowerOnValue(short chIndex, ref float powerOnFVal, ref int powerOnLVal)
@@ -1691,7 +1691,7 @@ namespace LANNOTRA
             CmdDebug cmdDebug = new CmdDebug("GetAOPowerOnValue_" + chIndex.ToString());
             try
             {
-                error = AOProtocol.GetPowerOn_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, ref powerOnFVal, ref powerOnLVal);
+                error = AOProtocol.GetPowerOn_AO(gIO, ref cmdDebug, useDataFormat, chIndex, ref powerOnFVal, ref powerOnLVal);
             }
             catch (Exception)
             {
@@ -1702,7 +1702,7 @@ namespace LANNOTRA
         {
             short error = 0;
             CmdDebug cmdDebug = new CmdDebug("SetAOSafeValue_" + chIndex.ToString());
-            error = AOProtocol.SetSafeValue_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, safeAOHex[chIndex], safeAO[chIndex]);
+            error = AOProtocol.SetSafeValue_AO(gIO, ref cmdDebug, useDataFormat, chIndex, safeAOHex[chIndex], safeAO[chIndex]);
             return error;
         }
         private short GetSafeValue(short chIndex, ref float safeFVal, ref int safeLVal)
@@ -1710,7 +1710,7 @@ namespace LANNOTRA
             short error = 0;
             safeLVal = 0;
             CmdDebug cmdDebug = new CmdDebug("GetAOSafeValue_" + chIndex.ToString());
-            error = AOProtocol.GetSafeValue_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, ref safeFVal, ref safeLVal);
+            error = AOProtocol.GetSafeValue_AO(gIO, ref cmdDebug, useDataFormat, chIndex, ref safeFVal, ref safeLVal);
             return error;
         }
         private short SetChTypeSlew(short chIndex, byte typeCode, byte slewRate)
@@ -1746,7 +1746,7 @@ namespace LANNOTRA
                     if (typeCode < 0x30)
                         lbRange[i].Text = Var.gsRangeCode[typeCode + 48];
                     else
-                        lbRange[i].Text = Var.gsRangeCode[(int)typeCode];
+                        lbRange[i].Text = Var.gsRangeCode[typeCode];
                 }
                 if (typeCode % 48 < 2)
                 {
