@@ -102,7 +102,7 @@ namespace LANNOTRA
                 for (short i = 0; i < this.gIO.module.aoCh; i++)
                 {
                     GetTypeSlew(i);
-                    if (this.gIO.module.moduleType == -1 && (ID.IndexOf("24U") >= 0 || ID.IndexOf("28U") >= 0|| ID == "97024"))
+                    if (this.gIO.module.moduleType == (short)ModuleType.normalIO && (ID.IndexOf("24U") >= 0 || ID.IndexOf("28U") >= 0|| ID == "97024"))
                         GetBatteryBackup(i);
                 }
             }
@@ -386,7 +386,7 @@ namespace LANNOTRA
                     XPos = XPos + this.lbCH[i].Width + 2;
 
                     if (ID.IndexOf("28") >= 0 || ID.IndexOf("22") >= 0 || ID.IndexOf("26") >= 0 || ID.IndexOf("24C") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024" || ID == "LC221" || ID == "tDA1P1R1" || ID == "8024" 
-                        || (ID == "8026" && this.gIO.module.moduleType == 1) || (ID == "8022" && this.gIO.module.moduleType == 1) || ID.IndexOf("XV") >= 0 || ID.IndexOf("2024") >= 0)
+                        || (ID == "8026" && this.gIO.module.moduleType == (short)ModuleType.i8K) || (ID == "8022" && this.gIO.module.moduleType == (short)ModuleType.i8K) || ID.IndexOf("XV") >= 0 || ID.IndexOf("2024") >= 0)
                     {
                         this.cboChType[i] = new ComboBox();
                         this.cboChType[i].Width = 110;
@@ -413,7 +413,7 @@ namespace LANNOTRA
 
                             XPos = XPos + this.cboChSlew[i].Width + 2;
 
-                            if (this.gIO.module.moduleType == -1)
+                            if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                             {
                                 if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")
                                 {
@@ -567,7 +567,7 @@ namespace LANNOTRA
                     this.lbWireStatus.Left = lbWire[0].Left;
                 }
                 this.lbAO.Left = lbAOVal[0].Left;
-                if (this.gIO.module.moduleType == -1)
+                if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                 {
                     if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")
                     {
@@ -575,7 +575,7 @@ namespace LANNOTRA
                     }
                 }
                 this.lbUnitRange.Left = lbUnit[0].Left;
-                if (this.gIO.module.moduleType == -1 && (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")) this.lbBattery.Left = this.ckBatterybackup[0].Left - 30;
+                if (this.gIO.module.moduleType == (short)ModuleType.normalIO && (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")) this.lbBattery.Left = this.ckBatterybackup[0].Left - 30;
                 this.lbOutVal.Left = txtOutput[0].Left;
                 this.ckAsEngineer.Left = lbAO.Left;
                 if (ifMultiTypeCode)
@@ -776,7 +776,7 @@ namespace LANNOTRA
                     {
                         GetTypeSlew(chIndex);
                     }
-                    if (this.gIO.module.moduleType == -1)
+                    if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                     {
                         if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")
                         {
@@ -1527,7 +1527,7 @@ namespace LANNOTRA
                     tt = (byte)gIO.TT;
                 if (action == 0)
                 {
-                    if (this.gIO.module.moduleType == -1)
+                    if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                         error = ReadLastAO(chIndex, ref foutput, ref loutput);
                     else
                         error = ReadAO(chIndex, ref foutput, ref loutput);
