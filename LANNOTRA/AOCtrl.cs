@@ -746,7 +746,7 @@ namespace LANNOTRA
                 }
                 else if (((Button)sender).Name.Substring(0, 2) == "TS")
                 {
-                    int cbSlewCode = 0;
+                    int cbTypeCode = 0;
                     if (ID.IndexOf("22") >= 0)
                     {
                         if (ID == "7022" && ((byte)(cboChType[chIndex].SelectedIndex) == 3))
@@ -761,15 +761,15 @@ namespace LANNOTRA
                         else
                         {
                             if ((ID == "tDA1P1R1" || ID == "LC221") && (byte)(cboChType[chIndex].SelectedIndex) == 3)
-                                cbSlewCode = 4;
+                                cbTypeCode = 4;
                             else
                             {
                                 if (ID == "ZT-2026" || ID=="Z2026")
-                                    cbSlewCode = cboChType[chIndex].SelectedIndex + 2;
+                                    cbTypeCode = cboChType[chIndex].SelectedIndex + 2;
                                 else
-                                    cbSlewCode = cboChType[chIndex].SelectedIndex;
+                                    cbTypeCode = cboChType[chIndex].SelectedIndex;
                             }
-                            error = SetChTypeSlew(chIndex, (byte)cbSlewCode, (byte)(cboChSlew[chIndex].SelectedIndex));
+                            error = SetChTypeSlew(chIndex, (byte)cbTypeCode, (byte)(cboChSlew[chIndex].SelectedIndex));
                         }
                     }
                     if (error == 0)
