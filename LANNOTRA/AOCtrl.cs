@@ -598,7 +598,7 @@ namespace LANNOTRA
                     rdoAO.Left = btnSetPowerOn.Left;
                     rdoAO.Top = btnSetPowerOn.Top + btnSetPowerOn.Height + 5;
 
-                    if (ID == "7021A" && gIO.useProtocol == 1)
+                    if (ID == "7021A" && gIO.useProtocol == (short)Var.PROTOCOL.RTU)
                     {
                         rdoPO.Visible = true;
                         rdoPO.Top = rdoAO.Top + rdoAO.Height + 5;
