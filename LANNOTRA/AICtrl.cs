@@ -113,17 +113,17 @@ namespace LANNOTRA
                 {
                     if (gIO.module.moduleType == 2)
                     {
-                        cboChType[j].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.g8KTypeCode[(int)supportTypeCode[i]]);
+                        cboChType[j].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.g8KTypeCode[supportTypeCode[i]]);
                     }
                     else if ((gIO.module.ID == "tAD8") || (gIO.module.ID == "tAD8C") || (gIO.module.ID == "tAD2"))
-                        cboChType[j].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsUniRangeCode[supportTypeCode[i]]);
+                        cboChType[j].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsUniRangeCode[supportTypeCode[i]]);
                     else if (gIO.module.ID.IndexOf("ZT-2005") >= 0)
                     {
                         cboChType[j].Items.Add(Var.gsFixRangeCode[supportTypeCode[i]]);
                         channelTypeCode[j] = 0xF0;
                     }
                     else
-                        cboChType[j].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsRangeCode[(int)supportTypeCode[i]]);
+                        cboChType[j].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i]]);
                 }
             }          
         }   //InitChTypeCode
@@ -515,7 +515,7 @@ namespace LANNOTRA
                         downCJC[i].Tag = i;
                         downCJC[i].Location = new Point(lOftCH + 20, this.lbAI[i].Top);
                         this.Controls.Add(downCJC[i]);
-                        downCJC[i].Click += new EventHandler(this.dwonEvent);
+                        downCJC[i].Click += new EventHandler(this.downEvent);
 
                         if (gIO.module.ru87K && gIO.module.autoConfig && !gIO.isOffline)
                         {
@@ -576,7 +576,7 @@ namespace LANNOTRA
                         downCJC[i].Tag = i;
                         downCJC[i].Location = new Point(lOftCH + 20, this.lbAI[i].Top);
                         this.Controls.Add(downCJC[i]);
-                        downCJC[i].Click += new EventHandler(this.dwonEvent);
+                        downCJC[i].Click += new EventHandler(this.downEvent);
 
                         if (gIO.module.ru87K && gIO.module.autoConfig && !gIO.isOffline)
                         {
@@ -754,17 +754,17 @@ namespace LANNOTRA
         void OnCHStatusChanged(object sender, EventArgs e)
         {
             short iErr = 0; 
-            uint ofs = 0;
+            uint mask = 0;
 
             if (actived)
             {
                 for (int i = 0; i < gIO.module.aiCh; i++)
                 {
                     if (chSelected[i].Checked)
-                        ofs = ofs + (((uint)1) << i);
+                        mask = mask + (((uint)1) << i);
                 }
 
-                iErr = SetChannelStatus(ofs);
+                iErr = SetChannelStatus(mask);
                 GetChannelStatus();
             }
         }
@@ -776,7 +776,7 @@ namespace LANNOTRA
             try
             {
                 iErr = Protocol.SetChannelStatus(gIO, ref cmd, status);
-                if (gIO.module.moduleType != -1)
+                if (gIO.module.moduleType != (short)ModuleType.normalIO)
                     System.Threading.Thread.Sleep(500);
             }
             catch (Exception ex)
@@ -926,7 +926,7 @@ namespace LANNOTRA
                     }
 
                     if (!hit)
-                        MessageBox.Show(gIO.module.ID + "has not channel type " + String.Format("{0:X2}h", (byte)code), "Error");
+                        MessageBox.Show(gIO.module.ID + "has not channel type " + String.Format("{0:X2}h", code), "Error");
                 }
                 actived = true;
             }
@@ -1116,7 +1116,7 @@ namespace LANNOTRA
                 if (channelEnableBit[startIdx] == 1)
                 {
                     //for 7016
-                    if (ID.IndexOf("7016") >= 0 && ID != "87016" && chMode != 0x02 && gIO.useProtocol == 0)
+                    if (ID.IndexOf("7016") >= 0 && ID != "87016" && chMode != 0x02 && gIO.useProtocol == (short)Var.PROTOCOL.DCON)
                     {
                         startIdx = -1;
                     }
@@ -1144,7 +1144,7 @@ namespace LANNOTRA
                     {
                         fArray[startIdx] = fValue;
                         hArray[startIdx] = hValue;
-                        if (displayFormat == 0x02)
+                        if (displayFormat == (byte)DataFormat.Hex)
                         {
                             if (fValue >= 0)
                             {
@@ -1168,9 +1168,9 @@ namespace LANNOTRA
                                 if (gIO.useProtocol >0)
                                 {
                                     if ((displayType == 0x04) || (displayType == 0x05) || (displayType == 0x09) || (displayType == 0x0A))
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str((float)(fValue / Var.gMEnginSize[displayType]), 2, 4));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str(fValue / Var.gMEnginSize[displayType], 2, 4));
                                     else
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str((float)(fValue / Var.gMEnginSize[displayType]), 3, 3));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [+{1}]", fValue, Utility.Float2Str(fValue / Var.gMEnginSize[displayType], 3, 3));
                                 }
                                 else
                                 {
@@ -1188,9 +1188,9 @@ namespace LANNOTRA
                                 if (gIO.useProtocol > 0)
                                 {
                                     if ((displayType == 0x04) || (displayType == 0x05) || (displayType == 0x09) || (displayType == 0x0A))
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, Utility.Float2Str((float)(fValue / Var.gMEnginSize[displayType]), 2, 4));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, Utility.Float2Str(fValue / Var.gMEnginSize[displayType], 2, 4));
                                     else
-                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, (float)(fValue / Var.gMEnginSize[displayType]));
+                                        lbAI[startIdx].Text = String.Format("{0:00000} [{1}]", fValue, fValue / Var.gMEnginSize[displayType]);
                                 }
                                 else
                                 {
@@ -1204,9 +1204,9 @@ namespace LANNOTRA
                     }
                     else
                     {
-                        if (iErr == 19)
+                        if (iErr == (short)ErrorCode.UnderInputRange)
                         {
-                            if (displayFormat == 0x02)
+                            if (displayFormat == (byte)DataFormat.Hex)
                             {
                                 lbAI[startIdx].Text = String.Format("{0:X4}", hValue) + " [UnderRange]";
                             }
@@ -1217,9 +1217,9 @@ namespace LANNOTRA
                         }
                         else
                         {
-                            if (iErr == 20)
+                            if (iErr == (short)ErrorCode.ExceedInputRange)
                             {
-                                if (displayFormat == 0x02)
+                                if (displayFormat == (byte)DataFormat.Hex)
                                 {
                                     lbAI[startIdx].Text = String.Format("{0:X4}", hValue) + " [ExceedRange]";
                                 }
@@ -1253,7 +1253,7 @@ namespace LANNOTRA
                 iErr = GetChCJCOffset(chIndex);
         }
 
-        private void dwonEvent(object sender, EventArgs e)
+        private void downEvent(object sender, EventArgs e)
         {
             float cjcOffset = 0;
             short iErr = 0;
@@ -1351,7 +1351,7 @@ namespace LANNOTRA
             {
                 iErr = AIProtocol.GetCJCOffset(gIO, ref cmd, chIndex, ref cjcOffset);
                 if (iErr == 0)
-                    this.txtCHCJC[chIndex].Text = Utility.Float2Str((float)(cjcOffset), 1, 2);
+                    this.txtCHCJC[chIndex].Text = Utility.Float2Str(cjcOffset, 1, 2);
             }
             catch (Exception ex)
             {

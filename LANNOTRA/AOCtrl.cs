@@ -102,7 +102,7 @@ namespace LANNOTRA
                 for (short i = 0; i < this.gIO.module.aoCh; i++)
                 {
                     GetTypeSlew(i);
-                    if (this.gIO.module.moduleType == -1 && (ID.IndexOf("24U") >= 0 || ID.IndexOf("28U") >= 0|| ID == "97024"))
+                    if (this.gIO.module.moduleType == (short)ModuleType.normalIO && (ID.IndexOf("24U") >= 0 || ID.IndexOf("28U") >= 0|| ID == "97024"))
                         GetBatteryBackup(i);
                 }
             }
@@ -303,9 +303,9 @@ namespace LANNOTRA
                 for (int i = 0; i < supportTypeCode.Length; i++)
                 {
                     if (supportTypeCode[i] < 0x30)
-                        cboChType[ch].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i] + 48]);
+                        cboChType[ch].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i] + 48]);
                     else
-                        cboChType[ch].Items.Add("[" + Utility.Hex((int)supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i]]);
+                        cboChType[ch].Items.Add("[" + Utility.Hex(supportTypeCode[i], 2) + "] " + Var.gsRangeCode[supportTypeCode[i]]);
                 }
             }
         }
@@ -386,7 +386,7 @@ namespace LANNOTRA
                     XPos = XPos + this.lbCH[i].Width + 2;
 
                     if (ID.IndexOf("28") >= 0 || ID.IndexOf("22") >= 0 || ID.IndexOf("26") >= 0 || ID.IndexOf("24C") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024" || ID == "LC221" || ID == "tDA1P1R1" || ID == "8024" 
-                        || (ID == "8026" && this.gIO.module.moduleType == 1) || (ID == "8022" && this.gIO.module.moduleType == 1) || ID.IndexOf("XV") >= 0 || ID.IndexOf("2024") >= 0)
+                        || (ID == "8026" && this.gIO.module.moduleType == (short)ModuleType.i8K) || (ID == "8022" && this.gIO.module.moduleType == (short)ModuleType.i8K) || ID.IndexOf("XV") >= 0 || ID.IndexOf("2024") >= 0)
                     {
                         this.cboChType[i] = new ComboBox();
                         this.cboChType[i].Width = 110;
@@ -413,7 +413,7 @@ namespace LANNOTRA
 
                             XPos = XPos + this.cboChSlew[i].Width + 2;
 
-                            if (this.gIO.module.moduleType == -1)
+                            if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                             {
                                 if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")
                                 {
@@ -567,7 +567,7 @@ namespace LANNOTRA
                     this.lbWireStatus.Left = lbWire[0].Left;
                 }
                 this.lbAO.Left = lbAOVal[0].Left;
-                if (this.gIO.module.moduleType == -1)
+                if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                 {
                     if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")
                     {
@@ -575,7 +575,7 @@ namespace LANNOTRA
                     }
                 }
                 this.lbUnitRange.Left = lbUnit[0].Left;
-                if (this.gIO.module.moduleType == -1 && (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")) this.lbBattery.Left = this.ckBatterybackup[0].Left - 30;
+                if (this.gIO.module.moduleType == (short)ModuleType.normalIO && (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")) this.lbBattery.Left = this.ckBatterybackup[0].Left - 30;
                 this.lbOutVal.Left = txtOutput[0].Left;
                 this.ckAsEngineer.Left = lbAO.Left;
                 if (ifMultiTypeCode)
@@ -598,7 +598,7 @@ namespace LANNOTRA
                     rdoAO.Left = btnSetPowerOn.Left;
                     rdoAO.Top = btnSetPowerOn.Top + btnSetPowerOn.Height + 5;
 
-                    if (ID == "7021A" && gIO.useProtocol == 1)
+                    if (ID == "7021A" && gIO.useProtocol == (short)Var.PROTOCOL.RTU)
                     {
                         rdoPO.Visible = true;
                         rdoPO.Top = rdoAO.Top + rdoAO.Height + 5;
@@ -746,7 +746,7 @@ namespace LANNOTRA
                 }
                 else if (((Button)sender).Name.Substring(0, 2) == "TS")
                 {
-                    int cbSlewCode = 0;
+                    int cbTypeCode = 0;
                     if (ID.IndexOf("22") >= 0)
                     {
                         if (ID == "7022" && ((byte)(cboChType[chIndex].SelectedIndex) == 3))
@@ -761,22 +761,22 @@ namespace LANNOTRA
                         else
                         {
                             if ((ID == "tDA1P1R1" || ID == "LC221") && (byte)(cboChType[chIndex].SelectedIndex) == 3)
-                                cbSlewCode = 4;
+                                cbTypeCode = 4;
                             else
                             {
                                 if (ID == "ZT-2026" || ID=="Z2026")
-                                    cbSlewCode = cboChType[chIndex].SelectedIndex + 2;
+                                    cbTypeCode = cboChType[chIndex].SelectedIndex + 2;
                                 else
-                                    cbSlewCode = cboChType[chIndex].SelectedIndex;
+                                    cbTypeCode = cboChType[chIndex].SelectedIndex;
                             }
-                            error = SetChTypeSlew(chIndex, (byte)cbSlewCode, (byte)(cboChSlew[chIndex].SelectedIndex));
+                            error = SetChTypeSlew(chIndex, (byte)cbTypeCode, (byte)(cboChSlew[chIndex].SelectedIndex));
                         }
                     }
                     if (error == 0)
                     {
                         GetTypeSlew(chIndex);
                     }
-                    if (this.gIO.module.moduleType == -1)
+                    if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                     {
                         if (ID.IndexOf("28U") >= 0 || ID.IndexOf("24U") >= 0 || ID == "97024")
                         {
@@ -795,7 +795,7 @@ namespace LANNOTRA
             short error = 0;
             CmdDebug cmdDebug = new CmdDebug("WriteAO_" + chIndex.ToString());
             if (!gIO.isOffline)
-                error = AOProtocol.Write_AO(gIO, ref cmdDebug, chIndex, (short)useDataFormat, aoFVal, aoHex);
+                error = AOProtocol.Write_AO(gIO, ref cmdDebug, chIndex, useDataFormat, aoFVal, aoHex);
             offlineAO[chIndex] = aoFVal;
             offlineAOHex[chIndex] = aoHex;
             if (error == 0)
@@ -1049,7 +1049,7 @@ namespace LANNOTRA
                             }
                             if (!found)
                                 System.Windows.Forms.MessageBox.Show(gIO.module.ID + "has not channel type " + string.Format("{0:X2}h", typeCode), "Error");
-                            cboChSlew[chIndex].SelectedIndex = (int)slewRate;
+                            cboChSlew[chIndex].SelectedIndex = slewRate;
                         }
                     }
                 }
@@ -1270,7 +1270,7 @@ namespace LANNOTRA
             }
             else
             {
-                error = AOProtocol.Read_AO(gIO, ref cmdDebug, chIndex, (short)useDataFormat, ref aoFVal, ref aoHVal);
+                error = AOProtocol.Read_AO(gIO, ref cmdDebug, chIndex, useDataFormat, ref aoFVal, ref aoHVal);
             }
             if (error == 0)
             {
@@ -1294,7 +1294,7 @@ namespace LANNOTRA
             }
             else
             {
-                error = AOProtocol.Read_LastAO(gIO, ref cmdDebug, chIndex, (short)useDataFormat, ref aoFVal, ref aoHVal);
+                error = AOProtocol.Read_LastAO(gIO, ref cmdDebug, chIndex, useDataFormat, ref aoFVal, ref aoHVal);
                 realAO[chIndex] = aoFVal;
                 realAOHex[chIndex] = (short)aoHVal;
             }
@@ -1527,7 +1527,7 @@ namespace LANNOTRA
                     tt = (byte)gIO.TT;
                 if (action == 0)
                 {
-                    if (this.gIO.module.moduleType == -1)
+                    if (this.gIO.module.moduleType == (short)ModuleType.normalIO)
                         error = ReadLastAO(chIndex, ref foutput, ref loutput);
                     else
                         error = ReadAO(chIndex, ref foutput, ref loutput);
@@ -1681,7 +1681,7 @@ namespace LANNOTRA
         {
             short error = 0;
             CmdDebug cmdDebug = new CmdDebug("SetAOPowerOnValue_" + chIndex.ToString());
-            error = AOProtocol.SetPowerOn_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, realAOHex[chIndex], realAO[chIndex]);
+            error = AOProtocol.SetPowerOn_AO(gIO, ref cmdDebug, useDataFormat, chIndex, realAOHex[chIndex], realAO[chIndex]);
             return error;
         }
         private short GetPowerOnValue(short chIndex, ref float powerOnFVal, ref int powerOnLVal)
@@ -1691,7 +1691,7 @@ namespace LANNOTRA
             CmdDebug cmdDebug = new CmdDebug("GetAOPowerOnValue_" + chIndex.ToString());
             try
             {
-                error = AOProtocol.GetPowerOn_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, ref powerOnFVal, ref powerOnLVal);
+                error = AOProtocol.GetPowerOn_AO(gIO, ref cmdDebug, useDataFormat, chIndex, ref powerOnFVal, ref powerOnLVal);
             }
             catch (Exception)
             {
@@ -1702,7 +1702,7 @@ namespace LANNOTRA
         {
             short error = 0;
             CmdDebug cmdDebug = new CmdDebug("SetAOSafeValue_" + chIndex.ToString());
-            error = AOProtocol.SetSafeValue_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, safeAOHex[chIndex], safeAO[chIndex]);
+            error = AOProtocol.SetSafeValue_AO(gIO, ref cmdDebug, useDataFormat, chIndex, safeAOHex[chIndex], safeAO[chIndex]);
             return error;
         }
         private short GetSafeValue(short chIndex, ref float safeFVal, ref int safeLVal)
@@ -1710,7 +1710,7 @@ namespace LANNOTRA
             short error = 0;
             safeLVal = 0;
             CmdDebug cmdDebug = new CmdDebug("GetAOSafeValue_" + chIndex.ToString());
-            error = AOProtocol.GetSafeValue_AO(gIO, ref cmdDebug, (short)useDataFormat, chIndex, ref safeFVal, ref safeLVal);
+            error = AOProtocol.GetSafeValue_AO(gIO, ref cmdDebug, useDataFormat, chIndex, ref safeFVal, ref safeLVal);
             return error;
         }
         private short SetChTypeSlew(short chIndex, byte typeCode, byte slewRate)
@@ -1746,7 +1746,7 @@ namespace LANNOTRA
                     if (typeCode < 0x30)
                         lbRange[i].Text = Var.gsRangeCode[typeCode + 48];
                     else
-                        lbRange[i].Text = Var.gsRangeCode[(int)typeCode];
+                        lbRange[i].Text = Var.gsRangeCode[typeCode];
                 }
                 if (typeCode % 48 < 2)
                 {
