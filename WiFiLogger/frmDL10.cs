@@ -88,9 +88,9 @@ namespace LANNOTRA
 
 		public frmDL10(CIO io,bool ifOffline)
 		{
-            System.Reflection.Assembly aa = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName aName = aa.GetName();
-            assemName = aName.Name.ToString();
+            System.Reflection.Assembly assm = System.Reflection.Assembly.GetExecutingAssembly();
+            System.Reflection.AssemblyName aName = assm.GetName();
+            assemName = aName.Name;
             assemVer = aName.Version.ToString();
 
             gIO = io;
@@ -289,15 +289,15 @@ namespace LANNOTRA
 
         private void ReadAI()
         {
-            short aiNo = -1;
+            short ret = -1;
 
             //讀取濕度值
-            short type = 0;
+            short dataFormat = 0;
             float Value = 0;
-            short status = 0;
+            short hex = 0;
             CmdDebug cmdGetModule = new CmdDebug("ReadAI");
-            aiNo = AIProtocol.ReadAI(gIO, ref cmdGetModule, ChHumid, type, 14, ref Value, ref status);
-            if (aiNo == 0)
+            ret = AIProtocol.ReadAI(gIO, ref cmdGetModule, ChHumid, dataFormat, 14, ref Value, ref hex);
+            if (ret == 0)
             {
                 if (gIO.useProtocol > 0)
                     txtAIHumid.Text = Utility.Float2Str((Value / 100), 3, 2);
@@ -311,8 +311,8 @@ namespace LANNOTRA
             if (rdoC.Checked)//Degree in C
             {
                 //讀取溫度值
-                aiNo = AIProtocol.ReadAI(gIO, ref cmdGetModule, ChTempC, type, 14, ref Value, ref status);
-                if (aiNo == 0)
+                ret = AIProtocol.ReadAI(gIO, ref cmdGetModule, ChTempC, dataFormat, 14, ref Value, ref hex);
+                if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
                         txtAITemp.Text = Utility.Float2Str((Value / 100), 3, 2);
@@ -324,8 +324,8 @@ namespace LANNOTRA
             }
             else
             {
-                aiNo = AIProtocol.ReadAI(gIO, ref cmdGetModule, ChTempF, type, 14, ref Value, ref status);
-                if (aiNo == 0)
+                ret = AIProtocol.ReadAI(gIO, ref cmdGetModule, ChTempF, dataFormat, 14, ref Value, ref hex);
+                if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
                         txtAITemp.Text = Utility.Float2Str((Value / 100), 3, 2);
