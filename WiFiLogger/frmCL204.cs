@@ -489,14 +489,14 @@ namespace LANNOTRA
         private void ReadAI()
         {
             Int16 status = -1;
-            Int16 selCh = 0;
+            Int16 dataFormat = 0;
             float aiValue = 0;
-            Int16 type = 0;
+            Int16 hex = 0;
             CmdDebug cmd = new CmdDebug("ReadAI");
 
             if (this.ID.IndexOf("CL208") < 0)
             {
-                status = AIProtocol.ReadAI(gIO, ref cmd, ChHCHO, selCh, 14, ref aiValue, ref type);
+                status = AIProtocol.ReadAI(gIO, ref cmd, ChHCHO, dataFormat, 14, ref aiValue, ref hex);
                 if (status == 0)
                     txtAIHCHO.Text = aiValue.ToString();
                 else
@@ -505,14 +505,14 @@ namespace LANNOTRA
 
             if (this.ID.IndexOf("CL207") < 0)
             {
-                status = AIProtocol.ReadAI(gIO, ref cmd, ChTVOC, selCh, 14, ref aiValue, ref type);
+                status = AIProtocol.ReadAI(gIO, ref cmd, ChTVOC, dataFormat, 14, ref aiValue, ref hex);
                 if (status == 0)
                     txtAITVOC.Text = aiValue.ToString();
                 else
                     txtAITVOC.Text = "Error";
             }   
 
-            status = AIProtocol.ReadAI(gIO, ref cmd, ChHumid, selCh, 14, ref aiValue, ref type);
+            status = AIProtocol.ReadAI(gIO, ref cmd, ChHumid, dataFormat, 14, ref aiValue, ref hex);
 
             if (status == 0)
             {
@@ -528,7 +528,7 @@ namespace LANNOTRA
 
             if (rdoC.Checked)
             {
-                status = AIProtocol.ReadAI(gIO, ref cmd, ChTempC, selCh, 14, ref aiValue, ref type);
+                status = AIProtocol.ReadAI(gIO, ref cmd, ChTempC, dataFormat, 14, ref aiValue, ref hex);
 
                 if (status == 0)
                 {
@@ -542,7 +542,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                status = AIProtocol.ReadAI(gIO, ref cmd, ChDewC, selCh, 14, ref aiValue, ref type);
+                status = AIProtocol.ReadAI(gIO, ref cmd, ChDewC, dataFormat, 14, ref aiValue, ref hex);
 
                 if (status == 0)
                 {
@@ -558,7 +558,7 @@ namespace LANNOTRA
             }
             else
             {
-                status = AIProtocol.ReadAI(gIO, ref cmd, ChTempF, selCh, 14, ref aiValue, ref type);
+                status = AIProtocol.ReadAI(gIO, ref cmd, ChTempF, dataFormat, 14, ref aiValue, ref hex);
 
                 if (status == 0)
                 {
@@ -572,7 +572,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                status = AIProtocol.ReadAI(gIO, ref cmd, ChDewF, selCh, 14, ref aiValue, ref type);
+                status = AIProtocol.ReadAI(gIO, ref cmd, ChDewF, dataFormat, 14, ref aiValue, ref hex);
 
                 if (status == 0)
                 {
@@ -979,14 +979,12 @@ namespace LANNOTRA
             byte[] highAlarmArray = new byte[AICh];
             byte[] lowAlarmArray = new byte[AICh];
 
-            Int16 stage = 0;
-
             CmdDebug cmd = new CmdDebug("GetAIAlarmON_HiLo");
             this.activated = false;
 
-            stage = AIProtocol.GetAIAlarmON_HiLo(gIO, ref cmd, -1, ref alarmMode, ref highAlarmMask, highAlarmArray, lowAlarmArray);
+            status = AIProtocol.GetAIAlarmON_HiLo(gIO, ref cmd, -1, ref alarmMode, ref highAlarmMask, highAlarmArray, lowAlarmArray);
 
-            if (stage == 0)
+            if (status == 0)
             {
                 if (this.ID.IndexOf("CL208")<0)
                 {
@@ -1276,7 +1274,7 @@ namespace LANNOTRA
                         else
                             doBit[j] = 0;
                         if (gIO.useProtocol > 0)
-                            status = AIProtocol.SetAI_DOOutput(gIO, ref cmd, j, (Int16)doBit[j]);
+                            status = AIProtocol.SetAI_DOOutput(gIO, ref cmd, j, doBit[j]);
                         else
                         {
                             for (int k = 0; k < DOCh; k++)
