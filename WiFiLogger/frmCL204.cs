@@ -1399,7 +1399,7 @@ namespace LANNOTRA
             }
         }
 
-        private void Clear_Hih_Latch(object sender, EventArgs e)
+        private void Clear_High_Latch(object sender, EventArgs e)
         {
             string senderTag = ((Button)sender).Tag.ToString();
             Int16 state = 0;
@@ -2098,7 +2098,7 @@ namespace LANNOTRA
             this.btnHClearTVOC.TabIndex = 156;
             this.btnHClearTVOC.Tag = "CO";
             this.btnHClearTVOC.Text = "Clear Latch";
-            this.btnHClearTVOC.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearTVOC.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // btnHClearHCHO
             // 
@@ -2108,7 +2108,7 @@ namespace LANNOTRA
             this.btnHClearHCHO.TabIndex = 156;
             this.btnHClearHCHO.Tag = "CO2";
             this.btnHClearHCHO.Text = "Clear Latch";
-            this.btnHClearHCHO.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearHCHO.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmDew
             // 
@@ -2125,7 +2125,7 @@ namespace LANNOTRA
             this.btnHClearDew.TabIndex = 155;
             this.btnHClearDew.Tag = "Dew";
             this.btnHClearDew.Text = "Clear Latch";
-            this.btnHClearDew.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearDew.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmHumid
             // 
@@ -2142,7 +2142,7 @@ namespace LANNOTRA
             this.btnHClearHumid.TabIndex = 154;
             this.btnHClearHumid.Tag = "Humidity";
             this.btnHClearHumid.Text = "Clear Latch";
-            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmTemp
             // 
@@ -2166,7 +2166,7 @@ namespace LANNOTRA
             this.btnHClearTemp.TabIndex = 153;
             this.btnHClearTemp.Tag = "Temperature";
             this.btnHClearTemp.Text = "Clear Latch";
-            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmHCHO
             // 

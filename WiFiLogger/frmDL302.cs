@@ -1575,7 +1575,7 @@ namespace LANNOTRA
 
         #region Latch
 
-        private void Clear_Hih_Latch(object sender, System.EventArgs e)
+        private void Clear_High_Latch(object sender, System.EventArgs e)
         {
             string type = ((Button)sender).Tag.ToString();
             short ret = 0;
@@ -2276,7 +2276,7 @@ namespace LANNOTRA
             this.btnHClearCO2.TabIndex = 156;
             this.btnHClearCO2.Tag = "CO2";
             this.btnHClearCO2.Text = "Clear Latch";
-            this.btnHClearCO2.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearCO2.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmDew
             // 
@@ -2293,7 +2293,7 @@ namespace LANNOTRA
             this.btnHClearDew.TabIndex = 155;
             this.btnHClearDew.Tag = "Dew";
             this.btnHClearDew.Text = "Clear Latch";
-            this.btnHClearDew.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearDew.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmHumid
             // 
@@ -2310,7 +2310,7 @@ namespace LANNOTRA
             this.btnHClearHumid.TabIndex = 154;
             this.btnHClearHumid.Tag = "Humidity";
             this.btnHClearHumid.Text = "Clear Latch";
-            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmTemp
             // 
@@ -2327,7 +2327,7 @@ namespace LANNOTRA
             this.btnHClearTemp.TabIndex = 153;
             this.btnHClearTemp.Tag = "Temperature";
             this.btnHClearTemp.Text = "Clear Latch";
-            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmCO2
             // 
@@ -2344,7 +2344,7 @@ namespace LANNOTRA
             this.btnHClearCO.TabIndex = 152;
             this.btnHClearCO.Tag = "CO";
             this.btnHClearCO.Text = "Clear Latch";
-            this.btnHClearCO.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearCO.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmCO
             // 
