@@ -601,16 +601,16 @@ namespace LANNOTRA
         private void ReadAI()
         {
             short ret = -1;
-            short chBegin = 0;
+            short dataFormat = 0;
             float floatValue = 0;
-            short status = 0;
+            short hex = 0;
             CmdDebug dbg = new CmdDebug("ReadAI");
 
             ChangeTempDisp();
 
             if (ID.IndexOf("DL301") >= 0 || ID.IndexOf("CL201") >= 0 || ID.IndexOf("DL303") >= 0 || ID.IndexOf("CL203") >= 0)
             {
-                ret = AIProtocol.ReadAI(gIO, ref dbg, ChCO, chBegin, 14, ref floatValue, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref dbg, ChCO, dataFormat, 14, ref floatValue, ref hex);
 
                if(ret == (short)Error.NO_ERROR)
                    txtAICO.Text = floatValue.ToString();
@@ -619,7 +619,7 @@ namespace LANNOTRA
             }
             if (ID.IndexOf("DL302") >= 0 || ID.IndexOf("CL202") >= 0 || ID.IndexOf("DL303") >= 0 || ID.IndexOf("CL203") >= 0)
             {
-                ret = AIProtocol.ReadAI(gIO, ref dbg, ChCO2, chBegin, 14, ref floatValue, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref dbg, ChCO2, dataFormat, 14, ref floatValue, ref hex);
 
                 if (ret == (short)Error.NO_ERROR)
                     txtAICO2.Text = floatValue.ToString();
@@ -627,7 +627,7 @@ namespace LANNOTRA
                     txtAICO2.Text = "Error";
             }
 
-            ret = AIProtocol.ReadAI(gIO, ref dbg, ChHumid, chBegin, 14, ref floatValue, ref status);
+            ret = AIProtocol.ReadAI(gIO, ref dbg, ChHumid, dataFormat, 14, ref floatValue, ref hex);
             if (ret == (short)Error.NO_ERROR)
             {
                 if (gIO.useProtocol > 0)
@@ -642,7 +642,7 @@ namespace LANNOTRA
             
             if (rdoC.Checked)
             {
-                ret = AIProtocol.ReadAI(gIO, ref dbg, ChTempC, chBegin, 14, ref floatValue, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref dbg, ChTempC, dataFormat, 14, ref floatValue, ref hex);
                 if (ret == (short)Error.NO_ERROR)
                 {
                     if (gIO.useProtocol > 0)
@@ -655,7 +655,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                ret = AIProtocol.ReadAI(gIO, ref dbg, ChDewC, chBegin, 14, ref floatValue, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref dbg, ChDewC, dataFormat, 14, ref floatValue, ref hex);
                 if (ret == (short)Error.NO_ERROR)
                 {
                     if (gIO.useProtocol > 0)
@@ -670,7 +670,7 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.ReadAI(gIO, ref dbg, ChTempF, chBegin, 14, ref floatValue, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref dbg, ChTempF, dataFormat, 14, ref floatValue, ref hex);
                 if (ret == (short)Error.NO_ERROR)
                 {
                     if (gIO.useProtocol > 0)
@@ -683,7 +683,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                ret = AIProtocol.ReadAI(gIO, ref dbg, ChDewF, chBegin, 14, ref floatValue, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref dbg, ChDewF, dataFormat, 14, ref floatValue, ref hex);
                 if (ret == (short)Error.NO_ERROR)
                 {
                     if (gIO.useProtocol > 0)
