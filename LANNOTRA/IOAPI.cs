@@ -547,8 +547,7 @@ namespace LANNOTRA
                                         rec = AscArr2Str(recBuf).TrimEnd('\0');
                                         if ((Utility.Debug) || (Utility.LogProtocol == true))
                                         {
-                                            string strLog = "";
-                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                            Document.TLog("", Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                   Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                   Var.parityString[io.useParity] + "], C[" +
                                                   Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -569,8 +568,7 @@ namespace LANNOTRA
                                         p.rec = rec;
                                             if (Utility.Debug)
                                             {
-                                            string strLog = "";
-                                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                                Document.TLog("", Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -581,8 +579,7 @@ namespace LANNOTRA
                                         {
                                             if (Utility.Debug)
                                             {
-                                            string strLog = "";
-                                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
+                                                Document.TLog("", Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -611,19 +608,13 @@ namespace LANNOTRA
                                                 else
                                                 {
                                                     retry--;
-                                                    rec = rec;
                                                     if (Utility.Debug)
                                                     {
-                                                        string strLog = "";
-                                                        Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
+                                                        Document.TLog("", Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
                                                     }
                                                     status = 17;
                                                     continue;
                                                 }
-                                            }
-                                            else
-                                            {
-                                                rec = rec;
                                             }
 
                                             if (p.cmdType == 1)
@@ -643,8 +634,7 @@ namespace LANNOTRA
                                                         status = 12;
                                                         if (Utility.Debug)
                                                         {
-                                                            string strLog = "";
-                                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
+                                                            Document.TLog("", Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
                                                         }
                                                         int retValue = (int)Var.ERR_CODE.ERR_CmdOK;
                                                         EventCenter.ConfigEvent(retValue,
@@ -710,8 +700,7 @@ namespace LANNOTRA
                         } while (retry > 0);
                         if (Utility.Debug)
                         {
-                            string strLog = "";
-                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
+                            Document.TLog("", Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                       Var.parityS[io.parityIndex] + "], C[" +
                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -942,8 +931,7 @@ namespace LANNOTRA
 
                                         if ((Utility.Debug) || (Utility.LogProtocol == true))
                                         {
-                                            string strLog = "";
-                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                            Document.TLog("", Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                   Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                   Var.parityString[io.useParity] + "], C[" +
                                                   Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -963,9 +951,8 @@ namespace LANNOTRA
                                             if (Utility.Debug)
                                             {
                                                 ulong dT = Platform.TicksCount() - gTicks;
-                                            string strLog = "";
 
-                                                Document.TLog(strLog, "[" + dT + "]" + Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                                Document.TLog("", "[" + dT + "]" + Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -977,8 +964,7 @@ namespace LANNOTRA
                                         {
                                             if (Utility.Debug)
                                             {
-                                            string strLog = "";
-                                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
+                                                Document.TLog("", Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -1007,19 +993,13 @@ namespace LANNOTRA
                                                 else
                                                 {
                                                     retry--;
-                                                    rec = rec;
                                                     if (Utility.Debug)
                                                     {
-                                                        string strLog = "";
-                                                        Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");
+                                                        Document.TLog("", Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");
                                                     }
                                                     status = 17;
                                                     continue;
                                                 }
-                                            }
-                                            else
-                                            {
-                                                rec = rec;
                                             }
 
                                             if (p.cmdType == 1)
@@ -1038,8 +1018,7 @@ namespace LANNOTRA
                                                         status = 12;
                                                         if (Utility.Debug)
                                                         {
-                                                            string strLog = "";
-                                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");                                                      
+                                                            Document.TLog("", Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");                                                      
                                                         }
                                                         int retValue = (int)Var.ERR_CODE.ERR_CmdOK;
                                                         EventCenter.ConfigEvent(retValue,
@@ -1103,8 +1082,7 @@ namespace LANNOTRA
                         } while (retry > 0);
                         if (Utility.Debug)
                         {
-                            string strLog = "";
-                            Document.TLog(strLog,Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
+                            Document.TLog("", Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                       Var.parityS[io.parityIndex] + "], C[" +
                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -1319,8 +1297,7 @@ namespace LANNOTRA
                         {
                             if (Utility.Debug)
                             {
-                                string strLog = "";
-                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",B[" +
+                                Document.TLog("", Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",B[" +
                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                       Var.parityS[io.parityIndex] + "], , CmdType [" +
                                       p.cmdType.ToString() + "], Cmd [" + p.cmd +
@@ -1355,8 +1332,7 @@ namespace LANNOTRA
                             {
                                 if (Utility.Debug)
                                 {
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",B[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",B[" +
                                           Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                           Var.parityS[io.parityIndex] + "], , CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
@@ -1368,8 +1344,7 @@ namespace LANNOTRA
                             {
                                 if (Utility.Debug)
                                 {
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",B[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",B[" +
                                           Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                           Var.parityS[io.parityIndex] + "], , CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
@@ -1515,8 +1490,7 @@ namespace LANNOTRA
                             io.OpenTCP();
                             if (Utility.Debug)
                             {
-                                string strLog = "";
-                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",IP[" +
+                                Document.TLog("", Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",IP[" +
                                       io.IP + "],, CmdType [" +
                                       p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                       "], wT = " + wT.ToString());
@@ -1538,8 +1512,7 @@ namespace LANNOTRA
                             {
                                 if (Utility.Debug)
                                 {
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",IP[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",IP[" +
                                           io.IP + "],, CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                           "], Rec [" + p.rec + "]wT = " + wT.ToString());
@@ -1550,8 +1523,7 @@ namespace LANNOTRA
                                 if (Utility.Debug)
                                 {
 
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",IP[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",IP[" +
                                           io.IP + "],, CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                           "], Rec [" + p.rec + "]wT = " + wT.ToString());
