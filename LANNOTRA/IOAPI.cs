@@ -488,8 +488,8 @@ namespace LANNOTRA
                                     sendBuf[len + 1] = (byte)(chkSum2 - 0x0A + 0x41);
                                 else
                                     sendBuf[len + 1] = (byte)(chkSum2 + 0x30);
-                                sendBuf[len + 2] = (byte)0x0D;
-                                sendBuf[len + 3] = (byte)0x00;
+                                sendBuf[len + 2] = 0x0D;
+                                sendBuf[len + 3] = 0x00;
                                 len = len + 3;
                             }
                             else
@@ -498,8 +498,8 @@ namespace LANNOTRA
                                 {
                                     sendBuf[i] = cmdBuf[i];
                                 }
-                                sendBuf[len] = (byte)0x0D;
-                                sendBuf[len + 1] = (byte)0x00;
+                                sendBuf[len] = 0x0D;
+                                sendBuf[len + 1] = 0x00;
                                 len = len + 1;
                             }
 
@@ -509,7 +509,7 @@ namespace LANNOTRA
                                 {
                                     if (_clientIO._IOPort.IsOpen)
                                     {
-                                        System.Threading.Thread.Sleep((int)io.delayTime);
+                                        System.Threading.Thread.Sleep(io.delayTime);
                                         _clientIO._IOPort.DiscardOutBuffer();
                                         _clientIO._IOPort.DiscardInBuffer();
                                         _clientIO._IOPort.Write(sendBuf, 0, len);
@@ -865,8 +865,8 @@ namespace LANNOTRA
                                     sendBuf[len + 1] = (byte)(chkSum2 - 0x0A + 0x41);
                                 else
                                     sendBuf[len + 1] = (byte)(chkSum2 + 0x30);
-                                sendBuf[len + 2] = (byte)0x0D;
-                                sendBuf[len + 3] = (byte)0x00;
+                                sendBuf[len + 2] = 0x0D;
+                                sendBuf[len + 3] = 0x00;
                                 len = len + 3;
                             }
                             else
@@ -875,8 +875,8 @@ namespace LANNOTRA
                                 {
                                     sendBuf[i] = cmdBuf[i];
                                 }
-                                sendBuf[len] = (byte)0x0D;
-                                sendBuf[len + 1] = (byte)0x00;
+                                sendBuf[len] = 0x0D;
+                                sendBuf[len + 1] = 0x00;
                                 len = len + 1;
                             }
 
@@ -886,7 +886,7 @@ namespace LANNOTRA
                                 {
                                     if (_clientIO._IOPort.IsOpen)
                                     {
-                                        System.Threading.Thread.Sleep((int)io.delayTime);
+                                        System.Threading.Thread.Sleep(io.delayTime);
                                         _clientIO._IOPort.DiscardOutBuffer();
                                         _clientIO._IOPort.DiscardInBuffer();
                                         _clientIO._IOPort.Write(sendBuf, 0, len);
@@ -1287,10 +1287,10 @@ namespace LANNOTRA
                         System.Threading.Thread.Sleep(2);
 
                         if (io.useProtocol == (short)Var.PROTOCOL.RTU)
-                            status = (short) ReadModus(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
+                            status = ReadModus(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
                          else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                         {
-                             status = (short) ReadASCII(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
+                             status = ReadASCII(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
                         }
 
                         if (readCnt == 0)
@@ -1481,7 +1481,7 @@ namespace LANNOTRA
                         }
 
                         if (io.useProtocol == (short)Var.PROTOCOL.MTCP)
-                            status = (short)ReadMTCP(io, sendBuf, ref readCnt, respBuf, ref wT);
+                            status = ReadMTCP(io, sendBuf, ref readCnt, respBuf, ref wT);
                    
                         if (readCnt == 0)
                         {
@@ -1843,7 +1843,7 @@ namespace LANNOTRA
                 recCnt = buffPos;
                 buffPos = 0;
 
-                return (short)PollResult;
+                return PollResult;
             }
 
             else
@@ -2065,7 +2065,7 @@ namespace LANNOTRA
         public static short toByte(short bitCnt)
         {
             if ((bitCnt < 7) && (bitCnt > 0))
-                return (short)1;
+                return 1;
             else
             {
                 if ((bitCnt % 8) != 0)
