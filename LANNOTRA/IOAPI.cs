@@ -631,7 +631,7 @@ namespace LANNOTRA
                                                 {
                                                     if (rec.Length < 4)
                                                     {
-                                                        status = 12;
+                                                        status = (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         if (Utility.Debug)
                                                         {
                                                             Document.TLog("", Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
@@ -710,7 +710,7 @@ namespace LANNOTRA
                         {
                             if (io.isRemote == false)
                             {
-                                int retValue = 3;
+                                int retValue = (int)ConfigGrade.communicationConfigError;
                                 EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -721,7 +721,7 @@ namespace LANNOTRA
                         }
                         else if (p.cmdType == (short)Var.CMD.READ)
                         {
-                            int retValue = 4;
+                            int retValue = (int)ConfigGrade.pollingError;
                             EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -759,7 +759,7 @@ namespace LANNOTRA
                 }
             }
             else
-                return 8;
+                return (short)ErrorCode.ComPortNotOpen;
         }
         public static short doDCONCmd(CIO io, CmdDebug p, ref short readCnt, string cmd, ref string rec, ref short wT)
         {
@@ -1015,7 +1015,7 @@ namespace LANNOTRA
                                                 {
                                                     if (rec.Length < 4)
                                                     {
-                                                        status = 12;
+                                                        status = (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         if (Utility.Debug)
                                                         {
                                                             Document.TLog("", Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");                                                      
@@ -1092,7 +1092,7 @@ namespace LANNOTRA
                         {
                             if (io.isRemote == false)
                             {
-                                int retValue = 3;
+                                int retValue = (int)ConfigGrade.communicationConfigError;
                                 EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -1103,7 +1103,7 @@ namespace LANNOTRA
                         }
                         else if (p.cmdType == (short)Var.CMD.READ)
                         {
-                            int retValue = 4;
+                            int retValue = (int)ConfigGrade.pollingError;
                             EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -1143,7 +1143,7 @@ namespace LANNOTRA
                 }
             }
             else
-                return 8;
+                return (short)ErrorCode.ComPortNotOpen;
         }
 
         public static short doModbusCmd(CIO io, CmdDebug p, short sendCnt, byte[] cmdByte, ref short readCnt, byte[] recBuf, ref short wT)
@@ -1303,7 +1303,7 @@ namespace LANNOTRA
                                       p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                       "], wT = " + wT.ToString());
                             }
-                              status = 15;
+                              status = (short)Var.ERR_CODE.ERR_ResponseTimeout;
                         }
                         else
                         {
@@ -1400,7 +1400,7 @@ namespace LANNOTRA
                     {
                         if (io.isRemote == false)
                         {
-                            int retValue = 3;
+                            int retValue = (int)ConfigGrade.communicationConfigError;
                             EventCenter.ConfigEvent(retValue,
                                                    DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + p.cmd + " ]; [ " + p.rec + " ]; [ " + wT.ToString() + " ms]",
                                                     " (" + Var.ErrorCodeStr[status] + ")");
@@ -1414,7 +1414,7 @@ namespace LANNOTRA
                         }
                         else if (p.cmdType == (short)Var.CMD.READ)
                         {
-                            int retValue = 4;
+                            int retValue = (int)ConfigGrade.pollingError;
                             EventCenter.ConfigEvent(retValue,
                                 DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + p.cmd + " ]; [ " + p.rec + " ]; [ " + wT.ToString() + " ms]",
                                 " (" + Var.ErrorCodeStr[status] + ")");
@@ -1435,7 +1435,7 @@ namespace LANNOTRA
 
                 }
                 else
-                    return 8;
+                    return (short)ErrorCode.ComPortNotOpen;
 
             }
 
@@ -1495,7 +1495,7 @@ namespace LANNOTRA
                                       p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                       "], wT = " + wT.ToString());
                             }
-                            status = 15;
+                            status = (short)Var.ERR_CODE.ERR_ResponseTimeout;
                         }
                         else
                         {
@@ -1764,7 +1764,7 @@ namespace LANNOTRA
                                                     respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
                                                     if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
                                                     {
-                                                        PollResult = 7;
+                                                        PollResult = (short)ErrorCode.CheckSumError;
                                                         DelayTime = myTimer.Value;
                                                     }
                                                     else
@@ -1788,7 +1788,7 @@ namespace LANNOTRA
                                                     respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
                                                     if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
                                                     {
-                                                        PollResult = 7;
+                                                        PollResult = (short)ErrorCode.CheckSumError;
                                                         DelayTime = myTimer.Value;
                                                     }
                                                     else
@@ -1810,7 +1810,7 @@ namespace LANNOTRA
                                                 if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
                                                 {
                                                     DelayTime = myTimer.Value;
-                                                    PollResult = 7;
+                                                    PollResult = (short)ErrorCode.CheckSumError;
                                                 }
                                                 else
                                                 {
@@ -2019,7 +2019,7 @@ namespace LANNOTRA
                                                 buffPos = 0;
                                                 wT = (short)(myTimer.Value - tStart);
                                                 if (recBuf[0] != ':')
-                                                    return 12;
+                                                    return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                 else
                                                     return (short)(Var.ERR_CODE.ERR_NoError);
                                             }
@@ -2028,7 +2028,7 @@ namespace LANNOTRA
                                                 Buf[0] = (byte)'\0';
                                                 buffPos = 0;
                                                 wT = (short)(myTimer.Value - tStart);
-                                                return 12;
+                                                return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                             }
                                             buffPos++;
                                         }
@@ -2198,7 +2198,7 @@ namespace LANNOTRA
                                                         buffPos = 0;
                                                         wT = (short)(myTimer.Value - tStart);
                                                         if (recBuf[0] == (byte)'?')
-                                                            return 12;
+                                                            return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         else
                                                             return (short)(Var.ERR_CODE.ERR_NoError);
                                                     }
@@ -2212,7 +2212,7 @@ namespace LANNOTRA
                                                             recBuf[0] = (byte)'\0';
                                                             buffPos = 0;
                                                             wT = (short)(myTimer.Value - tStart);
-                                                            return 12;
+                                                            return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         }
                                                         buffPos++;
                                                     }
@@ -2242,7 +2242,7 @@ namespace LANNOTRA
                                                         buffPos = 0;
                                                         wT = (short)(myTimer.Value - tStart);
                                                         if (recBuf[0] != ':')
-                                                            return 12;
+                                                            return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         else
                                                             return (short)(Var.ERR_CODE.ERR_NoError);
                                                     }
@@ -2251,7 +2251,7 @@ namespace LANNOTRA
                                                         recBuf[0] = (byte)'\0';
                                                         buffPos = 0;
                                                         wT = (short)(myTimer.Value - tStart);
-                                                        return 12;
+                                                        return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                     }
                                                     buffPos++;
                                                 }
