@@ -1156,7 +1156,7 @@ namespace LANNOTRA
             byte[] cmdBuf = new byte[1024];
             byte[] sendBuf = new byte[1024];
             byte[] respBuf = new byte[1024];
-            byte[] reqBuf = new byte[(sendCnt + 2)];
+            byte[] crc = new byte[(sendCnt + 2)];
             string rec = string.Empty;
             string[] resultBuf = new string[5];
             char[] seps = {'=', ' ', '_', '+', '-'};
@@ -1232,7 +1232,7 @@ namespace LANNOTRA
                         {
 
                             cmdBuf = new byte[sendCnt];
-                            reqBuf = new byte[2];
+                            crc = new byte[2];
 
                             for (int i = 0; i < sendCnt; i++)
                             {
@@ -1240,11 +1240,11 @@ namespace LANNOTRA
                                 cmdBuf[i] = cmdByte[i];
                                 p.cmd = p.cmd + sendBuf[i].ToString("X2") + " ";
                             }
-                            reqBuf = Modbus.CalculateCrc(cmdBuf, sendCnt);
+                            crc = Modbus.CalculateCrc(cmdBuf, sendCnt);
 
-                            p.cmd += String.Format("{0:X2} {1:X2}", reqBuf[0], reqBuf[1]);
-                            sendBuf[sendCnt] = reqBuf[0];
-                            sendBuf[sendCnt + 1] = reqBuf[1];
+                            p.cmd += String.Format("{0:X2} {1:X2}", crc[0], crc[1]);
+                            sendBuf[sendCnt] = crc[0];
+                            sendBuf[sendCnt + 1] = crc[1];
 
                             if (_clientIO._IOPort.IsOpen)
                             {
@@ -1259,15 +1259,15 @@ namespace LANNOTRA
                         else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                         {
                             int numBytes = 0;
-                            string lrc = ":";
+                            string frame = ":";
                             cmdBuf = new byte[sendCnt];
                             for (int i = 0; i < sendCnt; i++)
                             {
-                                lrc = lrc + String.Format("{0:X2}", cmdByte[i]);
+                                frame = frame + String.Format("{0:X2}", cmdByte[i]);
                                 cmdBuf[i] = cmdByte[i];
                             }
 
-                            string sendCmd = lrc + String.Format("{0:X2}", Modbus.CalculateLrc(cmdBuf));
+                            string sendCmd = frame + String.Format("{0:X2}", Modbus.CalculateLrc(cmdBuf));
                             p.cmd = sendCmd;
 
                             sendCmd = sendCmd + "\r\n";
@@ -1287,7 +1287,7 @@ namespace LANNOTRA
                         System.Threading.Thread.Sleep(2);
 
                         if (io.useProtocol == (short)Var.PROTOCOL.RTU)
-                            status = ReadModus(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
+                            status = ReadModbus(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
                          else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                         {
                              status = ReadASCII(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
@@ -1579,17 +1579,17 @@ namespace LANNOTRA
 
 
         }
-        public static short ReadModus(ClientInterface client, CIO io, byte[] sendBuf, ref short recCnt, byte[] recBuf, ref short wT)
+        public static short ReadModbus(ClientInterface client, CIO io, byte[] sendBuf, ref short recCnt, byte[] recBuf, ref short wT)
         {
             HiResTimer myTimer = new HiResTimer();
             uint tStart = 0;
-            uint DelayTime = 0;
+            uint lastByteTime = 0;
             uint tNow = 0;
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
 
             uint interval = 0;
-            int g_SerialTimes = 0;
+            int lengthChecked = 0;
             byte bSlaveAddr = 0;
             byte fCode = 0;
             short bReadLen = 0;
@@ -1644,19 +1644,19 @@ namespace LANNOTRA
                         {
 
                             tNow = myTimer.Value;
-                            byte[] times = new byte[receivedNumBytes];
+                            byte[] chunk = new byte[receivedNumBytes];
                             String result = String.Empty;
-                            byte[] respBytes = new byte[2];
+                            byte[] crc = new byte[2];
                             bSlaveAddr = sendBuf[0];
                             fCode = sendBuf[1];
                             receivedNumBytes = Math.Min(client._IOPort.BytesToRead, recBuf.Length - buffPos);
 
-                            times = new byte[receivedNumBytes];
+                            chunk = new byte[receivedNumBytes];
                             if (receivedNumBytes > 0)
                             {
                                 if (client._IOPort.IsOpen)
                                 {
-                                    client._IOPort.Read(times, 0, receivedNumBytes);
+                                    client._IOPort.Read(chunk, 0, receivedNumBytes);
                                 }
                                 else
                                 {
@@ -1664,23 +1664,23 @@ namespace LANNOTRA
                                 }
                                 for (int i = 0; i < receivedNumBytes; i++)
                                 {
-                                    recBuf[buffPos] = times[i];
-                                    result += String.Format("{0}:{1:X2}_", buffPos, times[i]);
+                                    recBuf[buffPos] = chunk[i];
+                                    result += String.Format("{0}:{1:X2}_", buffPos, chunk[i]);
                                     buffPos++;
 
-                                    DelayTime = myTimer.Value;
+                                    lastByteTime = myTimer.Value;
                                     bReadPos = 1;
                                 }
                             }
                             else
                             {
-                                if ((myTimer.Value - DelayTime) > interval)
+                                if ((myTimer.Value - lastByteTime) > interval)
                                 {
                                     if (buffPos >= 4)
                                     {
-                                        if (g_SerialTimes == 0)
+                                        if (lengthChecked == 0)
                                         {
-                                            g_SerialTimes = 1;
+                                            lengthChecked = 1;
                                             if (bReadPos == 1)
                                             {
                                                 if (recBuf[1] != fCode)
@@ -1702,7 +1702,7 @@ namespace LANNOTRA
                                                         if (buffPos >= 6)
                                                         {
                                                             byteCnt = (short)(sendBuf[4] * 256 + sendBuf[5]);
-                                                            bReadLen = (short)(3 + toByte(byteCnt) + 2);
+                                                            bReadLen = (short)(3 + BitsToBytes(byteCnt) + 2);
                                                         }
                                                         break;
                                                     case 0x03:
@@ -1761,11 +1761,11 @@ namespace LANNOTRA
                                                     {
                                                         buf[i] = recBuf[i];
                                                     }
-                                                    respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
-                                                    if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
+                                                    crc = Modbus.CalculateCrc(buf, buffPos - 2);
+                                                    if ((recBuf[buffPos - 2] != crc[0]) || (recBuf[buffPos - 1] != crc[1]))
                                                     {
                                                         PollResult = (short)ErrorCode.CheckSumError;
-                                                        DelayTime = myTimer.Value;
+                                                        lastByteTime = myTimer.Value;
                                                     }
                                                     else
                                                     {
@@ -1785,11 +1785,11 @@ namespace LANNOTRA
                                                     {
                                                         buf[i] = recBuf[i];
                                                     }
-                                                    respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
-                                                    if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
+                                                    crc = Modbus.CalculateCrc(buf, buffPos - 2);
+                                                    if ((recBuf[buffPos - 2] != crc[0]) || (recBuf[buffPos - 1] != crc[1]))
                                                     {
                                                         PollResult = (short)ErrorCode.CheckSumError;
-                                                        DelayTime = myTimer.Value;
+                                                        lastByteTime = myTimer.Value;
                                                     }
                                                     else
                                                     {
@@ -1806,10 +1806,10 @@ namespace LANNOTRA
                                                 {
                                                     buf[i] = recBuf[i];
                                                 }
-                                                respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
-                                                if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
+                                                crc = Modbus.CalculateCrc(buf, buffPos - 2);
+                                                if ((recBuf[buffPos - 2] != crc[0]) || (recBuf[buffPos - 1] != crc[1]))
                                                 {
-                                                    DelayTime = myTimer.Value;
+                                                    lastByteTime = myTimer.Value;
                                                     PollResult = (short)ErrorCode.CheckSumError;
                                                 }
                                                 else
@@ -1824,7 +1824,7 @@ namespace LANNOTRA
                                     else
                                     {
                                         PollResult = (short)Var.ERR_CODE.ERR_ResponseTimeout;
-                                        DelayTime = myTimer.Value;
+                                        lastByteTime = myTimer.Value;
                                     }
 
                                 }
@@ -1858,7 +1858,7 @@ namespace LANNOTRA
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
 
-            int g_SerialTimes = 0;
+            int lengthChecked = 0;
             byte bSlaveAddr = 0;
             byte fCode = 0;
             short bReadLen = 0;
@@ -1879,14 +1879,14 @@ namespace LANNOTRA
                 {
                     if (io.netStream.CanRead && io.netStream.DataAvailable)
                     {
-                        byte[] times = new byte[256];
+                        byte[] chunk = new byte[256];
                         String result = String.Empty;
                         byte[] respBytes = new byte[256];
                         bReadPos = 6;
                         bSlaveAddr = sendBuf[0 + bReadPos];
                         fCode = sendBuf[1 + bReadPos];
 
-                        receivedNumBytes = io.netStream.Read(times, 0, Math.Min(200, recBuf.Length - buffPos));
+                        receivedNumBytes = io.netStream.Read(chunk, 0, Math.Min(200, recBuf.Length - buffPos));
 
                         if (receivedNumBytes > 0)
                         {
@@ -1897,8 +1897,8 @@ namespace LANNOTRA
 
                             for (int i = 0; i < receivedNumBytes; i++)
                             {
-                                recBuf[buffPos] = times[i];
-                                result += String.Format("{0}:{1:X2}_", buffPos, times[i]);
+                                recBuf[buffPos] = chunk[i];
+                                result += String.Format("{0}:{1:X2}_", buffPos, chunk[i]);
                                 buffPos++;
                             }
 
@@ -1918,7 +1918,7 @@ namespace LANNOTRA
                                 case 0x01:
                                 case 0x02:
                                     byteCnt = (short)(sendBuf[4 + bReadPos] * 256 + sendBuf[5 + bReadPos]);
-                                    bReadLen = (short)(3 + toByte(byteCnt));
+                                    bReadLen = (short)(3 + BitsToBytes(byteCnt));
                                     break;
                                 case 0x03:
                                 case 0x04:
@@ -1992,26 +1992,26 @@ namespace LANNOTRA
                                 tNow = myTimer.Value;
                                 receivedNumBytes = Math.Min(client._IOPort.BytesToRead, Buf.Length - buffPos);
 
-                                byte[] times = new byte[receivedNumBytes];
+                                byte[] chunk = new byte[receivedNumBytes];
                                 string result = string.Empty;
                                 if (receivedNumBytes > 0)
                                 {
                                     if (client._IOPort.IsOpen)
                                     {
-                                        client._IOPort.Read(times, 0, receivedNumBytes);
+                                        client._IOPort.Read(chunk, 0, receivedNumBytes);
                                     }
                                     else
                                     {
                                         return -1;
                                     }
-                                    for (int i = 0; i < times.Length; i++)
+                                    for (int i = 0; i < chunk.Length; i++)
                                     {
-                                        if (times[i] != 0)
+                                        if (chunk[i] != 0)
                                         {
 
-                                            Buf[buffPos] = times[i];
+                                            Buf[buffPos] = chunk[i];
 
-                                            if (times[i] == 10)
+                                            if (chunk[i] == 10)
                                             {
                                                 recCnt = (short)(buffPos - 1);
                                                 for (int i1 = 0; (i1 < recCnt) && (i1 < recBuf.Length); i1++)
@@ -2062,7 +2062,7 @@ namespace LANNOTRA
             }
             return PollResult;
         }
-        public static short toByte(short bitCnt)
+        public static short BitsToBytes(short bitCnt)
         {
             if ((bitCnt < 7) && (bitCnt > 0))
                 return 1;
@@ -2129,7 +2129,7 @@ namespace LANNOTRA
         {
             HiResTimer myTimer = new HiResTimer();
             uint tStart = 0;
-            uint DelayTime = 0;
+            uint lastByteTime = 0;
             uint tNow = 0;
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
@@ -2158,7 +2158,7 @@ namespace LANNOTRA
                                 tNow = myTimer.Value;
 
                                 receivedNumBytes = Math.Min(client._IOPort.BytesToRead, recBuf.Length - buffPos);
-                                byte[] times = new byte[receivedNumBytes];
+                                byte[] chunk = new byte[receivedNumBytes];
                                 String result = String.Empty;
 
 
@@ -2166,22 +2166,22 @@ namespace LANNOTRA
                                 {
                                     if (client._IOPort.IsOpen)
                                     {
-                                        client._IOPort.Read(times, 0, receivedNumBytes);
+                                        client._IOPort.Read(chunk, 0, receivedNumBytes);
                                     }
                                     else
                                     {
                                         return -1;
                                     }
-                                    for (int i = 0; i < times.Length; i++)
+                                    for (int i = 0; i < chunk.Length; i++)
                                     {
                                             if (io.useProtocol == (short)Var.PROTOCOL.DCON)
                                             {
-                                                if (times[i] != 0)
+                                                if (chunk[i] != 0)
                                                 {
 
-                                                    recBuf[buffPos] = times[i];
+                                                    recBuf[buffPos] = chunk[i];
 
-                                                    if (times[i] == (byte)'\r')
+                                                    if (chunk[i] == (byte)'\r')
                                                     {
 
                                                         recCnt = buffPos;
@@ -2221,20 +2221,20 @@ namespace LANNOTRA
                                             else if (io.useProtocol == (short)Var.PROTOCOL.RTU)
                                             {
 
-                                                recBuf[buffPos] = times[i];
-                                                result += String.Format("{0}:{1:X2}_", buffPos,  times[i]);
+                                                recBuf[buffPos] = chunk[i];
+                                                result += String.Format("{0}:{1:X2}_", buffPos,  chunk[i]);
                                                 buffPos++;
 
-                                                DelayTime = myTimer.Value;
+                                                lastByteTime = myTimer.Value;
                                                 ModbusPass = 1;
                                             }
                                             else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                                             {
-                                                if (times[i] != 0)
+                                                if (chunk[i] != 0)
                                                 {
 
-                                                    recBuf[buffPos] = times[i];
-                                                    if (times[i] == 10)
+                                                    recBuf[buffPos] = chunk[i];
+                                                    if (chunk[i] == 10)
                                                     {
                                                         recCnt = (short)(buffPos - 1);
                                                         if (buffPos > 0)
@@ -2266,7 +2266,7 @@ namespace LANNOTRA
                                     {
                                         if (ModbusPass == 1)
                                         {
-                                            if ((myTimer.Value - DelayTime) > interval)
+                                            if ((myTimer.Value - lastByteTime) > interval)
                                             {
                                                 recCnt = buffPos;
                                                 buffPos = 0;
