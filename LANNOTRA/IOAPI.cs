@@ -1593,7 +1593,7 @@ namespace LANNOTRA
             byte bSlaveAddr = 0;
             byte fCode = 0;
             short bReadLen = 0;
-            short bReadPos = 0;
+            short dataReceived = 0;
 
             switch (io.useBaudrate)
             {
@@ -1669,7 +1669,7 @@ namespace LANNOTRA
                                     buffPos++;
 
                                     lastByteTime = myTimer.Value;
-                                    bReadPos = 1;
+                                    dataReceived = 1;
                                 }
                             }
                             else
@@ -1681,7 +1681,7 @@ namespace LANNOTRA
                                         if (lengthChecked == 0)
                                         {
                                             lengthChecked = 1;
-                                            if (bReadPos == 1)
+                                            if (dataReceived == 1)
                                             {
                                                 if (recBuf[1] != fCode)
                                                 {
@@ -2134,7 +2134,7 @@ namespace LANNOTRA
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
             uint interval = 0;
-            short ModbusPass = 0;
+            short dataReceived = 0;
 
             string line = string.Empty;
 
@@ -2226,7 +2226,7 @@ namespace LANNOTRA
                                                 buffPos++;
 
                                                 lastByteTime = myTimer.Value;
-                                                ModbusPass = 1;
+                                                dataReceived = 1;
                                             }
                                             else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                                             {
@@ -2264,7 +2264,7 @@ namespace LANNOTRA
 
                                     if (io.useProtocol == (short)Var.PROTOCOL.RTU)
                                     {
-                                        if (ModbusPass == 1)
+                                        if (dataReceived == 1)
                                         {
                                             if ((myTimer.Value - lastByteTime) > interval)
                                             {
