@@ -473,7 +473,7 @@ namespace LANNOTRA
     /// <summary>
     /// 記憶體結構列表
     /// </summary>
-    public List<MemoryReg> MemoyRegList;
+    public List<MemoryReg> MemoryRegList;
   }
 
   /// <summary>
@@ -913,7 +913,7 @@ namespace LANNOTRA
     {
       List<string> outputCmd = new List<string>();
       List<string> debugCmd = new List<string>();
-      System.IO.StreamWriter sWrite = new System.IO.StreamWriter(path + @file, false, System.Text.Encoding.Default);
+      System.IO.StreamWriter sWrite = new System.IO.StreamWriter(path + file, false, System.Text.Encoding.Default);
       System.IO.StreamWriter dWrite = new System.IO.StreamWriter(path + id + ".cs", false, System.Text.Encoding.Default);
       if (useProtocol == 1)
       {
