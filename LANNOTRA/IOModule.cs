@@ -833,7 +833,7 @@ namespace LANNOTRA
     /// <returns>True 連線成功</returns>
     public bool OpenTCP()
     {
-      if (useInterface == 1)
+      if (useInterface == (short)Var.INTERFACE.INTERNET_TCP)
       {
         try
         {
@@ -860,7 +860,7 @@ namespace LANNOTRA
     /// </summary>
     public void CloseTCP()
     {
-      if (useInterface == 1)
+      if (useInterface == (short)Var.INTERFACE.INTERNET_TCP)
       {
         tcpClient.Close();
         if (netStream != null) netStream.Close();
@@ -915,7 +915,7 @@ namespace LANNOTRA
       List<string> debugCmd = new List<string>();
       System.IO.StreamWriter sWrite = new System.IO.StreamWriter(path + file, false, System.Text.Encoding.Default);
       System.IO.StreamWriter dWrite = new System.IO.StreamWriter(path + id + ".cs", false, System.Text.Encoding.Default);
-      if (useProtocol == 1)
+      if (useProtocol == (short)Var.PROTOCOL.RTU)
       {
         outputCmd.Add("Command Name,Command Type,Command,Response,Function Code, Referent Address");
         debugCmd.Add("#region " + id);
