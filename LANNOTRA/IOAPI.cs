@@ -488,8 +488,8 @@ namespace LANNOTRA
                                     sendBuf[len + 1] = (byte)(chkSum2 - 0x0A + 0x41);
                                 else
                                     sendBuf[len + 1] = (byte)(chkSum2 + 0x30);
-                                sendBuf[len + 2] = (byte)0x0D;
-                                sendBuf[len + 3] = (byte)0x00;
+                                sendBuf[len + 2] = 0x0D;
+                                sendBuf[len + 3] = 0x00;
                                 len = len + 3;
                             }
                             else
@@ -498,8 +498,8 @@ namespace LANNOTRA
                                 {
                                     sendBuf[i] = cmdBuf[i];
                                 }
-                                sendBuf[len] = (byte)0x0D;
-                                sendBuf[len + 1] = (byte)0x00;
+                                sendBuf[len] = 0x0D;
+                                sendBuf[len + 1] = 0x00;
                                 len = len + 1;
                             }
 
@@ -509,7 +509,7 @@ namespace LANNOTRA
                                 {
                                     if (_clientIO._IOPort.IsOpen)
                                     {
-                                        System.Threading.Thread.Sleep((int)io.delayTime);
+                                        System.Threading.Thread.Sleep(io.delayTime);
                                         _clientIO._IOPort.DiscardOutBuffer();
                                         _clientIO._IOPort.DiscardInBuffer();
                                         _clientIO._IOPort.Write(sendBuf, 0, len);
@@ -547,8 +547,7 @@ namespace LANNOTRA
                                         rec = AscArr2Str(recBuf).TrimEnd('\0');
                                         if ((Utility.Debug) || (Utility.LogProtocol == true))
                                         {
-                                            string strLog = "";
-                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                            Document.TLog("", Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                   Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                   Var.parityString[io.useParity] + "], C[" +
                                                   Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -569,8 +568,7 @@ namespace LANNOTRA
                                         p.rec = rec;
                                             if (Utility.Debug)
                                             {
-                                            string strLog = "";
-                                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                                Document.TLog("", Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -581,8 +579,7 @@ namespace LANNOTRA
                                         {
                                             if (Utility.Debug)
                                             {
-                                            string strLog = "";
-                                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
+                                                Document.TLog("", Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -611,19 +608,13 @@ namespace LANNOTRA
                                                 else
                                                 {
                                                     retry--;
-                                                    rec = rec;
                                                     if (Utility.Debug)
                                                     {
-                                                        string strLog = "";
-                                                        Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
+                                                        Document.TLog("", Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
                                                     }
                                                     status = 17;
                                                     continue;
                                                 }
-                                            }
-                                            else
-                                            {
-                                                rec = rec;
                                             }
 
                                             if (p.cmdType == 1)
@@ -640,11 +631,10 @@ namespace LANNOTRA
                                                 {
                                                     if (rec.Length < 4)
                                                     {
-                                                        status = 12;
+                                                        status = (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         if (Utility.Debug)
                                                         {
-                                                            string strLog = "";
-                                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
+                                                            Document.TLog("", Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]");
                                                         }
                                                         int retValue = (int)Var.ERR_CODE.ERR_CmdOK;
                                                         EventCenter.ConfigEvent(retValue,
@@ -710,8 +700,7 @@ namespace LANNOTRA
                         } while (retry > 0);
                         if (Utility.Debug)
                         {
-                            string strLog = "";
-                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
+                            Document.TLog("", Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                       Var.parityS[io.parityIndex] + "], C[" +
                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -721,7 +710,7 @@ namespace LANNOTRA
                         {
                             if (io.isRemote == false)
                             {
-                                int retValue = 3;
+                                int retValue = (int)ConfigGrade.communicationConfigError;
                                 EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -732,7 +721,7 @@ namespace LANNOTRA
                         }
                         else if (p.cmdType == (short)Var.CMD.READ)
                         {
-                            int retValue = 4;
+                            int retValue = (int)ConfigGrade.pollingError;
                             EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -770,7 +759,7 @@ namespace LANNOTRA
                 }
             }
             else
-                return 8;
+                return (short)ErrorCode.ComPortNotOpen;
         }
         public static short doDCONCmd(CIO io, CmdDebug p, ref short readCnt, string cmd, ref string rec, ref short wT)
         {
@@ -876,8 +865,8 @@ namespace LANNOTRA
                                     sendBuf[len + 1] = (byte)(chkSum2 - 0x0A + 0x41);
                                 else
                                     sendBuf[len + 1] = (byte)(chkSum2 + 0x30);
-                                sendBuf[len + 2] = (byte)0x0D;
-                                sendBuf[len + 3] = (byte)0x00;
+                                sendBuf[len + 2] = 0x0D;
+                                sendBuf[len + 3] = 0x00;
                                 len = len + 3;
                             }
                             else
@@ -886,8 +875,8 @@ namespace LANNOTRA
                                 {
                                     sendBuf[i] = cmdBuf[i];
                                 }
-                                sendBuf[len] = (byte)0x0D;
-                                sendBuf[len + 1] = (byte)0x00;
+                                sendBuf[len] = 0x0D;
+                                sendBuf[len + 1] = 0x00;
                                 len = len + 1;
                             }
 
@@ -897,7 +886,7 @@ namespace LANNOTRA
                                 {
                                     if (_clientIO._IOPort.IsOpen)
                                     {
-                                        System.Threading.Thread.Sleep((int)io.delayTime);
+                                        System.Threading.Thread.Sleep(io.delayTime);
                                         _clientIO._IOPort.DiscardOutBuffer();
                                         _clientIO._IOPort.DiscardInBuffer();
                                         _clientIO._IOPort.Write(sendBuf, 0, len);
@@ -942,8 +931,7 @@ namespace LANNOTRA
 
                                         if ((Utility.Debug) || (Utility.LogProtocol == true))
                                         {
-                                            string strLog = "";
-                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                            Document.TLog("", Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                   Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                   Var.parityString[io.useParity] + "], C[" +
                                                   Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -963,9 +951,8 @@ namespace LANNOTRA
                                             if (Utility.Debug)
                                             {
                                                 ulong dT = Platform.TicksCount() - gTicks;
-                                            string strLog = "";
 
-                                                Document.TLog(strLog, "[" + dT + "]" + Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
+                                                Document.TLog("", "[" + dT + "]" + Var.protocolStr[io.useProtocol] + " " + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -977,8 +964,7 @@ namespace LANNOTRA
                                         {
                                             if (Utility.Debug)
                                             {
-                                            string strLog = "";
-                                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
+                                                Document.TLog("", Var.protocolStr[io.useProtocol] + "  CmdError_" + p.logName + ",B[" +
                                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                                       Var.parityS[io.parityIndex] + "], C[" +
                                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -1007,19 +993,13 @@ namespace LANNOTRA
                                                 else
                                                 {
                                                     retry--;
-                                                    rec = rec;
                                                     if (Utility.Debug)
                                                     {
-                                                        string strLog = "";
-                                                        Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");
+                                                        Document.TLog("", Var.protocolStr[io.useProtocol] + "  ChecksumError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");
                                                     }
                                                     status = 17;
                                                     continue;
                                                 }
-                                            }
-                                            else
-                                            {
-                                                rec = rec;
                                             }
 
                                             if (p.cmdType == 1)
@@ -1035,11 +1015,10 @@ namespace LANNOTRA
                                                 {
                                                     if (rec.Length < 4)
                                                     {
-                                                        status = 12;
+                                                        status = (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         if (Utility.Debug)
                                                         {
-                                                            string strLog = "";
-                                                            Document.TLog(strLog, Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");                                                      
+                                                            Document.TLog("", Var.protocolStr[io.useProtocol] + "  ResponseLengthError_" + p.logName + "Cmd [" + cmd + "]Rec [" + rec + "]Raw [" + p.binaryRec + "]");                                                      
                                                         }
                                                         int retValue = (int)Var.ERR_CODE.ERR_CmdOK;
                                                         EventCenter.ConfigEvent(retValue,
@@ -1103,8 +1082,7 @@ namespace LANNOTRA
                         } while (retry > 0);
                         if (Utility.Debug)
                         {
-                            string strLog = "";
-                            Document.TLog(strLog,Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
+                            Document.TLog("", Var.protocolStr[io.useProtocol] + " Error_" + p.logName + ",B[" +
                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                       Var.parityS[io.parityIndex] + "], C[" +
                                       Var.checksumStr[io.useChecksum] + "], Cmd [" + cmd +
@@ -1114,7 +1092,7 @@ namespace LANNOTRA
                         {
                             if (io.isRemote == false)
                             {
-                                int retValue = 3;
+                                int retValue = (int)ConfigGrade.communicationConfigError;
                                 EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -1125,7 +1103,7 @@ namespace LANNOTRA
                         }
                         else if (p.cmdType == (short)Var.CMD.READ)
                         {
-                            int retValue = 4;
+                            int retValue = (int)ConfigGrade.pollingError;
                             EventCenter.ConfigEvent(retValue,
                                                         DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + cmd + " ]; [ " + rec + " ]; [ " + wT.ToString() + " ms]",
                                                         " (" + Var.ErrorCodeStr[status] + ")");
@@ -1165,7 +1143,7 @@ namespace LANNOTRA
                 }
             }
             else
-                return 8;
+                return (short)ErrorCode.ComPortNotOpen;
         }
 
         public static short doModbusCmd(CIO io, CmdDebug p, short sendCnt, byte[] cmdByte, ref short readCnt, byte[] recBuf, ref short wT)
@@ -1178,7 +1156,7 @@ namespace LANNOTRA
             byte[] cmdBuf = new byte[1024];
             byte[] sendBuf = new byte[1024];
             byte[] respBuf = new byte[1024];
-            byte[] reqBuf = new byte[(sendCnt + 2)];
+            byte[] crc = new byte[(sendCnt + 2)];
             string rec = string.Empty;
             string[] resultBuf = new string[5];
             char[] seps = {'=', ' ', '_', '+', '-'};
@@ -1254,7 +1232,7 @@ namespace LANNOTRA
                         {
 
                             cmdBuf = new byte[sendCnt];
-                            reqBuf = new byte[2];
+                            crc = new byte[2];
 
                             for (int i = 0; i < sendCnt; i++)
                             {
@@ -1262,11 +1240,11 @@ namespace LANNOTRA
                                 cmdBuf[i] = cmdByte[i];
                                 p.cmd = p.cmd + sendBuf[i].ToString("X2") + " ";
                             }
-                            reqBuf = Modbus.CalculateCrc(cmdBuf, sendCnt);
+                            crc = Modbus.CalculateCrc(cmdBuf, sendCnt);
 
-                            p.cmd += String.Format("{0:X2} {1:X2}", reqBuf[0], reqBuf[1]);
-                            sendBuf[sendCnt] = reqBuf[0];
-                            sendBuf[sendCnt + 1] = reqBuf[1];
+                            p.cmd += String.Format("{0:X2} {1:X2}", crc[0], crc[1]);
+                            sendBuf[sendCnt] = crc[0];
+                            sendBuf[sendCnt + 1] = crc[1];
 
                             if (_clientIO._IOPort.IsOpen)
                             {
@@ -1281,15 +1259,15 @@ namespace LANNOTRA
                         else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                         {
                             int numBytes = 0;
-                            string lrc = ":";
+                            string frame = ":";
                             cmdBuf = new byte[sendCnt];
                             for (int i = 0; i < sendCnt; i++)
                             {
-                                lrc = lrc + String.Format("{0:X2}", cmdByte[i]);
+                                frame = frame + String.Format("{0:X2}", cmdByte[i]);
                                 cmdBuf[i] = cmdByte[i];
                             }
 
-                            string sendCmd = lrc + String.Format("{0:X2}", Modbus.CalculateLrc(cmdBuf));
+                            string sendCmd = frame + String.Format("{0:X2}", Modbus.CalculateLrc(cmdBuf));
                             p.cmd = sendCmd;
 
                             sendCmd = sendCmd + "\r\n";
@@ -1309,24 +1287,23 @@ namespace LANNOTRA
                         System.Threading.Thread.Sleep(2);
 
                         if (io.useProtocol == (short)Var.PROTOCOL.RTU)
-                            status = (short) ReadModus(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
+                            status = ReadModbus(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
                          else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                         {
-                             status = (short) ReadASCII(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
+                             status = ReadASCII(_clientIO, io, sendBuf, ref readCnt, respBuf, ref wT);
                         }
 
                         if (readCnt == 0)
                         {
                             if (Utility.Debug)
                             {
-                                string strLog = "";
-                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",B[" +
+                                Document.TLog("", Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",B[" +
                                       Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                       Var.parityS[io.parityIndex] + "], , CmdType [" +
                                       p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                       "], wT = " + wT.ToString());
                             }
-                              status = 15;
+                              status = (short)Var.ERR_CODE.ERR_ResponseTimeout;
                         }
                         else
                         {
@@ -1355,8 +1332,7 @@ namespace LANNOTRA
                             {
                                 if (Utility.Debug)
                                 {
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",B[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",B[" +
                                           Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                           Var.parityS[io.parityIndex] + "], , CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
@@ -1368,8 +1344,7 @@ namespace LANNOTRA
                             {
                                 if (Utility.Debug)
                                 {
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",B[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",B[" +
                                           Var.BaudRateSelection[io.useBaudrate] + "],F[" +
                                           Var.parityS[io.parityIndex] + "], , CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
@@ -1425,7 +1400,7 @@ namespace LANNOTRA
                     {
                         if (io.isRemote == false)
                         {
-                            int retValue = 3;
+                            int retValue = (int)ConfigGrade.communicationConfigError;
                             EventCenter.ConfigEvent(retValue,
                                                    DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + p.cmd + " ]; [ " + p.rec + " ]; [ " + wT.ToString() + " ms]",
                                                     " (" + Var.ErrorCodeStr[status] + ")");
@@ -1439,7 +1414,7 @@ namespace LANNOTRA
                         }
                         else if (p.cmdType == (short)Var.CMD.READ)
                         {
-                            int retValue = 4;
+                            int retValue = (int)ConfigGrade.pollingError;
                             EventCenter.ConfigEvent(retValue,
                                 DateTime.Now.ToShortTimeString() + " :: " + p.logName + "[ " + p.cmd + " ]; [ " + p.rec + " ]; [ " + wT.ToString() + " ms]",
                                 " (" + Var.ErrorCodeStr[status] + ")");
@@ -1460,7 +1435,7 @@ namespace LANNOTRA
 
                 }
                 else
-                    return 8;
+                    return (short)ErrorCode.ComPortNotOpen;
 
             }
 
@@ -1506,7 +1481,7 @@ namespace LANNOTRA
                         }
 
                         if (io.useProtocol == (short)Var.PROTOCOL.MTCP)
-                            status = (short)ReadMTCP(io, sendBuf, ref readCnt, respBuf, ref wT);
+                            status = ReadMTCP(io, sendBuf, ref readCnt, respBuf, ref wT);
                    
                         if (readCnt == 0)
                         {
@@ -1515,13 +1490,12 @@ namespace LANNOTRA
                             io.OpenTCP();
                             if (Utility.Debug)
                             {
-                                string strLog = "";
-                                Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",IP[" +
+                                Document.TLog("", Var.protocolStr[io.useProtocol] + " Timeout  " + p.logName + ",IP[" +
                                       io.IP + "],, CmdType [" +
                                       p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                       "], wT = " + wT.ToString());
                             }
-                            status = 15;
+                            status = (short)Var.ERR_CODE.ERR_ResponseTimeout;
                         }
                         else
                         {
@@ -1538,8 +1512,7 @@ namespace LANNOTRA
                             {
                                 if (Utility.Debug)
                                 {
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",IP[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " Cmd Error  " + status.ToString() + "," + p.logName + ",IP[" +
                                           io.IP + "],, CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                           "], Rec [" + p.rec + "]wT = " + wT.ToString());
@@ -1550,8 +1523,7 @@ namespace LANNOTRA
                                 if (Utility.Debug)
                                 {
 
-                                    string strLog = "";
-                                    Document.TLog(strLog, Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",IP[" +
+                                    Document.TLog("", Var.protocolStr[io.useProtocol] + " OK  " + p.logName + ",IP[" +
                                           io.IP + "],, CmdType [" +
                                           p.cmdType.ToString() + "], Cmd [" + p.cmd +
                                           "], Rec [" + p.rec + "]wT = " + wT.ToString());
@@ -1607,21 +1579,21 @@ namespace LANNOTRA
 
 
         }
-        public static short ReadModus(ClientInterface client, CIO io, byte[] sendBuf, ref short recCnt, byte[] recBuf, ref short wT)
+        public static short ReadModbus(ClientInterface client, CIO io, byte[] sendBuf, ref short recCnt, byte[] recBuf, ref short wT)
         {
             HiResTimer myTimer = new HiResTimer();
             uint tStart = 0;
-            uint DelayTime = 0;
+            uint lastByteTime = 0;
             uint tNow = 0;
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
 
             uint interval = 0;
-            int g_SerialTimes = 0;
+            int lengthChecked = 0;
             byte bSlaveAddr = 0;
             byte fCode = 0;
             short bReadLen = 0;
-            short bReadPos = 0;
+            short dataReceived = 0;
 
             switch (io.useBaudrate)
             {
@@ -1672,19 +1644,19 @@ namespace LANNOTRA
                         {
 
                             tNow = myTimer.Value;
-                            byte[] times = new byte[receivedNumBytes];
+                            byte[] chunk = new byte[receivedNumBytes];
                             String result = String.Empty;
-                            byte[] respBytes = new byte[2];
+                            byte[] crc = new byte[2];
                             bSlaveAddr = sendBuf[0];
                             fCode = sendBuf[1];
                             receivedNumBytes = Math.Min(client._IOPort.BytesToRead, recBuf.Length - buffPos);
 
-                            times = new byte[receivedNumBytes];
+                            chunk = new byte[receivedNumBytes];
                             if (receivedNumBytes > 0)
                             {
                                 if (client._IOPort.IsOpen)
                                 {
-                                    client._IOPort.Read(times, 0, receivedNumBytes);
+                                    client._IOPort.Read(chunk, 0, receivedNumBytes);
                                 }
                                 else
                                 {
@@ -1692,24 +1664,24 @@ namespace LANNOTRA
                                 }
                                 for (int i = 0; i < receivedNumBytes; i++)
                                 {
-                                    recBuf[buffPos] = times[i];
-                                    result += String.Format("{0}:{1:X2}_", buffPos, times[i]);
+                                    recBuf[buffPos] = chunk[i];
+                                    result += String.Format("{0}:{1:X2}_", buffPos, chunk[i]);
                                     buffPos++;
 
-                                    DelayTime = myTimer.Value;
-                                    bReadPos = 1;
+                                    lastByteTime = myTimer.Value;
+                                    dataReceived = 1;
                                 }
                             }
                             else
                             {
-                                if ((myTimer.Value - DelayTime) > interval)
+                                if ((myTimer.Value - lastByteTime) > interval)
                                 {
                                     if (buffPos >= 4)
                                     {
-                                        if (g_SerialTimes == 0)
+                                        if (lengthChecked == 0)
                                         {
-                                            g_SerialTimes = 1;
-                                            if (bReadPos == 1)
+                                            lengthChecked = 1;
+                                            if (dataReceived == 1)
                                             {
                                                 if (recBuf[1] != fCode)
                                                 {
@@ -1730,7 +1702,7 @@ namespace LANNOTRA
                                                         if (buffPos >= 6)
                                                         {
                                                             byteCnt = (short)(sendBuf[4] * 256 + sendBuf[5]);
-                                                            bReadLen = (short)(3 + toByte(byteCnt) + 2);
+                                                            bReadLen = (short)(3 + BitsToBytes(byteCnt) + 2);
                                                         }
                                                         break;
                                                     case 0x03:
@@ -1789,11 +1761,11 @@ namespace LANNOTRA
                                                     {
                                                         buf[i] = recBuf[i];
                                                     }
-                                                    respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
-                                                    if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
+                                                    crc = Modbus.CalculateCrc(buf, buffPos - 2);
+                                                    if ((recBuf[buffPos - 2] != crc[0]) || (recBuf[buffPos - 1] != crc[1]))
                                                     {
-                                                        PollResult = 7;
-                                                        DelayTime = myTimer.Value;
+                                                        PollResult = (short)ErrorCode.CheckSumError;
+                                                        lastByteTime = myTimer.Value;
                                                     }
                                                     else
                                                     {
@@ -1813,11 +1785,11 @@ namespace LANNOTRA
                                                     {
                                                         buf[i] = recBuf[i];
                                                     }
-                                                    respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
-                                                    if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
+                                                    crc = Modbus.CalculateCrc(buf, buffPos - 2);
+                                                    if ((recBuf[buffPos - 2] != crc[0]) || (recBuf[buffPos - 1] != crc[1]))
                                                     {
-                                                        PollResult = 7;
-                                                        DelayTime = myTimer.Value;
+                                                        PollResult = (short)ErrorCode.CheckSumError;
+                                                        lastByteTime = myTimer.Value;
                                                     }
                                                     else
                                                     {
@@ -1834,11 +1806,11 @@ namespace LANNOTRA
                                                 {
                                                     buf[i] = recBuf[i];
                                                 }
-                                                respBytes = Modbus.CalculateCrc(buf, buffPos - 2);
-                                                if ((recBuf[buffPos - 2] != respBytes[0]) || (recBuf[buffPos - 1] != respBytes[1]))
+                                                crc = Modbus.CalculateCrc(buf, buffPos - 2);
+                                                if ((recBuf[buffPos - 2] != crc[0]) || (recBuf[buffPos - 1] != crc[1]))
                                                 {
-                                                    DelayTime = myTimer.Value;
-                                                    PollResult = 7;
+                                                    lastByteTime = myTimer.Value;
+                                                    PollResult = (short)ErrorCode.CheckSumError;
                                                 }
                                                 else
                                                 {
@@ -1852,7 +1824,7 @@ namespace LANNOTRA
                                     else
                                     {
                                         PollResult = (short)Var.ERR_CODE.ERR_ResponseTimeout;
-                                        DelayTime = myTimer.Value;
+                                        lastByteTime = myTimer.Value;
                                     }
 
                                 }
@@ -1871,7 +1843,7 @@ namespace LANNOTRA
                 recCnt = buffPos;
                 buffPos = 0;
 
-                return (short)PollResult;
+                return PollResult;
             }
 
             else
@@ -1886,7 +1858,7 @@ namespace LANNOTRA
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
 
-            int g_SerialTimes = 0;
+            int lengthChecked = 0;
             byte bSlaveAddr = 0;
             byte fCode = 0;
             short bReadLen = 0;
@@ -1907,14 +1879,14 @@ namespace LANNOTRA
                 {
                     if (io.netStream.CanRead && io.netStream.DataAvailable)
                     {
-                        byte[] times = new byte[256];
+                        byte[] chunk = new byte[256];
                         String result = String.Empty;
                         byte[] respBytes = new byte[256];
                         bReadPos = 6;
                         bSlaveAddr = sendBuf[0 + bReadPos];
                         fCode = sendBuf[1 + bReadPos];
 
-                        receivedNumBytes = io.netStream.Read(times, 0, Math.Min(200, recBuf.Length - buffPos));
+                        receivedNumBytes = io.netStream.Read(chunk, 0, Math.Min(200, recBuf.Length - buffPos));
 
                         if (receivedNumBytes > 0)
                         {
@@ -1925,8 +1897,8 @@ namespace LANNOTRA
 
                             for (int i = 0; i < receivedNumBytes; i++)
                             {
-                                recBuf[buffPos] = times[i];
-                                result += String.Format("{0}:{1:X2}_", buffPos, times[i]);
+                                recBuf[buffPos] = chunk[i];
+                                result += String.Format("{0}:{1:X2}_", buffPos, chunk[i]);
                                 buffPos++;
                             }
 
@@ -1946,7 +1918,7 @@ namespace LANNOTRA
                                 case 0x01:
                                 case 0x02:
                                     byteCnt = (short)(sendBuf[4 + bReadPos] * 256 + sendBuf[5 + bReadPos]);
-                                    bReadLen = (short)(3 + toByte(byteCnt));
+                                    bReadLen = (short)(3 + BitsToBytes(byteCnt));
                                     break;
                                 case 0x03:
                                 case 0x04:
@@ -2020,26 +1992,26 @@ namespace LANNOTRA
                                 tNow = myTimer.Value;
                                 receivedNumBytes = Math.Min(client._IOPort.BytesToRead, Buf.Length - buffPos);
 
-                                byte[] times = new byte[receivedNumBytes];
+                                byte[] chunk = new byte[receivedNumBytes];
                                 string result = string.Empty;
                                 if (receivedNumBytes > 0)
                                 {
                                     if (client._IOPort.IsOpen)
                                     {
-                                        client._IOPort.Read(times, 0, receivedNumBytes);
+                                        client._IOPort.Read(chunk, 0, receivedNumBytes);
                                     }
                                     else
                                     {
                                         return -1;
                                     }
-                                    for (int i = 0; i < times.Length; i++)
+                                    for (int i = 0; i < chunk.Length; i++)
                                     {
-                                        if (times[i] != 0)
+                                        if (chunk[i] != 0)
                                         {
 
-                                            Buf[buffPos] = times[i];
+                                            Buf[buffPos] = chunk[i];
 
-                                            if (times[i] == 10)
+                                            if (chunk[i] == 10)
                                             {
                                                 recCnt = (short)(buffPos - 1);
                                                 for (int i1 = 0; (i1 < recCnt) && (i1 < recBuf.Length); i1++)
@@ -2047,7 +2019,7 @@ namespace LANNOTRA
                                                 buffPos = 0;
                                                 wT = (short)(myTimer.Value - tStart);
                                                 if (recBuf[0] != ':')
-                                                    return 12;
+                                                    return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                 else
                                                     return (short)(Var.ERR_CODE.ERR_NoError);
                                             }
@@ -2056,7 +2028,7 @@ namespace LANNOTRA
                                                 Buf[0] = (byte)'\0';
                                                 buffPos = 0;
                                                 wT = (short)(myTimer.Value - tStart);
-                                                return 12;
+                                                return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                             }
                                             buffPos++;
                                         }
@@ -2090,10 +2062,10 @@ namespace LANNOTRA
             }
             return PollResult;
         }
-        public static short toByte(short bitCnt)
+        public static short BitsToBytes(short bitCnt)
         {
             if ((bitCnt < 7) && (bitCnt > 0))
-                return (short)1;
+                return 1;
             else
             {
                 if ((bitCnt % 8) != 0)
@@ -2157,12 +2129,12 @@ namespace LANNOTRA
         {
             HiResTimer myTimer = new HiResTimer();
             uint tStart = 0;
-            uint DelayTime = 0;
+            uint lastByteTime = 0;
             uint tNow = 0;
             short buffPos = 0;
             short PollResult = (short)(Var.ERR_CODE.ERR_ResponseTimeout);
             uint interval = 0;
-            short ModbusPass = 0;
+            short dataReceived = 0;
 
             string line = string.Empty;
 
@@ -2186,7 +2158,7 @@ namespace LANNOTRA
                                 tNow = myTimer.Value;
 
                                 receivedNumBytes = Math.Min(client._IOPort.BytesToRead, recBuf.Length - buffPos);
-                                byte[] times = new byte[receivedNumBytes];
+                                byte[] chunk = new byte[receivedNumBytes];
                                 String result = String.Empty;
 
 
@@ -2194,22 +2166,22 @@ namespace LANNOTRA
                                 {
                                     if (client._IOPort.IsOpen)
                                     {
-                                        client._IOPort.Read(times, 0, receivedNumBytes);
+                                        client._IOPort.Read(chunk, 0, receivedNumBytes);
                                     }
                                     else
                                     {
                                         return -1;
                                     }
-                                    for (int i = 0; i < times.Length; i++)
+                                    for (int i = 0; i < chunk.Length; i++)
                                     {
                                             if (io.useProtocol == (short)Var.PROTOCOL.DCON)
                                             {
-                                                if (times[i] != 0)
+                                                if (chunk[i] != 0)
                                                 {
 
-                                                    recBuf[buffPos] = times[i];
+                                                    recBuf[buffPos] = chunk[i];
 
-                                                    if (times[i] == (byte)'\r')
+                                                    if (chunk[i] == (byte)'\r')
                                                     {
 
                                                         recCnt = buffPos;
@@ -2226,7 +2198,7 @@ namespace LANNOTRA
                                                         buffPos = 0;
                                                         wT = (short)(myTimer.Value - tStart);
                                                         if (recBuf[0] == (byte)'?')
-                                                            return 12;
+                                                            return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         else
                                                             return (short)(Var.ERR_CODE.ERR_NoError);
                                                     }
@@ -2240,7 +2212,7 @@ namespace LANNOTRA
                                                             recBuf[0] = (byte)'\0';
                                                             buffPos = 0;
                                                             wT = (short)(myTimer.Value - tStart);
-                                                            return 12;
+                                                            return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         }
                                                         buffPos++;
                                                     }
@@ -2249,20 +2221,20 @@ namespace LANNOTRA
                                             else if (io.useProtocol == (short)Var.PROTOCOL.RTU)
                                             {
 
-                                                recBuf[buffPos] = times[i];
-                                                result += String.Format("{0}:{1:X2}_", buffPos,  times[i]);
+                                                recBuf[buffPos] = chunk[i];
+                                                result += String.Format("{0}:{1:X2}_", buffPos,  chunk[i]);
                                                 buffPos++;
 
-                                                DelayTime = myTimer.Value;
-                                                ModbusPass = 1;
+                                                lastByteTime = myTimer.Value;
+                                                dataReceived = 1;
                                             }
                                             else if (io.useProtocol == (short)Var.PROTOCOL.ASCII)
                                             {
-                                                if (times[i] != 0)
+                                                if (chunk[i] != 0)
                                                 {
 
-                                                    recBuf[buffPos] = times[i];
-                                                    if (times[i] == 10)
+                                                    recBuf[buffPos] = chunk[i];
+                                                    if (chunk[i] == 10)
                                                     {
                                                         recCnt = (short)(buffPos - 1);
                                                         if (buffPos > 0)
@@ -2270,7 +2242,7 @@ namespace LANNOTRA
                                                         buffPos = 0;
                                                         wT = (short)(myTimer.Value - tStart);
                                                         if (recBuf[0] != ':')
-                                                            return 12;
+                                                            return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                         else
                                                             return (short)(Var.ERR_CODE.ERR_NoError);
                                                     }
@@ -2279,7 +2251,7 @@ namespace LANNOTRA
                                                         recBuf[0] = (byte)'\0';
                                                         buffPos = 0;
                                                         wT = (short)(myTimer.Value - tStart);
-                                                        return 12;
+                                                        return (short)Var.ERR_CODE.ERR_ResponseFormat;
                                                     }
                                                     buffPos++;
                                                 }
@@ -2292,9 +2264,9 @@ namespace LANNOTRA
 
                                     if (io.useProtocol == (short)Var.PROTOCOL.RTU)
                                     {
-                                        if (ModbusPass == 1)
+                                        if (dataReceived == 1)
                                         {
-                                            if ((myTimer.Value - DelayTime) > interval)
+                                            if ((myTimer.Value - lastByteTime) > interval)
                                             {
                                                 recCnt = buffPos;
                                                 buffPos = 0;

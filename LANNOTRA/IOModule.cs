@@ -473,7 +473,7 @@ namespace LANNOTRA
     /// <summary>
     /// 記憶體結構列表
     /// </summary>
-    public List<MemoryReg> MemoyRegList;
+    public List<MemoryReg> MemoryRegList;
   }
 
   /// <summary>
@@ -833,7 +833,7 @@ namespace LANNOTRA
     /// <returns>True 連線成功</returns>
     public bool OpenTCP()
     {
-      if (useInterface == 1)
+      if (useInterface == (short)Var.INTERFACE.INTERNET_TCP)
       {
         try
         {
@@ -860,7 +860,7 @@ namespace LANNOTRA
     /// </summary>
     public void CloseTCP()
     {
-      if (useInterface == 1)
+      if (useInterface == (short)Var.INTERFACE.INTERNET_TCP)
       {
         tcpClient.Close();
         if (netStream != null) netStream.Close();
@@ -913,9 +913,9 @@ namespace LANNOTRA
     {
       List<string> outputCmd = new List<string>();
       List<string> debugCmd = new List<string>();
-      System.IO.StreamWriter sWrite = new System.IO.StreamWriter(path + @file, false, System.Text.Encoding.Default);
+      System.IO.StreamWriter sWrite = new System.IO.StreamWriter(path + file, false, System.Text.Encoding.Default);
       System.IO.StreamWriter dWrite = new System.IO.StreamWriter(path + id + ".cs", false, System.Text.Encoding.Default);
-      if (useProtocol == 1)
+      if (useProtocol == (short)Var.PROTOCOL.RTU)
       {
         outputCmd.Add("Command Name,Command Type,Command,Response,Function Code, Referent Address");
         debugCmd.Add("#region " + id);
