@@ -913,18 +913,18 @@ namespace LANNOTRA
             bool ResetModule = false;
             bool IFResetModule = false;
             bool bSetConfig = false;
-            bool bThirdBaud = false;
-            bool bThirdProtocol = false;
-            bool bThirdParity = false;
+            bool baudChanged = false;
+            bool protocolChanged = false;
+            bool parityChanged = false;
             CmdDebug cmdDbg = new CmdDebug("Update Module Config");
-            bool bThirdChecksum = false;
-            byte cThirdParity = 0;
-            byte TT = 0;
+            bool checksumChanged = false;
+            byte parityCode = 0;
+            byte protocolCode = 0;
             short err = 0;
             short tmpRes = 0;
             // Address and baud code come from the controls; list index 0 gives baud code 10.
             byte NetAddress = Convert.ToByte(txtAddress.Value);
-            byte thirdBaud = (byte)(10 - cboBaudrate.SelectedIndex);
+            byte baudCode = (byte)(10 - cboBaudrate.SelectedIndex);
 
 
             // A changed RF power or network requests a reset before anything else is sent.
@@ -957,19 +957,19 @@ namespace LANNOTRA
             // ShowInitCommUI.
             if (cboBaudrate.SelectedIndex != baudrateIndex)
             {
-                bThirdBaud = true;
+                baudChanged = true;
             }
             if (cboChecksum.SelectedIndex != checksumIndex)
             {
-                bThirdChecksum = true;
+                checksumChanged = true;
             }
             if (cboParity.SelectedIndex != parityIndex)
             {
-                bThirdParity = true;
+                parityChanged = true;
             }
             if (cboProtocol.SelectedIndex != protocolIndex)
             {
-                bThirdProtocol = true;
+                protocolChanged = true;
             }
 
             // Runs before the try block; text that is not a number from -32768 to 32767, such as
@@ -1013,41 +1013,41 @@ namespace LANNOTRA
             // sends 6 + (3 << 6) = 198 (0xC6).
             if (useStopBit == 2)
             {
-                cThirdParity = 1;
+                parityCode = 1;
             }
             else
             {
                 switch (useParity)
                 {
                     case 0:
-                        cThirdParity = 0; 
+                        parityCode = 0; 
                         break;
                     case 1:
-                        cThirdParity = 3; 
+                        parityCode = 3; 
                         break;
                     case 2:
-                        cThirdParity = 2;
+                        parityCode = 2;
                         break;
                     default:
                         break;
                 }
             }
-            // List index 2 becomes protocol code 3 when the protocol changed; otherwise TT is the
+            // List index 2 becomes protocol code 3 when the protocol changed; otherwise the code is the
             // list index as it stands.
-            if (bThirdProtocol)
+            if (protocolChanged)
             {
                 if (cboProtocol.SelectedIndex == 2)
                 {
-                    TT = 3;
+                    protocolCode = 3;
                 }
                 else
                 {
-                    TT = (byte)cboProtocol.SelectedIndex;
+                    protocolCode = (byte)cboProtocol.SelectedIndex;
                 }
             }
             else
             {
-                TT = (byte)cboProtocol.SelectedIndex;
+                protocolCode = (byte)cboProtocol.SelectedIndex;
             }
 
             try
@@ -1075,7 +1075,7 @@ namespace LANNOTRA
                     cmdDbg = new CmdDebug("SetModuleConfig");
                     // With parity, baud and checksum unchanged the command uses type 11; otherwise
                     // type 1 and a reset is requested.
-                    if (!bThirdParity && !bThirdBaud && !bThirdChecksum)
+                    if (!parityChanged && !baudChanged && !checksumChanged)
                     {
                         cmdDbg.cmdType = 11;
                         IFResetModule = true;
@@ -1090,17 +1090,17 @@ namespace LANNOTRA
                     // A protocol change, or a pending eepSet_Protocol, is stored in
                     // wantSetProtocol for remote modules and sent as its own command for local
                     // ones.
-                    if (bThirdProtocol || gIO.eepSet_Protocol != 0)
+                    if (protocolChanged || gIO.eepSet_Protocol != 0)
                     {
                         if (gIO.isRemote)
                         {
-                            gIO.wantSetProtocol = TT;
+                            gIO.wantSetProtocol = protocolCode;
                         }
                         else
                         {
                             cmdDbg = new CmdDebug("SetModuleProtocol");
                             cmdDbg.cmdType = 1;
-                            err = Protocol.SetModuleProtocol(gIO, ref cmdDbg, TT);
+                            err = Protocol.SetModuleProtocol(gIO, ref cmdDbg, protocolCode);
                             if (err == Var.OK)
                             {
                                 ResetModule = true;
@@ -1134,13 +1134,13 @@ namespace LANNOTRA
                         // whatever the list shows, and always request a reset.
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
                         {
-                            thirdBaud = 10;
-                            err = Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(thirdBaud + (cThirdParity << 6)), setFF);
+                            baudCode = 10;
+                            err = Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(baudCode + (parityCode << 6)), setFF);
                             ResetModule = true;
 
                         }
                         else
-                            err = Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(thirdBaud + (cThirdParity << 6)), setFF);
+                            err = Protocol.SetModuleConfig(gIO, ref cmdDbg, NetAddress, tt, (byte)(baudCode + (parityCode << 6)), setFF);
                         // Any config-command failure ends the method with 13, before any reset
                         // event is raised.
                         if (err != Var.OK)
@@ -1457,7 +1457,7 @@ namespace LANNOTRA
 
                     // Parity, baud and protocol go together in one communication command; a
                     // checksum change alone is not sent on this path.
-                    if ((bThirdParity) || (bThirdBaud) || (bThirdProtocol))
+                    if ((parityChanged) || (baudChanged) || (protocolChanged))
                     {
                         bSetConfig = true;
                     }
@@ -1467,7 +1467,7 @@ namespace LANNOTRA
                         cmdDbg = new CmdDebug("SetCommunicationPara");
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
                         {
-                            thirdBaud = 10;
+                            baudCode = 10;
                         }
                         // Before that command the timeout becomes 1000, two retries are allowed
                         // and the method waits 2000 ms; these gIO values stay set afterwards.
@@ -1477,7 +1477,7 @@ namespace LANNOTRA
                         // Success and failure both request a reset; failure also reports the
                         // current address through EventCenter.UpdateAddress and raises an event
                         // with the error text.
-                        err = Protocol.SetCommunicationPara(gIO, ref cmdDbg, thirdBaud, cThirdParity, TT);
+                        err = Protocol.SetCommunicationPara(gIO, ref cmdDbg, baudCode, parityCode, protocolCode);
                         if (err == Var.OK)
                         {
                             ResetModule = true;
@@ -2044,7 +2044,7 @@ namespace LANNOTRA
         /// </summary>
         private void cboParity_SelectedIndexChanged(object sender, EventArgs e)
         {
-            byte cThirdParity = 0;
+            byte parityCode = 0;
             byte bBaud=0;
             int index = -1;
             string TmpCmd = string.Empty;
@@ -2073,27 +2073,27 @@ namespace LANNOTRA
                     }
                     if (useStopBit == 2)
                     {
-                        cThirdParity = 1;
+                        parityCode = 1;
                     }
                     else
                     {
                         switch (useParity)
                         {
                             case 0:
-                                cThirdParity = 0;
+                                parityCode = 0;
                                 break;
                             case 1:
-                                cThirdParity = 3;
+                                parityCode = 3;
                                 break;
                             case 2:
-                                cThirdParity = 2;
+                                parityCode = 2;
                                 break;
                             default:
                                 break;
                         }
                     }
                     int iBaud = 10 - cboBaudrate.SelectedIndex;
-                    bBaud = (byte)(iBaud + (cThirdParity << 6));
+                    bBaud = (byte)(iBaud + (parityCode << 6));
                 TmpCmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref index);
                 if (index != -1)
                 {
