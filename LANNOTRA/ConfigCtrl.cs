@@ -376,7 +376,7 @@ namespace LANNOTRA
             Dispose();
         }
 
-        #region Get delaytime
+        #region Get config
 
         /// <summary>
         /// Reads the module's settings into gIO and the ffBit array and returns the last command's
@@ -465,9 +465,9 @@ namespace LANNOTRA
                     cmdDbg = new CmdDebug("GetModbusAddress");
                     err = Protocol.GetModbusAddress(gIO, ref cmdDbg, ref this.eepAddress);
 
-                    for (int i5 = 0; i5 < 8; i5++)
+                    for (int i = 0; i < 8; i++)
                     {
-                        ffBit[i5] = 0;
+                        ffBit[i] = 0;
                     }
 
                     byte filterFast = 0;
@@ -911,7 +911,7 @@ namespace LANNOTRA
         public short UpdateModuleConfig(byte tt)
         {
             bool ResetModule = false;
-            bool IFResetModule = false;
+            bool sendConfig = false;
             bool bSetConfig = false;
             bool baudChanged = false;
             bool protocolChanged = false;
@@ -1056,13 +1056,11 @@ namespace LANNOTRA
                 // command.
                 if (useProtocol == 0)
                 {
-                    bool useObj = false;
                     // Remote modules always send the config command and mark gIO.isINIT.
                     if (gIO.isRemote)
                     {
-                        IFResetModule = true;
-                        useObj = true;
-                        gIO.isINIT = useObj;
+                        sendConfig = true;
+                        gIO.isINIT = true;
                     }
 
                     // The 32-bit counter choice is written first, since it is a separate command
@@ -1078,12 +1076,12 @@ namespace LANNOTRA
                     if (!parityChanged && !baudChanged && !checksumChanged)
                     {
                         cmdDbg.cmdType = 11;
-                        IFResetModule = true;
+                        sendConfig = true;
                     }
                     else
                     {
                         ResetModule = true;
-                        IFResetModule = true;
+                        sendConfig = true;
                         cmdDbg.cmdType = 1;
                     }
 
@@ -1128,7 +1126,7 @@ namespace LANNOTRA
                         }
                     }
 
-                    if (IFResetModule)
+                    if (sendConfig)
                     {
                         // Models starting with "Z" and tZT models always send baud code 10,
                         // whatever the list shows, and always request a reset.
@@ -1223,12 +1221,12 @@ namespace LANNOTRA
                     {
                         if (ckZTSoftware.Checked)
                         {
-                            EventCenter.OnIOConfigEvent(gIO, 6, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
+                            EventCenter.OnIOConfigEvent(gIO, (int)ConfigGrade.zbConfig, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
                             , "Error Code=" + err.ToString() + " (" + Var.ZTConfigInfo + ")");
                         }
                         else
                         {
-                            EventCenter.OnIOConfigEvent(gIO, 5, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
+                            EventCenter.OnIOConfigEvent(gIO, (int)ConfigGrade.possibleInitConfig, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
                             , "Error Code=" + err.ToString() + " (" + Var.ErrorCodeStr[err] + ")");
                         }
                         return 1;
@@ -1447,7 +1445,7 @@ namespace LANNOTRA
 
                                     this.eepAddress = NetAddress;
                                     gIO.netAddress = NetAddress;
-                                    EventCenter.OnIOConfigEvent(gIO, 6, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
+                                    EventCenter.OnIOConfigEvent(gIO, (int)ConfigGrade.zbConfig, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
                                     , "Error Code=" + err.ToString() + " (" + Var.ZTConfigInfo + ")");
                                 }
                             }
@@ -1487,7 +1485,7 @@ namespace LANNOTRA
                         {
                             ResetModule = true;
                             EventCenter.UpdateAddress((byte)gIO.netAddress);
-                            EventCenter.OnIOConfigEvent(gIO, 5, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
+                            EventCenter.OnIOConfigEvent(gIO, (int)ConfigGrade.possibleInitConfig, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
                                 , "Error Code=" + err.ToString() + " (" + Var.ErrorCodeStr[err] + ")");
                         }
                     }
@@ -1496,7 +1494,7 @@ namespace LANNOTRA
                 // otherwise the settings are read back and Var.OK is returned.
                 if (ResetModule)
                 {
-                    EventCenter.OnIOConfigEvent(gIO, 5, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
+                    EventCenter.OnIOConfigEvent(gIO, (int)ConfigGrade.possibleInitConfig, DateTime.Now.ToString() + " :: " + cmdDbg.cmdName + "Cmd=" + cmdDbg.cmd + "; Rec=" + cmdDbg.rec
                         , "Error Code=" + err.ToString() + " (" + Var.ErrorCodeStr[err] + ")");
 
                     return 1;
