@@ -958,7 +958,7 @@ namespace LANNOTRA
                                 }
                             }
 
-                            if (Platform.IsSlot((int)i)) //if exist in search list
+                            if (Platform.IsSlot(i)) //if exist in search list
                             {
                                 try
                                 {

@@ -119,7 +119,7 @@ namespace LANNOTRA
             Boolean bRet = false;
             for (short kk = 0; kk < this.Count; kk++)
             {
-                SectionGroup sL = (SectionGroup)this[kk];
+                SectionGroup sL = this[kk];
                 if (sL.Section() == secStr)
                 {
                     Property pL = sL.pairList;
@@ -144,7 +144,7 @@ namespace LANNOTRA
             short secIndex = -1;
             for (short kk = 0; kk < this.Count; kk++)
             {
-                SectionGroup sL = (SectionGroup)this[kk];
+                SectionGroup sL = this[kk];
                 if (sL.Section() == secStr)
                 {
                     add = true;
@@ -190,7 +190,7 @@ namespace LANNOTRA
             Boolean ret = false;
             for (short kk = 0; kk < this.Count; kk++)
             {
-                SectionGroup sL = (SectionGroup)this[kk];
+                SectionGroup sL = this[kk];
                 if (sL.Section() == secStr)
                 {
                     RemoveAt(kk);
@@ -232,7 +232,7 @@ namespace LANNOTRA
             StreamWriter ini = new StreamWriter(file, false, System.Text.Encoding.Default);
             for (short kk = 0; kk < this.Count; kk++)
             {
-                SectionGroup sL = (SectionGroup)this[kk];
+                SectionGroup sL = this[kk];
                 ini.WriteLine("[" + sL.Section() + "]");
                 for (short i = 0; i < sL.pairList.Count; i++)
                 {

@@ -45,7 +45,7 @@ namespace LANNOTRA
                 ALog = new StreamWriter(filePathWithName, true, System.Text.Encoding.Default);
                 if (!exist)
                 {
-                    newFile = true; ;
+                    newFile = true;
                     if (fileHead != string.Empty)
                         ALog.WriteLine(fileHead);
                 }

@@ -8,7 +8,6 @@ namespace LANNOTRA
         public static string GetINI(List<string> dataList, string section, string key, string defaultStr)
         {
             bool inSection = false;
-            inSection = false;
             foreach (string str in dataList)
             {
                 if (inSection)
